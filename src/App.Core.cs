@@ -1,0 +1,408 @@
+using System;
+using System.Windows.Controls;
+using System.Windows;
+using System.Drawing;
+using System.Windows.Media;
+using System.IO;
+using System.Data.SQLite;
+using System.Media;
+using System.Security.Cryptography;
+using Application = System.Windows.Application;
+using Point = System.Drawing.Point;
+using Size = System.Windows.Size;
+using VARIANT = System.Object;
+using System.CodeDom.Compiler;
+using System.Management;
+namespace App.Core
+{
+	sealed partial class BigMath
+	{
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		internal void Initialize()
+		{
+			string text = (string)LookupObject(43970);
+			if (GetLength(text) == 12)
+				text = (string)Concatenate(text, LookupObject(44022));
+		}
+
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public BigMath()
+		{
+			InitializeRuntime();
+			ivText = "";
+			altIvText = "";
+			keyText = "";
+			dataText = "";
+			ivText = LookupObject(44028);
+			keyText = LookupObject(44096);
+			altIvText = LookupObject(44132);
+			dataText = LookupObject(44200);
+		}
+
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public byte[] LoadCipherFile(string path, bool useAlternate)
+		{
+			byte[] fileBytes;
+			MemoryStream memoryStream;
+			using (FileStream fileStream = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.Read))
+			{
+				fileBytes = new byte[GetStreamLength(fileStream)];
+				ReadBuffer(fileStream, fileBytes, 0, fileBytes.Length);
+
+				memoryStream = new MemoryStream();
+				WriteBuffer(memoryStream, fileBytes, 0, fileBytes.Length);
+			}
+
+			return TransformStream(memoryStream, useAlternate);
+		}
+
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public void WriteEncryptedFile(string text, string path)
+		{
+			byte[] textBytes = (byte[])GetEncodedBytes(GetUnicodeEncoding(), text);
+
+			MemoryStream memoryStream = new MemoryStream();
+			WriteBuffer(memoryStream, textBytes, 0, textBytes.Length);
+
+			byte[]
+				encryptedBytes = TransformStream(memoryStream, true);
+
+			CreateDirectoryPath(ParentDirectory(path));
+			using (FileStream fileStream = new FileStream(path, FileMode.Create, FileAccess.ReadWrite))
+			WriteBuffer(fileStream, encryptedBytes, 0, encryptedBytes.Length);
+		}
+
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public string ReadEncryptedText(string path)
+		{
+			byte[] fileBytes;
+			using (FileStream fileStream = new FileStream(path, FileMode.Open, FileAccess.Read))
+			{
+				fileBytes = new byte[GetStreamLength(fileStream)];
+				ReadBuffer(fileStream, fileBytes, 0, fileBytes.Length);
+			}
+
+			MemoryStream memoryStream = new MemoryStream();
+			WriteBuffer(memoryStream, fileBytes, 0, fileBytes.Length);
+
+			byte[] decryptedBytes = DecryptStream(memoryStream, true);
+			return (string)DecodeBytes(GetUnicodeEncoding(), decryptedBytes, 0, decryptedBytes.Length);
+		}
+
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public byte[] DecryptFileBytes(string path, byte[] key)
+		{
+			byte[] fileBytes;
+			using (FileStream fileStream = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.Read))
+			{
+				fileBytes = new byte[GetStreamLength(fileStream)];
+				ReadBuffer(fileStream, fileBytes, 0, fileBytes.Length);
+			}
+
+			return Decrypt(fileBytes, key);
+		}
+
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public byte[] TransformStream(MemoryStream input, bool useAlternate)
+		{
+			int i = 0;
+			try
+			{
+				string ivString = (string)ivText;
+				string keyString = (string)keyText;
+				if (useAlternate)
+				{
+					ivString = (string)altIvText;
+					keyString = (string)dataText;
+				}
+
+				byte[] ivBytes = new byte[GetLength(ivString)];
+				for (int index = 0; index < GetLength(ivString); index++)
+					ivBytes[index] = ToByte(GetCharAt(ivString, index));
+
+				byte[] keyBytes = new byte[GetLength(keyString)];
+				for (int index = 0; index < GetLength(keyString); index++)
+					keyBytes[index] = ToByte(GetCharAt(keyString, index));
+
+				SymmetricAlgorithm algorithm = (SymmetricAlgorithm)GetDefaultSettings();
+				SetCipherMode(algorithm, CipherMode.CBC);
+				ICryptoTransform transform = (ICryptoTransform)BuildEncryptor(algorithm, ivBytes, keyBytes);
+
+				using (MemoryStream outputStream = new MemoryStream())
+				using (CryptoStream cryptoStream = new CryptoStream(outputStream, transform, CryptoStreamMode.Write))
+				{
+					byte[] inputBytes = (byte[])GetStreamBytes(input);
+					WriteBuffer(cryptoStream, inputBytes, 0, inputBytes.Length);
+					FinishCryptoStream(cryptoStream);
+					byte[] result = (byte[])GetStreamBytes(outputStream);
+					CloseStream(outputStream);
+					CloseStream(cryptoStream);
+					return result;
+				}
+			}
+			catch (Exception ex)
+			{
+				try
+				{
+					ShowMessage(ConcatenateFour(LookupObject(44236), i.ToString(), LookupObject(30800), ex.ToString()));
+				}
+				catch
+				{ }
+			}
+
+			byte[]
+				fallback = new byte[1];
+
+			return fallback;
+		}
+
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public byte[] EncryptBytes(byte[] data, byte[] iv, byte[] key)
+		{
+			try
+			{
+				byte[] ivBytes = iv, keyBytes = key;
+
+				SymmetricAlgorithm algorithm = (SymmetricAlgorithm)GetDefaultSettings();
+				SetCipherMode(algorithm, CipherMode.CBC);
+				ICryptoTransform transform = (ICryptoTransform)BuildEncryptor(algorithm, keyBytes, ivBytes);
+
+				using (MemoryStream outputStream = new MemoryStream())
+				using (CryptoStream cryptoStream = new CryptoStream(outputStream, transform, CryptoStreamMode.Write))
+				{
+					byte[] inputBytes = data;
+					WriteBuffer(cryptoStream, inputBytes, 0, inputBytes.Length);
+					FinishCryptoStream(cryptoStream);
+					byte[] result = (byte[])GetStreamBytes(outputStream);
+					CloseStream(outputStream);
+					CloseStream(cryptoStream);
+					return result;
+				}
+			}
+			catch (Exception ex)
+			{
+				try
+				{
+					ShowMessage(ConcatenateFour(LookupObject(44236), 0.ToString(), LookupObject(30800), ex.ToString()));
+				}
+				catch
+				{ }
+			}
+
+			byte[] fallback = new byte[1];
+			return fallback;
+		}
+
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public byte[] TransformBytes(byte[] data, bool useAlternate)
+		{
+			int i = 0;
+			try
+			{
+				string ivString = (string)ivText;
+				string keyString = (string)keyText;
+				if (useAlternate)
+				{
+					ivString = (string)altIvText;
+					keyString = (string)dataText;
+				}
+
+				byte[] ivBytes = new byte[GetLength(ivString)];
+				for (int index = 0; index < GetLength(ivString); index++)
+					ivBytes[index] = ToByte(GetCharAt(ivString, index));
+
+				byte[] keyBytes = new byte[GetLength(keyString)];
+				for (int index = 0; index < GetLength(keyString); index++)
+					keyBytes[index] = ToByte(GetCharAt(keyString, index));
+
+				SymmetricAlgorithm algorithm = (SymmetricAlgorithm)GetDefaultSettings();
+				SetCipherMode(algorithm, CipherMode.CBC);
+				ICryptoTransform transform = (ICryptoTransform)BuildEncryptor(algorithm, ivBytes, keyBytes);
+
+				using (MemoryStream outputStream = new MemoryStream())
+				using (CryptoStream cryptoStream = new CryptoStream(outputStream, transform, CryptoStreamMode.Write))
+				{
+					byte[] inputBytes = data;
+					WriteBuffer(cryptoStream, inputBytes, 0, inputBytes.Length);
+					FinishCryptoStream(cryptoStream);
+					byte[] result = (byte[])GetStreamBytes(outputStream);
+					CloseStream(outputStream);
+					CloseStream(cryptoStream);
+					return result;
+				}
+			}
+			catch (Exception ex)
+			{
+				try
+				{
+					ShowMessage(ConcatenateFour(LookupObject(44236), i.ToString(), LookupObject(30800), ex.ToString()));
+				}
+				catch
+				{ }
+			}
+
+			byte[]
+				fallback = new byte[1];
+
+			return fallback;
+		}
+
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public byte[] EncryptStream(MemoryStream input, byte[] key, bool useAlternate)
+		{
+			try
+			{
+				string ivString = (string)keyText;
+				if (useAlternate)
+				{
+					ivString = (string)dataText;
+				}
+
+				byte[] keyBytes = key, ivBytes = new byte[GetLength(ivString)];
+				for (int index = 0; index < GetLength(ivString); index++)
+					ivBytes[index] = ToByte(GetCharAt(ivString, index));
+
+				SymmetricAlgorithm algorithm = (SymmetricAlgorithm)GetDefaultSettings();
+				SetCipherMode(algorithm, CipherMode.CBC);
+				ICryptoTransform transform = (ICryptoTransform)BuildEncryptor(algorithm, keyBytes, ivBytes);
+
+				using (MemoryStream outputStream = new MemoryStream())
+				using (CryptoStream cryptoStream = new CryptoStream(outputStream, transform, CryptoStreamMode.Write))
+				{
+					byte[] inputBytes = (byte[])GetStreamBytes(input);
+					WriteBuffer(cryptoStream, inputBytes, 0, inputBytes.Length);
+					FinishCryptoStream(cryptoStream);
+					byte[] result = (byte[])GetStreamBytes(outputStream);
+					CloseStream(outputStream);
+					CloseStream(cryptoStream);
+					return result;
+				}
+			}
+			catch (Exception ex)
+			{
+				try
+				{
+					ShowMessage(ConcatenateFour(LookupObject(44236), 0.ToString(), LookupObject(30800), ex.ToString()));
+				}
+				catch
+				{ }
+			}
+
+			byte[] fallback = new byte[1];
+			return fallback;
+		}
+
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public byte[] ReadDecryptedFile(string path, bool useAlternate)
+		{
+			byte[] fileBytes;
+			MemoryStream memoryStream;
+			using (FileStream fileStream = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.Read))
+			{
+				fileBytes = new byte[GetStreamLength(fileStream)];
+				ReadBuffer(fileStream, fileBytes, 0, fileBytes.Length);
+
+				memoryStream = new MemoryStream();
+				WriteBuffer(memoryStream, fileBytes, 0, fileBytes.Length);
+			}
+
+			return DecryptStream(memoryStream, useAlternate);
+		}
+
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public byte[] DecryptStream(MemoryStream input, bool useAlternate)
+		{
+			try
+			{
+				string ivString = (string)ivText;
+				if (useAlternate)
+				{
+					ivString = (string)altIvText;
+				}
+
+				string keyString = (string)keyText;
+				if (useAlternate)
+				{
+					keyString = (string)dataText;
+				}
+
+				byte[] ivBytes = new byte[GetLength(ivString)];
+				for (int index = 0; index < GetLength(ivString); index++)
+					ivBytes[index] = ToByte(GetCharAt(ivString, index));
+
+				byte[] keyBytes = new byte[GetLength(keyString)];
+				for (int index = 0; index < GetLength(keyString); index++)
+					keyBytes[index] = ToByte(GetCharAt(keyString, index));
+
+				SymmetricAlgorithm algorithm = (SymmetricAlgorithm)GetDefaultSettings();
+				SetCipherMode(algorithm, CipherMode.CBC);
+				ICryptoTransform transform = (ICryptoTransform)BuildDecryptor(algorithm, ivBytes, keyBytes);
+
+				using (MemoryStream outputStream = new MemoryStream())
+				using (CryptoStream cryptoStream = new CryptoStream(outputStream, transform, CryptoStreamMode.Write))
+				{
+					byte[] inputBytes = (byte[])GetStreamBytes(input);
+					WriteBuffer(cryptoStream, inputBytes, 0, inputBytes.Length);
+					FinishCryptoStream(cryptoStream);
+					byte[] result = (byte[])GetStreamBytes(outputStream);
+					CloseStream(outputStream);
+					CloseStream(cryptoStream);
+					return result;
+				}
+			}
+			catch
+			{ }
+
+			byte[]
+				fallback = new byte[1];
+
+			return fallback;
+		}
+
+		static VARIANT LoadedValue;
+		VARIANT ivText;
+		static bool IsLoaded;
+
+		static VARIANT CachedKeyText;
+		VARIANT altIvText;
+		static bool IsKeyCached;
+
+		static VARIANT DefaultPrefix;
+		VARIANT keyText;
+		static bool UseFallback;
+
+		static VARIANT InitialValue;
+		VARIANT dataText;
+		static bool IsInitialized;
+
+		static VARIANT SuffixText;
+		static bool IsSealed;
+
+		static VARIANT HeaderText;
+		static bool IsCompressed;
+
+		static VARIANT FooterText;
+		static bool IsVerified;
+
+		static VARIANT KeyValue;
+		static bool IsKeyReady;
+
+		static VARIANT IvText;
+		static bool IsIvReady;
+
+		static VARIANT PassPhrase;
+		static bool IsPassPhraseSet;
+
+		static VARIANT ResultText;
+		static bool IsResultReady;
+
+		static VARIANT StatusText;
+		static bool IsStatusSet;
+
+		static VARIANT ErrorText;
+		static bool HasError;
+
+		static VARIANT TemplateText;
+		static bool IsTemplateSet;
+	}
+}

@@ -1,0 +1,323 @@
+using System;
+using System.Collections;
+using System.Globalization;
+using System.IO;
+using System.Runtime.Serialization;
+
+namespace App.Core
+{
+    internal sealed partial class BigMath
+    {
+        internal sealed partial class ReportDocument
+        {
+            private void ReadEntries(CsvReader reader)
+            {
+                bool inSection = false;
+                Section section = null;
+
+                reader.SetBuffered(false);
+                while (reader.HasMoreLines())
+                {
+                    switch (reader.ReadNextState())
+                    {
+                        case EntryKind.Section:
+                            inSection = true;
+                            if (FindSection(sectionList, reader.Name) != null)
+                            {
+                                RegisterSection(sectionList, reader.Name);
+                            }
+                            section = new Section(reader.Name, reader.ReadValue());
+                            AddSection(sectionList, section);
+                            break;
+                        case EntryKind.Key:
+                            section.SetEntry(reader.Name, reader.GetEntryValue(), reader.ReadValue());
+                            break;
+                        case EntryKind.Comment:
+                            if (inSection)
+                            {
+                                section.AddUnnamedEntry(reader.ReadValue());
+                            }
+                            else
+                            {
+                                AddItem(itemList, reader.ReadValue());
+                            }
+                            break;
+                    }
+                }
+                reader.SkipLine();
+            }
+
+            private CsvReader OpenReader(TextReader textReader, ParseMode mode)
+            {
+                CsvReader reader = new CsvReader(textReader);
+                switch (mode)
+                {
+                    case ParseMode.ColonSeparated:
+                        reader.SetEnabled(false);
+                        reader.SetDelimiters(new[] { ':' });
+                        break;
+                    case ParseMode.Trimmed:
+                        reader.SetEnabled(false);
+                        reader.SetTrimmed(true);
+                        break;
+                }
+                return reader;
+            }
+
+            internal static object EnumerateList(object list)
+            {
+                return ((ArrayList)list).GetEnumerator();
+            }
+
+            internal static object CurrentItem(object enumerator)
+            {
+                return ((IEnumerator)enumerator).Current;
+            }
+
+            internal static void AppendLine(object writer, object text)
+            {
+                ((CsvWriter)writer).WriteValue((string)text);
+            }
+
+            internal static bool AdvanceEnumerator(object enumerator)
+            {
+                return ((IEnumerator)enumerator).MoveNext();
+            }
+
+            internal static void DisposeObject(object disposable)
+            {
+                ((IDisposable)disposable).Dispose();
+            }
+
+            internal static object GetSectionAt(object registry, int index)
+            {
+                return ((HandlerRegistry)registry).GetAt(index);
+            }
+
+            internal static object GetSectionName(object section)
+            {
+                return ((Section)section).Name;
+            }
+
+            internal static object GetSectionValue(object section)
+            {
+                return ((Section)section).GetFormat();
+            }
+
+            internal static void AddPair(object writer, object name, object value)
+            {
+                ((CsvWriter)writer).WriteElement((string)name, (string)value);
+            }
+
+            internal static object GetSectionItem(object section, int index)
+            {
+                return ((Section)section).GetField(index);
+            }
+
+            internal static EntryKind GetElementState(object value)
+            {
+                return ((CsvValue)value).GetKind();
+            }
+
+            internal static object GetElementName(object value)
+            {
+                return ((CsvValue)value).Name;
+            }
+
+            internal static object GetElementValue(object value)
+            {
+                return ((CsvValue)value).GetValue();
+            }
+
+            internal static object GetElementText(object value)
+            {
+                return ((CsvValue)value).GetText();
+            }
+
+            internal static void AddRecord(object writer, object name, object value, object comment)
+            {
+                ((CsvWriter)writer).WriteAttributePair((string)name, (string)value, (string)comment);
+            }
+
+            internal static int GetSectionCount(object section)
+            {
+                return ((Section)section).GetCount();
+            }
+
+            internal static int GetListCount(object registry)
+            {
+                return ((HandlerRegistry)registry).Count;
+            }
+
+            internal static void FinishRecord(object writer)
+            {
+                ((CsvWriter)writer).Close2();
+            }
+
+            internal static void CloseWriter(object writer)
+            {
+                ((TextWriter)writer).Close();
+            }
+
+            internal static void SetBuffered(object reader, bool buffered)
+            {
+                ((CsvReader)reader).SetBuffered(buffered);
+            }
+
+            internal static EntryKind ReadNextState(object reader)
+            {
+                return ((CsvReader)reader).ReadNextState();
+            }
+
+            internal static object ReadValue(object reader)
+            {
+                return ((CsvReader)reader).ReadValue();
+            }
+
+            internal static int AddItem(object list, object item)
+            {
+                return ((ArrayList)list).Add(item);
+            }
+
+            internal static void AppendName(object section, object text)
+            {
+                ((Section)section).AddUnnamedEntry((string)text);
+            }
+
+            internal static object GetReaderName(object reader)
+            {
+                return ((CsvReader)reader).Name;
+            }
+
+            internal static object FindSection(object registry, object name)
+            {
+                return ((HandlerRegistry)registry).Find((string)name);
+            }
+
+            internal static void RegisterSection(object registry, object name)
+            {
+                ((HandlerRegistry)registry).Remove2((string)name);
+            }
+
+            internal static void AddSection(object registry, object section)
+            {
+                ((HandlerRegistry)registry).Add2((Section)section);
+            }
+
+            internal static object GetEntryValue(object reader)
+            {
+                return ((CsvReader)reader).GetEntryValue();
+            }
+
+            internal static void SetEntry(object section, object name, object value, object comment)
+            {
+                ((Section)section).SetEntry((string)name, (string)value, (string)comment);
+            }
+
+            internal static bool HasMoreLines(object reader)
+            {
+                return ((CsvReader)reader).HasMoreLines();
+            }
+
+            internal static void SkipLine(object reader)
+            {
+                ((CsvReader)reader).SkipLine();
+            }
+
+            internal static void SetEnabled(object reader, bool enabled)
+            {
+                ((CsvReader)reader).SetEnabled(enabled);
+            }
+
+            internal static void SetDelimiters(object reader, object delimiters)
+            {
+                ((CsvReader)reader).SetDelimiters((char[])delimiters);
+            }
+
+            internal static void SetTrimmed(object reader, bool trimmed)
+            {
+                ((CsvReader)reader).SetTrimmed(trimmed);
+            }
+        }
+
+        [Serializable]
+        internal sealed class CsvFormatException : SystemException
+        {
+            private CsvReader reader;
+            private string messageText = "";
+
+            public int LineNumber
+            {
+                get
+                {
+                    if (reader != null)
+                    {
+                        return reader.GetLineNumber();
+                    }
+                    return 0;
+                }
+            }
+
+            public int ColumnNumber
+            {
+                get
+                {
+                    if (reader != null)
+                    {
+                        return reader.GetColumnNumber();
+                    }
+                    return 0;
+                }
+            }
+
+            public override string Message
+            {
+                get
+                {
+                    if (reader == null)
+                    {
+                        return base.Message;
+                    }
+                    return string.Format(CultureInfo.InvariantCulture, GetResourceString(46240), base.Message, ColumnNumber, LineNumber);
+                }
+            }
+
+            public CsvFormatException()
+            {
+                messageText = GetResourceString(46306);
+            }
+
+            public CsvFormatException(string message, Exception innerException)
+                : base(message, innerException)
+            {
+            }
+
+            public CsvFormatException(string message)
+                : base(message)
+            {
+                messageText = message;
+            }
+
+            private CsvFormatException(SerializationInfo info, StreamingContext context)
+                : base(info, context)
+            {
+            }
+
+            public override void GetObjectData(SerializationInfo info, StreamingContext context)
+            {
+                base.GetObjectData(info, context);
+                if (reader == null)
+                {
+                    return;
+                }
+                info.AddValue(GetResourceString(46352), reader.GetColumnNumber());
+                info.AddValue(GetResourceString(46376), reader.GetLineNumber());
+            }
+
+            private static string GetResourceString(int id)
+            {
+                return (string)ResourceHost.StringTable.GetString(id);
+            }
+        }
+    }
+}
