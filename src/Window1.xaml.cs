@@ -198,7 +198,7 @@ namespace App.Core
         internal partial class AdapterInfoReader
         {
             [DllImport("iphlpapi.dll", CharSet = CharSet.Ansi, EntryPoint = "GetAdaptersInfo")]
-            public static extern int GetAdaptersInfo(IntPtr p0, ref long p1);
+            public static extern int GetAdaptersInfo(IntPtr p0, ref int p1);
 
             [MethodImpl(MethodImplOptions.NoInlining)]
             internal static string GetMacAddress()
@@ -206,7 +206,7 @@ namespace App.Core
                 string text = string.Empty;
                 try
                 {
-                    long size = GetStructSize(typeof(AdapterInfo));
+                    int size = GetStructSize(typeof(AdapterInfo));
                     IntPtr buffer = AllocateMemory(new IntPtr(size));
                     int result = GetAdaptersInfo(buffer, ref size);
                     if (result == 111)

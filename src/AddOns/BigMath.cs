@@ -473,7 +473,7 @@ namespace App.Core
                 PrivateExponent = (CrtCoefficient = (CrtExponentQ = (CrtExponentP = (PrimeQ = (PrimeP = (Exponent = (Modulus = null)))))));
             }
 
-            private static object DigestPrefix;
+            private static object DigestPrefix = new byte[] { 0x30, 0x20, 0x30, 0x0C, 0x06, 0x08, 0x2A, 0x86, 0x48, 0x86, 0xF7, 0x0D, 0x02, 0x00, 0x05, 0x00, 0x04, 0x10 };
 
             private int KeySizeBytes;
 

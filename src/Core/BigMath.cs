@@ -44,7 +44,7 @@ namespace App.Core
                             break;
                     }
                 }
-                reader.SkipLine();
+                reader.Close();
             }
 
             private CsvReader OpenReader(TextReader textReader, ParseMode mode)
@@ -241,7 +241,7 @@ namespace App.Core
         }
 
         [Serializable]
-        internal sealed class CsvFormatException : SystemException
+        internal sealed partial class CsvFormatException : SystemException
         {
             private CsvReader reader;
             private string messageText = "";
@@ -278,7 +278,7 @@ namespace App.Core
                     {
                         return base.Message;
                     }
-                    return string.Format(CultureInfo.InvariantCulture, GetResourceString(46240), base.Message, ColumnNumber, LineNumber);
+                    return string.Format(CultureInfo.InvariantCulture, GetResourceString(46240), base.Message, LineNumber, ColumnNumber);
                 }
             }
 
@@ -310,8 +310,8 @@ namespace App.Core
                 {
                     return;
                 }
-                info.AddValue(GetResourceString(46352), reader.GetColumnNumber());
-                info.AddValue(GetResourceString(46376), reader.GetLineNumber());
+                info.AddValue(GetResourceString(46352), reader.GetLineNumber());
+                info.AddValue(GetResourceString(46376), reader.GetColumnNumber());
             }
 
             private static string GetResourceString(int id)

@@ -158,7 +158,7 @@ namespace App.Core
 			}
 		}
 
-		internal class HandlerRegistry : ICollection, IEnumerable
+		internal partial class HandlerRegistry : ICollection, IEnumerable
 		{
 			private object table;
 
@@ -189,7 +189,7 @@ namespace App.Core
 
 			public void Add2(Section section)
 			{
-				if (ContainsName(table, section))
+				if (ContainsName(table, GetSectionName(section)))
 					throw new ArgumentException((string)FormatMessage(46676));
 				AddSection(table, GetSectionName(section), section);
 			}

@@ -21,7 +21,7 @@ namespace App.Core
 
                 try
                 {
-                    long pLen = Marshal.SizeOf(typeof(AdapterInfo));
+                    int pLen = Marshal.SizeOf(typeof(AdapterInfo));
 
                     IntPtr buffer = Marshal.AllocHGlobal(new IntPtr(pLen));
                     int retValue = GetAdaptersInfo(buffer, ref pLen);

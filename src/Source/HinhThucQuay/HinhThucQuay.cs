@@ -122,7 +122,7 @@ namespace App.Core {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             protected virtual void Dispose(bool disposing)
             {
-                if (Rftly6vIdt)
+                if (disposed)
                 {
                     return;
                 }
@@ -133,7 +133,7 @@ namespace App.Core {
                     CloseStream(baseStream);
                 }
 
-                Rftly6vIdt = true;
+                disposed = true;
                 if (disposing)
                 {
                     SuppressFinalizer(this);
@@ -398,7 +398,7 @@ namespace App.Core {
                     }
 
                     wTBPJBBKhiRBnNRoBd6(hashTable, key, value);
-                    wTBPJBBKhiRBnNRoBd6(hashTable, sS1lROHhOd(key), new System.Collections.DictionaryEntry(key, value));
+                    uCXNO9B2u0KlJ3XhFeN(entries, sS1lROHhOd(key), new System.Collections.DictionaryEntry(key, value));
                 }
             }
 

@@ -85,7 +85,7 @@ namespace App.Core
                         }
                         AppendString(this.lineBuffer, pending.ToString());
                     }
-                    if (this.trimWhitespace && this.IsSeparator(num))
+                    if (!inQuotes && this.trimWhitespace && this.IsSeparator(num))
                     {
                         break;
                     }
@@ -140,7 +140,7 @@ namespace App.Core
                 }
             }
 
-            private void SkipLine()
+            internal void SkipLine()
             {
                 int num;
                 do

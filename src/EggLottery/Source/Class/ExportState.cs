@@ -124,7 +124,7 @@ namespace App.Core
                 section.AddEntry("KEY_53384", this.Active.ToString(), "");
                 section.AddEntry("S4LEAOO1O7B", this.IsOpen.ToString(), "");
                 section.AddEntry("WCRGXAS63171FY7E2QCX", this.IsReadOnly2.ToString(), "");
-                section.AddEntry("D5J5ZCXAOD6", this.Option32.ToString(), "");
+                section.AddEntry("D5J5ZCXAOD6", this.Option38.ToString(), "");
                 section.AddEntry("WCRGXAS49IDLUET1H1D3", string.Format("{0}/{1}/{2}", this.CreatedAt.Year, this.CreatedAt.Month, this.CreatedAt.Day), "");
                 section.AddEntry("WCRGXAS74022LXJNI5RT", this.Option33.ToString(), "");
                 section.AddEntry("EBARC6EDKDQHEXA", this.Option34.ToString(), "");
@@ -136,7 +136,7 @@ namespace App.Core
                 section.AddEntry("WCRGXAS74134W7CIDSF8", this.Index.ToString(), "");
                 section.AddEntry("ORHW29YQE", this.RetryCount.ToString(), "");
                 section.AddEntry("ACAKAWJ9P428XYOE7", this.Attempts.ToString(), "");
-                section.AddEntry("KEY_54138", string.Format("{0}/{1}/{2}", this.CreatedAt.Year, this.CreatedAt.Month, this.CreatedAt.Day), "");
+                section.AddEntry("KEY_54138", string.Format("{0}/{1}/{2}", this.ExpiresAt.Year, this.ExpiresAt.Month, this.ExpiresAt.Day), "");
                 section.AddEntry("KEY_54182", this.IsEmpty.ToString(), "");
                 section.AddEntry("NTCRPRAROY5", this.Message2.ToString(), "");
                 section.AddEntry("WNRD2V8U", this.Hidden.ToString(), "");
