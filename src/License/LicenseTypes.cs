@@ -1,0 +1,31 @@
+using System;
+using System.ComponentModel;
+
+namespace EggLottery
+{
+    public enum License_Type
+    {
+        Trial = 0,
+        TrialSpecial,
+        Shareware,
+        HASP,
+        HASPSpecial,
+        Hire,
+        HireSpecial,
+        NoLicense
+    }
+}
+
+namespace LicenseGuard
+{
+    // The licence provider named on App: no licence is granted through it.
+    public class ActivationLicenseProvider : LicenseProvider
+    {
+        public override System.ComponentModel.License GetLicense(LicenseContext context, Type type, object instance, bool allowExceptions)
+        {
+            if (allowExceptions)
+                throw new LicenseException(type, instance);
+            return null;
+        }
+    }
+}

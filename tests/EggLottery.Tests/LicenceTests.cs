@@ -1,0 +1,38 @@
+using System;
+using System.IO;
+using System.Security.Cryptography;
+using System.Text;
+using App.Core;
+using Xunit;
+
+namespace EggLottery.Tests
+{
+    public class LicenceTests
+    {
+        // A licence file in the format LoadLicense reads, signed with a throwaway key instead of the licence key.
+        [Fact]
+        public void ALicenceNotSignedByTheLicenceKeyIsRefused()
+        {
+            string body = "[License]\r\nEmail=someone@example.com\r\nHardwareID=" + License.Status.GetHardwareID(true, true, false, false) + "\r\nExpirationDate=2099-01-01\r\n";
+            string signature;
+            using (RSA key = RSA.Create(1024))
+                signature = Convert.ToBase64String(key.SignData(Encoding.Unicode.GetBytes(body), HashAlgorithmName.MD5, RSASignaturePadding.Pkcs1));
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".license");
+            try
+            {
+                new BigMath().WriteEncryptedFile(signature + "\n" + body, file);
+                License.Status.LoadLicense(file);
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+
+            Assert.False(License.Status.Licensed);
+            Assert.Empty(License.Status.KeyValueList);
+            Assert.Equal("", License.Status.License_HardwareID);
+            Assert.False(License.Status.IsLicenseValid());
+            Assert.Equal(0, License.Status.GetRemainingDays());
+        }
+    }
+}
