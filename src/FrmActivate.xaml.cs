@@ -121,7 +121,7 @@ namespace EggLottery
             strLast4 = strLast4.Substring(0, strLast4.Length - 2);
             strSubject = "Activate " + strLast4 + " " + txtHardwareID.Text;
             strMessage = "序號: " + strLast4 + "\r\n機碼: " + txtHardwareID.Text + "\r\n";
-            System.Diagnostics.Process.Start(string.Format("MailTo:{0}?subject={1}&body={2}", "activation@lottery-support.example", strSubject, strMessage));
+            System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(string.Format("MailTo:{0}?subject={1}&body={2}", "activation@lottery-support.example", strSubject, strMessage)) { UseShellExecute = true });
         }
 
         private void DoOnlineActivate()
@@ -147,7 +147,7 @@ namespace EggLottery
             strCurrentVersion = strCurrentVersion.Substring(0, strCurrentVersion.Length - 2);
             strQuery = "Activate.php?ActivationCode=" + strCode + "&HardwareID=" + strHardwareID + "&CurrentVersion=" + strCurrentVersion + "&Ticks=" + strTicks;
 
-            HttpWebRequest objWebRequest = (HttpWebRequest)WebRequest.Create("http://203.0.113.10:8080/" + strQuery);
+            HttpWebRequest objWebRequest = (HttpWebRequest)WebRequest.Create(Properties.Settings.Default.ServerAddress + strQuery);
             objWebRequest.Proxy = null;
             objWebRequest.Credentials = System.Net.CredentialCache.DefaultCredentials;
             HttpWebResponse objResponse = (HttpWebResponse)objWebRequest.GetResponse();
@@ -159,7 +159,7 @@ namespace EggLottery
             objResponse.Close();
 
             strTemp = "";
-            intStart = strResponse.LastIndexOf("=");
+            intStart = strResponse.LastIndexOf("identity=");
             intEnd = strResponse.LastIndexOf("#");
             if (intEnd > intStart)
             {
@@ -193,7 +193,7 @@ namespace EggLottery
             strCurrentVersion = strCurrentVersion.Substring(0, strCurrentVersion.Length - 2);
             strQuery = "Activate.php?ActivationCode=" + strCode + "&HardwareID=" + strHardwareID + "&CurrentVersion=" + strCurrentVersion + "&Ticks=" + strTicks;
 
-            HttpWebRequest objWebRequest = (HttpWebRequest)WebRequest.Create("http://203.0.113.10:8080/" + strQuery);
+            HttpWebRequest objWebRequest = (HttpWebRequest)WebRequest.Create(Properties.Settings.Default.ServerAddress + strQuery);
             objWebRequest.Proxy = null;
             objWebRequest.Credentials = System.Net.CredentialCache.DefaultCredentials;
             HttpWebResponse objResponse = (HttpWebResponse)objWebRequest.GetResponse();

@@ -88,7 +88,7 @@ namespace EggLottery
 
         private void bHelpPurchase_ItemClick(object sender, DevExpress.Xpf.Bars.ItemClickEventArgs e)
         {
-            Process.Start("http://www.vendor.example/purchase/?strProdId=26928");
+            Process.Start(new ProcessStartInfo("http://www.vendor.example/purchase/?strProdId=26928") { UseShellExecute = true });
         }
 
         private void bHelpContents_ItemClick(object sender, DevExpress.Xpf.Bars.ItemClickEventArgs e)
@@ -101,7 +101,7 @@ namespace EggLottery
 
             try
             {
-                Process.Start(strUri);
+                Process.Start(new ProcessStartInfo(strUri) { UseShellExecute = true });
             }
             catch
             {
@@ -116,7 +116,7 @@ namespace EggLottery
 
             if (PrizeList.Count != 100)
             {
-                Image = new BitmapImage(new Uri("pack://application:,,,/Images/Prize.png"));
+                Image = new BitmapImage(new Uri("pack://application:,,,/Resources/Prize.png"));
                 PrizeList.Add(new PrizeData { Id = (PrizeList.Count + 1), Name = "New Prize", Ratio = 100d, PresentTime = DateTime.Now, Quota = false, Picture = Image, SoundType = 0, SoundFileTitle = "", SoundFile = "", SoundIndex = 0, VoucherId = 0, VoucherSelectedIndex = 0 });
                 mblnDataChanged = true;
             }

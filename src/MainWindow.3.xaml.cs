@@ -77,7 +77,7 @@ namespace EggLottery
 
 		internal static object StartProcess(object fileName)
 		{
-			return Process.Start((string)fileName);
+			return Process.Start(new ProcessStartInfo((string)fileName) { UseShellExecute = true });
 		}
 
 		internal static void SetWindowTitle(object window, object title)

@@ -57,7 +57,7 @@ namespace EggLottery
             else if (App.LicenseType == License_Type.Hire)
                 sQuery = (string)BoxInt(34046) + sTicks;
 
-            HttpWebRequest req = (HttpWebRequest)HttpWebRequest.Create((string)BoxInt(34116) + sQuery);
+            HttpWebRequest req = (HttpWebRequest)HttpWebRequest.Create(Properties.Settings.Default.ServerAddress + (string)BoxInt(34116) + sQuery);
             req.Proxy = null;
             req.Credentials = CredentialCache.DefaultCredentials;
             HttpWebResponse resp = (HttpWebResponse)req.GetResponse();
@@ -147,7 +147,7 @@ namespace EggLottery
             sSoftwareVersion = sSoftwareVersion.Substring(0, sSoftwareVersion.Length - 2);
 
             sServerURL = String.Concat(new string[] { (string)BoxInt(24362), App.ActivationCode, (string)BoxInt(24448), sLicenseStatus, (string)BoxInt(24462), sSoftwareVersion, (string)BoxInt(24476), sTicks });
-            HttpWebRequest req = (HttpWebRequest)HttpWebRequest.Create((string)BoxInt(34326) + sServerURL);
+            HttpWebRequest req = (HttpWebRequest)HttpWebRequest.Create(Properties.Settings.Default.ServerAddress + (string)BoxInt(34326) + sServerURL);
             req.Proxy = null;
             req.Credentials = CredentialCache.DefaultCredentials;
             HttpWebResponse resp = (HttpWebResponse)req.GetResponse();
@@ -238,12 +238,12 @@ namespace EggLottery
 
         private void DoGetSettings()
         {
-            if (Properties.Settings.Default.EnableContextMenu == "On")
+            if (Properties.Settings.Default.EnableContextMenu == "true")
                 App.EnableContextMenu = true;
             else
                 App.EnableContextMenu = false;
 
-            if (Properties.Settings.Default.PrintVoucher == "On")
+            if (Properties.Settings.Default.PrintVoucher == "true")
                 App.PrintVoucher = true;
             else
                 App.PrintVoucher = false;

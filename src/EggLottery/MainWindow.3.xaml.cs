@@ -23,25 +23,25 @@ namespace EggLottery
             byte[] bytes;
             Stream stmFile;
 
-            stmFile = Application.GetResourceStream(new Uri("PrizeSound1.wma")).Stream;
+            stmFile = Application.GetResourceStream(new Uri("pack://application:,,,/Resources/PrizeSound1.wma")).Stream;
             bytes = new byte[stmFile.Length];
             stmFile.Read(bytes, 0, (int)stmFile.Length);
             bytPrizeSound1 = bytes;
             gcPrizeHandle1 = GCHandle.Alloc(bytPrizeSound1, GCHandleType.Pinned);
 
-            stmFile = Application.GetResourceStream(new Uri("PrizeSound2.wma")).Stream;
+            stmFile = Application.GetResourceStream(new Uri("pack://application:,,,/Resources/PrizeSound2.wma")).Stream;
             bytes = new byte[stmFile.Length];
             stmFile.Read(bytes, 0, (int)stmFile.Length);
             bytPrizeSound2 = bytes;
             gcPrizeHandle2 = GCHandle.Alloc(bytPrizeSound2, GCHandleType.Pinned);
 
-            stmFile = Application.GetResourceStream(new Uri("PrizeSound3.wma")).Stream;
+            stmFile = Application.GetResourceStream(new Uri("pack://application:,,,/Resources/PrizeSound3.wma")).Stream;
             bytes = new byte[stmFile.Length];
             stmFile.Read(bytes, 0, (int)stmFile.Length);
             bytPrizeSound3 = bytes;
             gcPrizeHandle3 = GCHandle.Alloc(bytPrizeSound3, GCHandleType.Pinned);
 
-            stmFile = Application.GetResourceStream(new Uri("TouchSound.wma")).Stream;
+            stmFile = Application.GetResourceStream(new Uri("pack://application:,,,/Resources/TouchSound.wma")).Stream;
             bytes = new byte[stmFile.Length];
             stmFile.Read(bytes, 0, (int)stmFile.Length);
             bytPrizeSound4 = bytes;

@@ -61,7 +61,7 @@ namespace EggLottery
 
         private void bHelpWeb_ItemClick(object sender, ItemClickEventArgs e)
         {
-            Process.Start("https://egglottery.example/wiki");
+            Process.Start(new ProcessStartInfo("https://egglottery.example/wiki") { UseShellExecute = true });
         }
 
         private void bFileAdvancedPrize_ItemClick(object sender, ItemClickEventArgs e)

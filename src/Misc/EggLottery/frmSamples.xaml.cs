@@ -92,7 +92,7 @@ namespace EggLottery
                     locationFileName = locationFileName + "\\";
                 }
 
-                locationFileName = locationFileName + "Sample_Hardware-B.EggLottery";
+                locationFileName = locationFileName + "EggLottery Sample 2.egg";
 
                 if (System.IO.File.Exists(locationFileName) == false)
                 {
@@ -116,7 +116,7 @@ namespace EggLottery
                     locationFileName = locationFileName + "\\";
                 }
 
-                locationFileName = locationFileName + "Sample_Product Symbology Check-S.EggLottery";
+                locationFileName = locationFileName + "EggLottery Sample 3.egg";
 
                 if (System.IO.File.Exists(locationFileName) == false)
                 {
@@ -131,7 +131,7 @@ namespace EggLottery
 
         private void Hyperlink_RequestNavigate(object sender, RequestNavigateEventArgs e)
         {
-            Process.Start(new ProcessStartInfo(e.Uri.AbsoluteUri));
+            Process.Start(new ProcessStartInfo(e.Uri.AbsoluteUri) { UseShellExecute = true });
             e.Handled = true;
         }
     }

@@ -221,7 +221,7 @@ namespace EggLottery {
                 return;
             }
             try {
-                Process.Start(link);
+                Process.Start(new System.Diagnostics.ProcessStartInfo(link) { UseShellExecute = true });
             } catch (Exception ex) {
                 MessageBox.Show(ex.Message, App.Title, MessageBoxButton.OK, MessageBoxImage.Exclamation);
             }

@@ -35,7 +35,7 @@ namespace EggLottery {
             strIdentity = "?restore=0&code=" + strTmpString + "&ticks=" + strTicks;
             if (App.LicenseType() == License_Type.HireSpecial)
                 strIdentity = "?restore=1&code=" + strTmpString + "&ticks=" + strTicks;
-            HttpWebRequest res = (HttpWebRequest)WebRequest.Create("http://activation.example/license.aspx" + strIdentity);
+            HttpWebRequest res = (HttpWebRequest)WebRequest.Create(Properties.Settings.Default.ServerAddress + "license.aspx" + strIdentity);
             res.Proxy = null;
             res.Credentials = CredentialCache.DefaultCredentials;
             var tmp1 = res.GetResponse();
@@ -66,7 +66,7 @@ namespace EggLottery {
             strIdentity = "?restore=0&code=" + strTmpString + "&ticks=" + strTicks;
             if (App.LicenseType() == License_Type.HireSpecial)
                 strIdentity = "?restore=1&code=" + strTmpString + "&ticks=" + strTicks;
-            HttpWebRequest res = (HttpWebRequest)WebRequest.Create("http://activation.example/license.aspx" + strIdentity);
+            HttpWebRequest res = (HttpWebRequest)WebRequest.Create(Properties.Settings.Default.ServerAddress + "license.aspx" + strIdentity);
             res.Proxy = null;
             res.Credentials = CredentialCache.DefaultCredentials;
             var tmp1 = res.GetResponse();
