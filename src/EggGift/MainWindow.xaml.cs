@@ -34,15 +34,7 @@ namespace EggLottery
         BackgroundWorker backgroundWorker1;
         BackgroundWorker backgroundWorker2;
         BackgroundWorker backgroundWorker3;
-        static GCHandle? gcHandle1 = null;//内存句柄，用于指向播放声音数据的对象
-        static GCHandle? gcHandle2 = null;//内存句柄，用于指向播放声音数据的对象
-        static GCHandle? gcHandle3 = null;//内存句柄，用于指向播放声音数据的对象
-        static GCHandle? gcHandle4 = null;//内存句柄，用于指向播放声音数据的对象
 
-        static GCHandle? gcPrizeHandle1 = null;//内存句柄，用于指向播放中奖声音数据的对象
-        static GCHandle? gcPrizeHandle2 = null;//内存句柄，用于指向播放中奖声音数据的对象
-        static GCHandle? gcPrizeHandle3 = null;//内存句柄，用于指向播放中奖声音数据的对象
-        static GCHandle? gcPrizeHandle4 = null;//内存句柄，用于指向播放中奖声音数据的对象
 
         byte[] bytSound1;// 存储抽奖音乐文件
         byte[] bytSound2;// 存储抽奖音乐文件
@@ -57,11 +49,6 @@ namespace EggLottery
         public static int mintFocusedRowText;//当前文字编辑的行
         public static int mintFocusedRowPrize;//当前奖品编辑的行
         public static int mintFocusedRowEgg;//当前球编辑的行
-        public static BindingList<PrizeData> PrizeList = null;// 绑定的奖品资料清单
-        public static BindingList<BackTextData> BackTextList = null;// 绑定的字符资料清单
-        public static BindingList<EggData> EggList = null;// 绑定的蛋资料清单
-        public static BindingList<int> VoucherIDList;// 绑定的抽奖券编号清单
-        public static BindingList<string> VoucherNameList;// 绑定的抽奖券名称清单
         public bool mblnDataChanged;// 如果编辑的抽奖数据有修改则为true,否则为false
         private bool mblnLoading;// 是否正在装入数据
         private BitmapImage mpictureBack;// 背景图片内容
@@ -73,39 +60,9 @@ namespace EggLottery
         private AxisMode axisMode; // 宝石旋转轴向
         private DestObj destObj;//操作对象
 
-        public static readonly RoutedCommand SaveCmd = new RoutedCommand();//保存命令
-        public static readonly RoutedCommand ExportCmd = new RoutedCommand();//导出命令
-        public static readonly RoutedCommand MoveCmd = new RoutedCommand();//移动画面命令
-        public static readonly RoutedCommand RotateCmd = new RoutedCommand();//旋转球命令
-        public static readonly RoutedCommand StartCmd = new RoutedCommand();//开始抽奖命令
-        public static readonly RoutedCommand AdvancedPrizeCmd = new RoutedCommand();//高级抽奖命令
-        public static readonly RoutedCommand RecordCmd = new RoutedCommand();//开奖清单命令
-        public static readonly RoutedCommand SetPasswordCmd = new RoutedCommand();//安全设置命令
-        public static readonly RoutedCommand VoucherCmd = new RoutedCommand();//抽奖券命令
 
-        public static readonly RoutedCommand ZoomInCmd = new RoutedCommand();//放大画面命令
-        public static readonly RoutedCommand ZoomOutCmd = new RoutedCommand();//缩小画面命令
 
-        public static readonly RoutedCommand PictureDeleteCmd = new RoutedCommand();//删除背景图片命令
 
-        public static readonly RoutedCommand PrizeDeleteCmd = new RoutedCommand();//删除奖品命令
-        public static readonly RoutedCommand PrizeCopyCmd = new RoutedCommand();//复制奖品命令
-        public static readonly RoutedCommand PrizeMoveUpCmd = new RoutedCommand();//上移奖品命令
-        public static readonly RoutedCommand PrizeMoveDownCmd = new RoutedCommand();//下移奖品命令
-        public static readonly RoutedCommand PrizeAddCmd = new RoutedCommand();//增加奖品命令
-        public static readonly RoutedCommand TextDeleteCmd = new RoutedCommand();//删除文字命令
-        public static readonly RoutedCommand TextCopyCmd = new RoutedCommand();//复制文字命令
-        public static readonly RoutedCommand TextMoveUpCmd = new RoutedCommand();//上移文字命令
-        public static readonly RoutedCommand TextMoveDownCmd = new RoutedCommand();//下移文字命令
-        public static readonly RoutedCommand TextAddCmd = new RoutedCommand();//增加文字命令
-        public static readonly RoutedCommand TextMoveCmd = new RoutedCommand();//移动文字命令
-        public static readonly RoutedCommand TextRotateCmd = new RoutedCommand();//旋转文字命令
-        public static readonly RoutedCommand EggDeleteCmd = new RoutedCommand();//删除蛋命令
-        public static readonly RoutedCommand EggCopyCmd = new RoutedCommand();//复制蛋命令
-        public static readonly RoutedCommand EggMoveUpCmd = new RoutedCommand();//上移蛋命令
-        public static readonly RoutedCommand EggMoveDownCmd = new RoutedCommand();//下移蛋命令
-        public static readonly RoutedCommand EggAddCmd = new RoutedCommand();//增加蛋命令
-        public static readonly RoutedCommand EggMoveCmd = new RoutedCommand();//移动蛋命令
 
         /// <summary>
         /// WinMM API PlaySound声音在内存中播放

@@ -64,7 +64,7 @@ namespace DevExpress.Xpf.Bars
         }
 
         // The control that shows this item in a bar.
-        internal virtual FrameworkElement CreateControl()
+        internal virtual FrameworkElement CreateControl(BarManager manager)
         {
             Button button = new Button();
             Bind(button, Button.ContentProperty, ContentProperty);
@@ -86,9 +86,9 @@ namespace DevExpress.Xpf.Bars
             return menuItem;
         }
 
-        internal FrameworkElement CreateBoundControl()
+        internal FrameworkElement CreateBoundControl(BarManager manager)
         {
-            FrameworkElement control = CreateControl();
+            FrameworkElement control = CreateControl(manager);
             Bind(control, UIElement.IsEnabledProperty, IsEnabledProperty);
             Bind(control, UIElement.VisibilityProperty, IsVisibleProperty, new BooleanToVisibilityConverter());
             return control;
@@ -104,13 +104,36 @@ namespace DevExpress.Xpf.Bars
     {
     }
 
+    // A menu whose entries are the linked items.
+    [ContentProperty("ItemLinks")]
     public class BarSubItem : BarItem
     {
+        public BarSubItem()
+        {
+            ItemLinks = new BarItemLinkCollection();
+        }
+
+        public BarItemLinkCollection ItemLinks { get; }
+
+        internal override FrameworkElement CreateControl(BarManager manager)
+        {
+            MenuItem menuItem = new MenuItem();
+            Bind(menuItem, MenuItem.HeaderProperty, ContentProperty);
+            foreach (BarItemLinkBase link in ItemLinks)
+            {
+                BarItem item = manager.FindItem(link.BarItemName);
+                if (item != null)
+                    menuItem.Items.Add(item.CreateMenuItem(null));
+            }
+            Menu menu = new Menu();
+            menu.Items.Add(menuItem);
+            return menu;
+        }
     }
 
     public class BarStaticItem : BarItem
     {
-        internal override FrameworkElement CreateControl()
+        internal override FrameworkElement CreateControl(BarManager manager)
         {
             Label label = new Label();
             Bind(label, ContentControl.ContentProperty, ContentProperty);
@@ -132,7 +155,7 @@ namespace DevExpress.Xpf.Bars
 
         public BaseEditSettings EditSettings { get; set; }
 
-        internal override FrameworkElement CreateControl()
+        internal override FrameworkElement CreateControl(BarManager manager)
         {
             BaseEdit editor = EditSettings != null ? EditSettings.CreateEditor() : new TextEdit();
             editor.Width = 150;
@@ -279,7 +302,7 @@ namespace DevExpress.Xpf.Bars
                 {
                     BarItem item = FindItem(link.BarItemName);
                     if (item != null)
-                        bar.Items.Add(item.CreateBoundControl());
+                        bar.Items.Add(item.CreateBoundControl(this));
                 }
                 ToolBarTray tray = new ToolBarTray();
                 tray.ToolBars.Add(bar);

@@ -386,6 +386,12 @@ namespace DevExpress.Xpf.Editors
             get { return Combo.Items; }
         }
 
+        public System.Collections.IEnumerable ItemsSource
+        {
+            get { return Combo.ItemsSource; }
+            set { Combo.ItemsSource = value; }
+        }
+
         public bool IsTextEditable
         {
             get { return Combo.IsEditable; }

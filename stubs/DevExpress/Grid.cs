@@ -12,6 +12,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Data;
+using System.Windows.Input;
 using System.Windows.Markup;
 using DevExpress.Xpf.Editors.Settings;
 
@@ -147,8 +148,27 @@ namespace DevExpress.Xpf.Grid
             }
         }
 
+        // While a cell or a cell template's editor is in use, the refresh waits for the edit to end.
         internal void RefreshRows()
         {
+            if (IsKeyboardFocusWithin && !editing)
+            {
+                if (!refreshPending)
+                {
+                    refreshPending = true;
+                    KeyboardFocusChangedEventHandler handler = null;
+                    handler = delegate
+                    {
+                        if (IsKeyboardFocusWithin)
+                            return;
+                        LostKeyboardFocus -= handler;
+                        refreshPending = false;
+                        Items.Refresh();
+                    };
+                    LostKeyboardFocus += handler;
+                }
+                return;
+            }
             if (editing)
             {
                 if (!refreshPending)

@@ -1,9 +1,7 @@
-using EggLotteryLibrary;
 using System;
 using System.Globalization;
 using System.Windows;
 using System.Windows.Media;
-using EggLottery.lib;
 using System.Windows.Controls;
 
 namespace EggLottery {

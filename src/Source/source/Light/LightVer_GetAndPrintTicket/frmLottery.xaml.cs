@@ -75,18 +75,6 @@ namespace EggLottery {
 
 		public static System.Windows.Input.RoutedCommand PrintVoucherCmd = default(System.Windows.Input.RoutedCommand);
 
-		internal global::DevExpress.Xpf.Bars.BarManager barManager;
-
-		internal global::DevExpress.Xpf.Bars.BarButtonItem bPrintVoucher;
-
-		internal global::DevExpress.Xpf.Bars.BarButtonItem bExit;
-
-		internal System.Windows.Controls.Canvas cvBack;
-
-		internal System.Windows.Controls.Image imgBack;
-
-		internal System.Windows.Controls.Image imgCuizi;
-
 		[global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public frmLottery() : base() {
 			InitializeComponent();
