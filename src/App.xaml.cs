@@ -75,6 +75,11 @@ namespace EggLottery
             return License_Type.Trial;
         }
 
+        // The windows' texts come in one language: there is no other dictionary to apply.
+        public static void SetLanguageDictionary(Window window)
+        {
+        }
+
         public static bool IsSpecialLicenseType()
         {
             switch (LicenseType())

@@ -117,7 +117,7 @@ namespace EggLottery
             if (PrizeList.Count != 100)
             {
                 Image = new BitmapImage(new Uri("pack://application:,,,/Resources/Prize.png"));
-                PrizeList.Add(new PrizeData { Id = (PrizeList.Count + 1), Name = "New Prize", Ratio = 100d, PresentTime = DateTime.Now, Quota = false, Picture = Image, SoundType = 0, SoundFileTitle = "", SoundFile = "", SoundIndex = 0, VoucherId = 0, VoucherSelectedIndex = 0 });
+                PrizeList.Add(new PrizeData { PrizeID = (PrizeList.Count + 1), PrizeName = "New Prize", PrizeRatio = 100d, PresentTime = DateTime.Now, Quota = false, Picture = Image, SoundType = 0, SoundFileTitle = "", SoundFile = "", SoundIndex = 0, VoucherID = 0, VoucherSelectedIndex = 0 });
                 mblnDataChanged = true;
             }
             else MessageBox.Show("Maximum 100 prizes is allowed.", App.Title, MessageBoxButton.OK, MessageBoxImage.Asterisk);
@@ -143,7 +143,7 @@ namespace EggLottery
                 DoReOrderPrize();
 
                 gridPrize.RefreshData();
-                tvPrize.DataControl.CurrentColumn = gridPrize.Columns["Name"];
+                tvPrize.DataControl.CurrentColumn = gridPrize.Columns["PrizeName"];
                 gridPrize.RefreshData();
 
                 mblnDataChanged = true;
@@ -154,9 +154,9 @@ namespace EggLottery
         {
             PrizeList.Add(new PrizeData
             {
-                Id = PrizeList.Count + 1,
-                Name = PrizeList[tvPrize.FocusedRowHandle].Name,
-                Ratio = PrizeList[tvPrize.FocusedRowHandle].Ratio,
+                PrizeID = PrizeList.Count + 1,
+                PrizeName = PrizeList[tvPrize.FocusedRowHandle].PrizeName,
+                PrizeRatio = PrizeList[tvPrize.FocusedRowHandle].PrizeRatio,
                 PresentTime = PrizeList[tvPrize.FocusedRowHandle].PresentTime,
                 Quota = PrizeList[tvPrize.FocusedRowHandle].Quota,
                 Picture = PrizeList[tvPrize.FocusedRowHandle].Picture,
@@ -164,7 +164,7 @@ namespace EggLottery
                 SoundFileTitle = PrizeList[tvPrize.FocusedRowHandle].SoundFileTitle,
                 SoundIndex = PrizeList[tvPrize.FocusedRowHandle].SoundIndex,
                 SoundType = PrizeList[tvPrize.FocusedRowHandle].SoundType,
-                VoucherId = PrizeList[tvPrize.FocusedRowHandle].VoucherId,
+                VoucherID = PrizeList[tvPrize.FocusedRowHandle].VoucherID,
                 VoucherSelectedIndex = PrizeList[tvPrize.FocusedRowHandle].VoucherSelectedIndex
             });
 
@@ -188,7 +188,7 @@ namespace EggLottery
                 return;
             }
 
-            tvPrize.DataControl.CurrentColumn = gridPrize.Columns["Name"];
+            tvPrize.DataControl.CurrentColumn = gridPrize.Columns["PrizeName"];
 
             tmpRow = PrizeList[i - 1];
             mblnLoading = true;
@@ -220,7 +220,7 @@ namespace EggLottery
                 return;
             }
 
-            tvPrize.DataControl.CurrentColumn = gridPrize.Columns["Name"];
+            tvPrize.DataControl.CurrentColumn = gridPrize.Columns["PrizeName"];
 
             tmpRow = PrizeList[i + 1];
             mblnLoading = true;
@@ -241,7 +241,7 @@ namespace EggLottery
         {
             for (int i = 0; i < PrizeList.Count; i++)
             {
-                PrizeList[i].Id = i + 1;
+                PrizeList[i].PrizeID = i + 1;
             }
         }
 

@@ -50,11 +50,11 @@ namespace EggLottery
             GetLicenseStatus(true, true, false, false);
 
             sQuery = (string)BoxInt(33826) + sTicks;
-            if (App.LicenseType == License_Type.Shareware)
+            if (App.LicenseType() == License_Type.Shareware)
                 sQuery = (string)BoxInt(33902) + sTicks;
-            else if (App.LicenseType == License_Type.HASP)
+            else if (App.LicenseType() == License_Type.HASP)
                 sQuery = (string)BoxInt(33972) + sTicks;
-            else if (App.LicenseType == License_Type.Hire)
+            else if (App.LicenseType() == License_Type.Hire)
                 sQuery = (string)BoxInt(34046) + sTicks;
 
             HttpWebRequest req = (HttpWebRequest)HttpWebRequest.Create(Properties.Settings.Default.ServerAddress + (string)BoxInt(34116) + sQuery);

@@ -31,10 +31,10 @@ namespace EggLottery
                 return;
             }
 
-            if (cvBack.FindName("Image" + tvEgg.FocusedRowHandle.ToString()) is Image objImage)
+            if (cvBack.FindName("imgEgg" + tvEgg.FocusedRowHandle.ToString()) is Image objImage)
             {
                 cvBack.Children.Remove(objImage);
-                cvBack.UnregisterName("Image" + tvEgg.FocusedRowHandle.ToString());
+                cvBack.UnregisterName("imgEgg" + tvEgg.FocusedRowHandle.ToString());
             }
             mblnLoading = true;
             tvEgg.DeleteRow(tvEgg.FocusedRowHandle);
@@ -53,34 +53,34 @@ namespace EggLottery
         {
             EggList.Add(new EggData
             {
-                Id = Convert.ToInt32(EggList.Count + 1),
-                Left = EggList[tvEgg.FocusedRowHandle].Left,
-                Top = EggList[tvEgg.FocusedRowHandle].Top,
-                Width = EggList[tvEgg.FocusedRowHandle].Width,
-                Color = EggList[tvEgg.FocusedRowHandle].Color,
+                EggID = Convert.ToInt32(EggList.Count + 1),
+                EggLeft = EggList[tvEgg.FocusedRowHandle].EggLeft,
+                EggTop = EggList[tvEgg.FocusedRowHandle].EggTop,
+                EggWidth = EggList[tvEgg.FocusedRowHandle].EggWidth,
+                EggColor = EggList[tvEgg.FocusedRowHandle].EggColor,
                 Text = EggList[tvEgg.FocusedRowHandle].Text,
-                FontName = EggList[tvEgg.FocusedRowHandle].FontName,
+                mFontName = EggList[tvEgg.FocusedRowHandle].mFontName,
                 FontSize = EggList[tvEgg.FocusedRowHandle].FontSize,
                 FontItalic = EggList[tvEgg.FocusedRowHandle].FontItalic,
                 FontBold = EggList[tvEgg.FocusedRowHandle].FontBold,
                 TextColor = EggList[tvEgg.FocusedRowHandle].TextColor,
-                BrushTextColor = EggList[tvEgg.FocusedRowHandle].BrushTextColor,
+                brushTextColor = EggList[tvEgg.FocusedRowHandle].brushTextColor,
                 TextDirection = EggList[tvEgg.FocusedRowHandle].TextDirection,
                 Picture = EggList[tvEgg.FocusedRowHandle].Picture,
                 PictureLeft = EggList[tvEgg.FocusedRowHandle].PictureLeft,
                 PictureTop = EggList[tvEgg.FocusedRowHandle].PictureTop,
                 PictureScale = EggList[tvEgg.FocusedRowHandle].PictureScale,
-                Image = EggList[tvEgg.FocusedRowHandle].Image
+                Egg = EggList[tvEgg.FocusedRowHandle].Egg
             });
 
             // 建立新鸡蛋的 Image 物件並放到畫布上
             Image destImgObj = new Image();
-            destImgObj.Name = "Image" + (EggList.Count - 1).ToString();
+            destImgObj.Name = "imgEgg" + (EggList.Count - 1).ToString();
             cvBack.Children.Add(destImgObj);
             cvBack.RegisterName(destImgObj.Name, destImgObj);
             DoDrawEgg(EggList.Count - 1);
-            Canvas.SetLeft(destImgObj, EggList[tvEgg.FocusedRowHandle].Left);
-            Canvas.SetTop(destImgObj, EggList[tvEgg.FocusedRowHandle].Top);
+            Canvas.SetLeft(destImgObj, EggList[tvEgg.FocusedRowHandle].EggLeft);
+            Canvas.SetTop(destImgObj, EggList[tvEgg.FocusedRowHandle].EggTop);
             Canvas.SetZIndex(destImgObj, 100 - (EggList.Count - 1));
 
             DoUpdateEggs();
@@ -112,25 +112,25 @@ namespace EggLottery
             EggList[FocusedRowHandle] = dataTemp;
 
             // 交換兩個影像的名稱
-            objImage = cvBack.FindName("Image" + (FocusedRowHandle - 1).ToString());
+            objImage = cvBack.FindName("imgEgg" + (FocusedRowHandle - 1).ToString());
             if (objImage is Image imageAbove)
             {
-                cvBack.UnregisterName("Image" + (FocusedRowHandle - 1).ToString());
+                cvBack.UnregisterName("imgEgg" + (FocusedRowHandle - 1).ToString());
                 imageAbove.Name = "ImageTemp";
                 cvBack.RegisterName(imageAbove.Name, imageAbove);
             }
-            objImage = cvBack.FindName("Image" + FocusedRowHandle.ToString());
+            objImage = cvBack.FindName("imgEgg" + FocusedRowHandle.ToString());
             if (objImage is Image imageCurrent)
             {
-                cvBack.UnregisterName("Image" + FocusedRowHandle.ToString());
-                imageCurrent.Name = "Image" + (FocusedRowHandle - 1).ToString();
+                cvBack.UnregisterName("imgEgg" + FocusedRowHandle.ToString());
+                imageCurrent.Name = "imgEgg" + (FocusedRowHandle - 1).ToString();
                 cvBack.RegisterName(imageCurrent.Name, imageCurrent);
             }
             objImage = cvBack.FindName("ImageTemp");
             if (objImage is Image imageTemp)
             {
                 cvBack.UnregisterName("ImageTemp");
-                imageTemp.Name = "Image" + FocusedRowHandle.ToString();
+                imageTemp.Name = "imgEgg" + FocusedRowHandle.ToString();
                 cvBack.RegisterName(imageTemp.Name, imageTemp);
             }
 
@@ -166,25 +166,25 @@ namespace EggLottery
             EggList[FocusedRowHandle] = dataTemp;
 
             // 交換兩個影像的名稱
-            objImage = cvBack.FindName("Image" + (FocusedRowHandle + 1).ToString());
+            objImage = cvBack.FindName("imgEgg" + (FocusedRowHandle + 1).ToString());
             if (objImage is Image imageBelow)
             {
-                cvBack.UnregisterName("Image" + (FocusedRowHandle + 1).ToString());
+                cvBack.UnregisterName("imgEgg" + (FocusedRowHandle + 1).ToString());
                 imageBelow.Name = "ImageTemp";
                 cvBack.RegisterName(imageBelow.Name, imageBelow);
             }
-            objImage = cvBack.FindName("Image" + FocusedRowHandle.ToString());
+            objImage = cvBack.FindName("imgEgg" + FocusedRowHandle.ToString());
             if (objImage is Image imageCurrent)
             {
-                cvBack.UnregisterName("Image" + FocusedRowHandle.ToString());
-                imageCurrent.Name = "Image" + (FocusedRowHandle + 1).ToString();
+                cvBack.UnregisterName("imgEgg" + FocusedRowHandle.ToString());
+                imageCurrent.Name = "imgEgg" + (FocusedRowHandle + 1).ToString();
                 cvBack.RegisterName(imageCurrent.Name, imageCurrent);
             }
             objImage = cvBack.FindName("ImageTemp");
             if (objImage is Image imageTemp)
             {
                 cvBack.UnregisterName("ImageTemp");
-                imageTemp.Name = "Image" + FocusedRowHandle.ToString();
+                imageTemp.Name = "imgEgg" + FocusedRowHandle.ToString();
                 cvBack.RegisterName(imageTemp.Name, imageTemp);
             }
 
@@ -203,15 +203,15 @@ namespace EggLottery
 
             for (i = 0; i < EggList.Count; i++)
             {
-                EggList[i].Id = i + 1;
+                EggList[i].EggID = i + 1;
                 // 找出下一個影像，改名為 Image + i，並依序設定 ZIndex
                 for (j = i; j < 100; j++)
                 {
-                    objImage = cvBack.FindName("Image" + j.ToString());
+                    objImage = cvBack.FindName("imgEgg" + j.ToString());
                     if (objImage is Image imageToChange)
                     {
-                        cvBack.UnregisterName("Image" + j.ToString());
-                        imageToChange.Name = "Image" + i.ToString();
+                        cvBack.UnregisterName("imgEgg" + j.ToString());
+                        imageToChange.Name = "imgEgg" + i.ToString();
                         cvBack.RegisterName(imageToChange.Name, imageToChange);
                         Panel.SetZIndex(imageToChange, 100 - i);
                         break;

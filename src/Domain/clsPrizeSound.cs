@@ -160,7 +160,7 @@ namespace EggLottery
         public bool Read()
         {
             int fieldOrdinal;
-            while (((System.Data.IDataRecord)dr).Read())
+            while (((System.Data.IDataReader)dr).Read())
             {
                 fieldOrdinal = ((System.Data.IDataReader)dr).GetOrdinal(@"prizeid");
                 prizeID = ((System.Data.IDataReader)dr).GetInt32(fieldOrdinal);

@@ -237,7 +237,7 @@ namespace EggLottery
             {
                 if (destObj == DestObj.Egg)
                 {
-                    EggList[mintFocusedRowEgg].Left = (double)e.NewValue;
+                    EggList[mintFocusedRowEgg].EggLeft = (double)e.NewValue;
                     DoMoveEgg(mintFocusedRowEgg);
                     DoUpdateEggs();
                     mblnDataChanged = true;
@@ -253,7 +253,7 @@ namespace EggLottery
             {
                 if (destObj == DestObj.Text)
                 {
-                    BackTextList[mintFocusedRowText].角度 = (double)e.NewValue / 10;
+                    BackTextList[mintFocusedRowText].TextAngle = (double)e.NewValue / 10;
                     DoUpdateTexts();
                     mblnDataChanged = true;
                 }
@@ -266,7 +266,7 @@ namespace EggLottery
             {
                 if (destObj == DestObj.Egg)
                 {
-                    EggList[mintFocusedRowEgg].Top = tbeYAxis.Maximum - (double)e.NewValue;
+                    EggList[mintFocusedRowEgg].EggTop = tbeYAxis.Maximum - (double)e.NewValue;
                     DoMoveEgg(mintFocusedRowEgg);
                     DoUpdateEggs();
                     mblnDataChanged = true;
@@ -284,20 +284,20 @@ namespace EggLottery
         {
             // 一、增加一行
             BackTextData Row = new BackTextData();
-            Row.索引 = BackTextList.Count + 1;
-            Row.内容 = "要显示的文字";
-            Row.字体 = "微软雅黑";
-            Row.字号 = 32;
+            Row.TextID = BackTextList.Count + 1;
+            Row.TextContent = "要显示的文字";
+            Row.mFontName = "微软雅黑";
+            Row.FontSize = 32;
 
-            Row.是否加粗 = false;
-            Row.是否斜体 = false;
-            Row.颜色 = Brushes.Black.ToString();
-            Row.ColorData = Brushes.Black;
+            Row.FontBold = false;
+            Row.FontItalic = false;
+            Row.TextColor = Brushes.Black.ToString();
+            Row.brushTextColor = Brushes.Black;
 
-            Row.角度 = 0;
+            Row.TextAngle = 0;
             Row.Left = 2;
             Row.Top = 2;
-            Row.文字用途 = 1;
+            Row.TextDirection = 1;
 
             BackTextList.Add(Row);
             DoUpdateTexts();
@@ -326,7 +326,7 @@ namespace EggLottery
                 gridText.RefreshData();
                 mblnLoading = false;
                 DoHideAxis();
-                tvText.DataControl.CurrentColumn = gridText.Columns["内容"];
+                tvText.DataControl.CurrentColumn = gridText.Columns["TextContent"];
                 DoUpdateTexts();
                 mblnDataChanged = true;
             }

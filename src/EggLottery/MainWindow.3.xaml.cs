@@ -204,9 +204,9 @@ namespace EggLottery
             {
                 return;
             }
-            if ((PrizeList[mintFocusedRowPrize].Ratio < 0))
+            if ((PrizeList[mintFocusedRowPrize].PrizeRatio < 0))
             {
-                PrizeList[mintFocusedRowPrize].Ratio = 0;
+                PrizeList[mintFocusedRowPrize].PrizeRatio = 0;
             }
             gridPrize.RefreshData();
             this.mblnDataChanged = true;
@@ -224,18 +224,18 @@ namespace EggLottery
 
             EggList.Add(new EggData
             {
-                Id = EggList.Count + 1,
-                Left = 10,
-                Top = 10,
-                Width = 200.0,
-                Color = Colors.Orange.ToString(),
+                EggID = EggList.Count + 1,
+                EggLeft = 10,
+                EggTop = 10,
+                EggWidth = 200.0,
+                EggColor = Colors.Orange.ToString(),
                 Text = "",
-                FontName = "Microsoft YaHei",
+                mFontName = "Microsoft YaHei",
                 FontSize = 24,
                 FontItalic = false,
                 FontBold = false,
                 TextColor = Brushes.Black.ToString(),
-                BrushTextColor = Brushes.Black,
+                brushTextColor = Brushes.Black,
                 TextDirection = 1,
                 Picture = null,
                 PictureLeft = 60,
@@ -244,7 +244,7 @@ namespace EggLottery
             });
 
             imaEgg = new Image();
-            imaEgg.Name = "imaEgg" + (EggList.Count - 1).ToString();
+            imaEgg.Name = "imgEgg" + (EggList.Count - 1).ToString();
             cvBack.Children.Add(imaEgg);
             cvBack.RegisterName(imaEgg.Name, imaEgg);
 

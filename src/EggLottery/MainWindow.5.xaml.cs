@@ -57,7 +57,7 @@ namespace EggLottery
             }
 
             lrcPrize = new clsPrize();
-            lrcPrize.Load();
+            lrcPrize.GetPrizes();
 
             while (lrcPrize.Read())
             {
@@ -72,10 +72,10 @@ namespace EggLottery
                     }
                 }
 
-                PrizeList.Add(new PrizeData() { PrizeID = lrcPrize.PrizeID, PrizeName = lrcPrize.PrizeName, Ratio = lrcPrize.Ratio, PresentTime = lrcPrize.PresentTime, Quota = lrcPrize.Quota, PrizePicture = lrcPrize.PrizePicture, SoundType = 0, SoundIndex = 0, SoundFile = "", SoundFileTitle = "", VoucherID = lrcPrize.VoucherID, VoucherIndex = intPrizeOrder });
+                PrizeList.Add(new PrizeData() { PrizeID = lrcPrize.PrizeID, PrizeName = lrcPrize.PrizeName, PrizeRatio = lrcPrize.PrizeRatio, PresentTime = lrcPrize.PresentTime, Quota = lrcPrize.Quota, Picture = lrcPrize.Picture, SoundType = 0, SoundIndex = 0, SoundFile = "", SoundFileTitle = "", VoucherID = lrcPrize.VoucherID, VoucherSelectedIndex = intPrizeOrder });
             }
 
-            lrcPrize.Close();
+            lrcPrize.CloseDataReader();
         }
 
         public void DoGetPrizeSound()
@@ -83,20 +83,20 @@ namespace EggLottery
             clsPrizeSound lrcPrizeSound;
 
             lrcPrizeSound = new clsPrizeSound();
-            lrcPrizeSound.Load();
+            lrcPrizeSound.GetPrizeSound();
             
             while (lrcPrizeSound.Read())
             {
-                if (lrcPrizeSound.PrizeSoundID <= PrizeList.Count)
+                if (lrcPrizeSound.PrizeID <= PrizeList.Count)
                 {
-                    PrizeList[lrcPrizeSound.PrizeSoundID - 1].SoundType = lrcPrizeSound.SoundType;
-                    PrizeList[lrcPrizeSound.PrizeSoundID - 1].SoundIndex = lrcPrizeSound.SoundIndex;
-                    PrizeList[lrcPrizeSound.PrizeSoundID - 1].SoundFile = lrcPrizeSound.TempFile;
-                    PrizeList[lrcPrizeSound.PrizeSoundID - 1].SoundFileTitle = Path.GetFileName(lrcPrizeSound.SoundFile);
+                    PrizeList[lrcPrizeSound.PrizeID - 1].SoundType = lrcPrizeSound.SoundType;
+                    PrizeList[lrcPrizeSound.PrizeID - 1].SoundIndex = lrcPrizeSound.SoundIndex;
+                    PrizeList[lrcPrizeSound.PrizeID - 1].SoundFile = lrcPrizeSound.TempSoundFile;
+                    PrizeList[lrcPrizeSound.PrizeID - 1].SoundFileTitle = Path.GetFileName(lrcPrizeSound.SoundFile);
                 }
             }
 
-            lrcPrizeSound.Close();
+            lrcPrizeSound.CloseDataReader();
         }
 
         public void DoGetEggs()
@@ -109,26 +109,26 @@ namespace EggLottery
             EggList.Clear();
 
             lrcEgg = new Egg2();
-            lrcEgg.Load();
+            lrcEgg.GetEggs();
 
             while (lrcEgg.Read())
             {
                 mobjShapeBrush = new SolidColorBrush((Color)ColorConverter.ConvertFromString(lrcEgg.TextColor));
 
-                EggList.Add(new EggData() { EggID = lrcEgg.EggID, EggColor = lrcEgg.EggColor, Left = lrcEgg.Left, Top = lrcEgg.Top, Width = lrcEgg.Width, Text = lrcEgg.Text, FontName = lrcEgg.FontName, FontSize = lrcEgg.FontSize, FontBold = lrcEgg.FontBold, FontItalic = lrcEgg.FontItalic, TextColor = lrcEgg.TextColor, TextBrush = mobjShapeBrush, TextDirection = lrcEgg.TextDirection, Picture = lrcEgg.Picture, PictureLeft = lrcEgg.PictureLeft, PictureTop = lrcEgg.PictureTop, PictureScale = lrcEgg.PictureScale });
+                EggList.Add(new EggData() { EggID = lrcEgg.EggID, EggColor = lrcEgg.EggColor, EggLeft = lrcEgg.EggLeft, EggTop = lrcEgg.EggTop, EggWidth = lrcEgg.EggWidth, Text = lrcEgg.Text, mFontName = lrcEgg.FontName, FontSize = lrcEgg.FontSize, FontBold = lrcEgg.FontBold, FontItalic = lrcEgg.FontItalic, TextColor = lrcEgg.TextColor, brushTextColor = mobjShapeBrush, TextDirection = lrcEgg.TextDirection, Picture = lrcEgg.Picture, PictureLeft = lrcEgg.PictureLeft, PictureTop = lrcEgg.PictureTop, PictureScale = lrcEgg.PictureScale });
             }
 
-            lrcEgg.Close();
+            lrcEgg.CloseDataReader();
 
             for (indx = 0; indx < EggList.Count; indx++)
             {
                 imgForNameLabel = new Image();
-                imgForNameLabel.Name = "ShapeImage" + indx.ToString();
+                imgForNameLabel.Name = "imgEgg" + indx.ToString();
                 cvBack.Children.Add(imgForNameLabel);
                 cvBack.RegisterName(imgForNameLabel.Name, imgForNameLabel);
                 DoDrawEgg(indx);
-                Canvas.SetLeft(imgForNameLabel, EggList[indx].Left);
-                Canvas.SetTop(imgForNameLabel, EggList[indx].Top);
+                Canvas.SetLeft(imgForNameLabel, EggList[indx].EggLeft);
+                Canvas.SetTop(imgForNameLabel, EggList[indx].EggTop);
                 Panel.SetZIndex(imgForNameLabel, 100 - indx);
             }
         }
@@ -141,16 +141,16 @@ namespace EggLottery
             BackTextList.Clear();
 
             lrcText = new clsText();
-            lrcText.Load();
+            lrcText.GetTexts();
             
             while (lrcText.Read())
             {
-                mobjTextBrush = new SolidColorBrush((Color)ColorConverter.ConvertFromString(lrcText.TextColor));
+                mobjTextBrush = new SolidColorBrush((Color)ColorConverter.ConvertFromString(lrcText.Color));
 
-                BackTextList.Add(new BackTextData() { TextID = lrcText.TextID, TextContent = lrcText.TextContent, TextFont = lrcText.TextFont, TextSize = lrcText.TextSize, TextItalic = lrcText.TextItalic, TextBold = lrcText.TextBold, TextColor = lrcText.TextColor, TextAngle = lrcText.TextAngle, TextX = lrcText.TextX, TextY = lrcText.TextY, TextDirection = lrcText.TextDirection, TextBrush = mobjTextBrush });
+                BackTextList.Add(new BackTextData() { TextID = lrcText.ID, TextContent = lrcText.Content, mFontName = lrcText.FontName, FontSize = lrcText.FontSize, FontItalic = lrcText.FontItalic, FontBold = lrcText.FontBold, TextColor = lrcText.Color, TextAngle = lrcText.Angle, Left = lrcText.Left, Top = lrcText.Top, TextDirection = lrcText.Direction, brushTextColor = mobjTextBrush });
             }
 
-            lrcText.Close();
+            lrcText.CloseDataReader();
         }
 
         private void txtPictureWidth_EditValueChanged(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)

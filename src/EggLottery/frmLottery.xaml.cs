@@ -54,7 +54,7 @@ namespace EggLottery
 
 				for (i = 0; i < EggList.Count; i++)
 				{
-					if (EggList[i].IsEnabled == true)
+					if (EggList[i].Enabled == true)
 					{
 						blnEnabledEggs = true;
 						break;
@@ -79,7 +79,7 @@ namespace EggLottery
 			double dblTotalRate = 0.0;
 
 			cPrize = new clsPrize();
-			cPrize.LoadPrizes();
+			cPrize.GetPrizes();
 
 			while (cPrize.Read())
 			{
@@ -98,7 +98,7 @@ namespace EggLottery
 				dblTotalRate += cPrize.PrizeRatio;
 			}
 
-			cPrize.Close();
+			cPrize.CloseDataReader();
 
 			for (i = 0; i < PrizeList.Count; i++)
 			{
@@ -106,9 +106,9 @@ namespace EggLottery
 			}
 
 			cRecord = new clsRecord();
-			cRecord.LoadAllPrizeCount();
+			cRecord.GetAllPrizeCount();
 
-			while (cRecord.Read())
+			while (cRecord.ReadCount())
 			{
 				if (cRecord.PrizeID <= PrizeList.Count)
 				{
@@ -118,29 +118,29 @@ namespace EggLottery
 				LotteryCount += cRecord.PrizeCount;
 			}
 
-			cRecord.Close();
+			cRecord.CloseDataReader();
 
 			cAdvPrize = new clsAdvancedPrize();
-			cAdvPrize.LoadAdvPrizes();
+			cAdvPrize.GetAdvPrizes();
 
 			while (cAdvPrize.Read())
 			{
-				if (cAdvPrize.AdvPrizeID > PrizeList.Count)
+				if (cAdvPrize.PrizeID > PrizeList.Count)
 				{
 					continue;
 				}
 
 				AdvancedPrizeData advPrize = new AdvancedPrizeData();
-				advPrize.AdvRecordID = cAdvPrize.AdvRecordID;
 				advPrize.AdvPrizeID = cAdvPrize.AdvPrizeID;
+				advPrize.PrizeID = cAdvPrize.PrizeID;
 				advPrize.PresentTime = cAdvPrize.PresentTime;
 				advPrize.Finished = (cAdvPrize.Status == 1);
 				AdvPrizeList.Add(advPrize);
 			}
 
-			cAdvPrize.Close();
+			cAdvPrize.CloseDataReader();
 
-			if ((App.LotteryMode == License_Type.Trial || App.LotteryMode == License_Type.TrialSpecial) && LotteryCount >= 50)
+			if ((App.LicenseType() == License_Type.Trial || App.LicenseType() == License_Type.TrialSpecial) && LotteryCount >= 50)
 			{
 				DXMessageBox.Show(LanguageUtility.GetResObj("frmLottery_Msg_LimitExceed"), App.Title, MessageBoxButton.OK, MessageBoxImage.Asterisk);
 				mblnLotteryFinished = true;
@@ -175,7 +175,7 @@ namespace EggLottery
 			int intMaxRetryCount = PrizeList.Count * 10;
 			int intRetryCount = 0;
 
-			if (App.LotteryMode == License_Type.HASP || App.LotteryMode == License_Type.HASPSpecial)
+			if (App.LicenseType() == License_Type.HASP || App.LicenseType() == License_Type.HASPSpecial)
 			{
 				DoCheckHASP();
 			}
@@ -263,12 +263,12 @@ namespace EggLottery
 					continue;
 				}
 
-				prize = PrizeList[AdvPrizeList[i].AdvPrizeID - 1];
+				prize = PrizeList[AdvPrizeList[i].PrizeID - 1];
 
 				if (prize.Quota == false || prize.PresentCount < prize.PrizeRatio)
 				{
-					j = AdvPrizeList[i].AdvPrizeID;
-					this.advPrizeID = AdvPrizeList[i].AdvRecordID;
+					j = AdvPrizeList[i].PrizeID;
+					this.advPrizeID = AdvPrizeList[i].AdvPrizeID;
 					break;
 				}
 			}

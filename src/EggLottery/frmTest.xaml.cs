@@ -32,16 +32,16 @@ namespace EggLottery
                     if (PrizeList[i].PresentTime > DateTime.Now)
                         continue;
 
-                    if (PrizeList[i].RatioValue > max)
+                    if (PrizeList[i].PrizeRatio > max)
                     {
-                        max = PrizeList[i].RatioValue;
+                        max = PrizeList[i].PrizeRatio;
                         position = i;
                         maxList.Clear();
                         maxList.Add(i);
                         continue;
                     }
 
-                    if (PrizeList[i].RatioValue == max)
+                    if (PrizeList[i].PrizeRatio == max)
                     {
                         maxList.Add(i);
                         position = maxList[r.Next(maxList.Count)];
@@ -55,13 +55,13 @@ namespace EggLottery
                 if (PrizeList[i].PresentTime > DateTime.Now)
                     continue;
 
-                if (!(PrizeList[i].RatioValue > 0))
+                if (!(PrizeList[i].PrizeRatio > 0))
                     continue;
 
-                if (PrizeList[i].Quota && !(PrizeList[i].PresentCount < PrizeList[i].RatioValue))
+                if (PrizeList[i].Quota && !(PrizeList[i].PresentCount < PrizeList[i].PrizeRatio))
                     continue;
 
-                double remain = PrizeList[i].RatioPercent - (double)PrizeList[i].PresentCount / LotteryCount;
+                double remain = PrizeList[i].PrizeRatioPercent - (double)PrizeList[i].PresentCount / LotteryCount;
 
                 if (remain > min)
                 {
@@ -83,40 +83,41 @@ namespace EggLottery
         private void DoUpdatePrizeRatioPercent()
         {
             int prizeCount = PrizeList.Count;
-            double Percent = 1.0D;
+            double Percent = 0.0D;
             int index = 0;
             while (index < prizeCount)
             {
                 if (PrizeList[index].PresentTime <= DateTime.Now)
-                    Percent += PrizeList[index].RatioValue;
+                    Percent += PrizeList[index].PrizeRatio;
                 index++;
             }
 
             for(int i = 0; i < prizeCount; i++)
             {
-                PrizeList[i].RatioPercent = PrizeList[i].RatioValue / Percent;
+                PrizeList[i].PrizeRatioPercent = PrizeList[i].PrizeRatio / Percent;
             }
         }
         #endregion 抽奖算法
         #region 数据读写
         private void DoSavePrize(int prize)
         {
-            if ((GetLicenseType() == License_Type.Trial || GetLicenseType() == License_Type.TrialSpecial) && LotteryCount > 50)
+            if ((GetLicenseType() == License_Type.Trial || GetLicenseType() == License_Type.TrialSpecial) && LotteryCount >= 50)
                 return;
 
             clsRecord r = new clsRecord();
             r.NewRecord = true;
-            r.PrizeID = PrizeList[prize].ID;
-            r.PrizeName = PrizeList[prize].Name;
+            r.PrizeID = PrizeList[prize].PrizeID;
+            r.PrizeName = PrizeList[prize].PrizeName;
             r.LotteryTime = DateTime.Now;
             r.Save();
 
             if(advPrizeID > 0)
             {
-                AdvPrizeList[advPrizeID - 1].Finished = true;
+                AdvPrizeList.Find(a => a.AdvPrizeID == advPrizeID).Finished = true;
                 clsAdvancedPrize advPrize = new clsAdvancedPrize();
-                advPrize.ID = advPrizeID;
+                advPrize.GetAdvPrize(advPrizeID);
                 advPrize.Read();
+                advPrize.CloseDataReader();
                 advPrize.Status = 1;
                 advPrize.Save();
             }
@@ -144,7 +145,7 @@ namespace EggLottery
         private void DoGetProject()
         {
             clsProject p = new clsProject();
-            p.Load();
+            p.GetProject();
             p.Read(false, false);
             DoDrawCuizi(p.CuiziType, p.CuiziScale / App.DpiWidthFactor, (Color)ColorConverter.ConvertFromString(p.CuiziColor));
             imgCuizi.SetValue(Canvas.LeftProperty, (ActualWidth - 200) / 2.0D / App.DpiWidthFactor);
@@ -158,7 +159,7 @@ namespace EggLottery
             mintPrizePictureStayAlign = p.PrizePictureStayAlign;
             App.EnableControlKey = p.DrawControlMode == 1;
             App.ControlKey = ParseKey(p.DrawControlKey);
-            p.CloseReader();
+            p.CloseDataReader();
             p = null;
         }
         public void DoGetEggs()
@@ -166,40 +167,40 @@ namespace EggLottery
             SolidColorBrush b;
             EggList.Clear();
             Egg2 eggs = new Egg2();
-            eggs.Load();
+            eggs.GetEggs();
             while (eggs.Read())
             {
                 b = new SolidColorBrush((Color)ColorConverter.ConvertFromString(eggs.TextColor));
                 EggList.Add(new EggData()
                 {
-                    ID = eggs.ID,
-                    Color = eggs.Color,
-                    Left = eggs.Left / App.DpiWidthFactor,
-                    Top = eggs.Top / App.DpiHeightFactor,
-                    Width = eggs.Width / App.DpiWidthFactor,
+                    EggID = eggs.EggID,
+                    EggColor = eggs.EggColor,
+                    EggLeft = eggs.EggLeft / App.DpiWidthFactor,
+                    EggTop = eggs.EggTop / App.DpiHeightFactor,
+                    EggWidth = eggs.EggWidth / App.DpiWidthFactor,
                     Text = eggs.Text,
-                    FontName = eggs.FontName,
+                    mFontName = eggs.FontName,
                     FontSize = eggs.FontSize / App.DpiWidthFactor,
                     FontBold = eggs.FontBold,
                     FontItalic = eggs.FontItalic,
                     TextColor = eggs.TextColor,
-                    TextBrush = b,
+                    brushTextColor = b,
                     TextDirection = eggs.TextDirection,
                     Picture = eggs.Picture,
                     PictureLeft = eggs.PictureLeft / App.DpiWidthFactor,
                     PictureTop = eggs.PictureTop / App.DpiHeightFactor,
                     PictureScale = eggs.PictureScale / App.DpiWidthFactor,
-                    RotateLeft = new RotateTransform(-70,
-                                            eggs.Width / 2.0D / App.DpiWidthFactor,
-                                            eggs.Height * 0.93 / App.DpiHeightFactor),
-                    RotateRight = new RotateTransform(70,
-                                    eggs.Width / 2.0D / App.DpiWidthFactor,
-                                    eggs.Height * 0.93 / App.DpiHeightFactor),
-                    PrizeStoryboard = new Storyboard(),
+                    crazeRotateTransformLeft = new RotateTransform(-70,
+                                            eggs.EggWidth / 2.0D / App.DpiWidthFactor,
+                                            eggs.EggHeight * 0.93 / App.DpiHeightFactor),
+                    crazeRotateTransformRight = new RotateTransform(70,
+                                    eggs.EggWidth / 2.0D / App.DpiWidthFactor,
+                                    eggs.EggHeight * 0.93 / App.DpiHeightFactor),
+                    prizeSB = new Storyboard(),
                     Enabled = true
                 });
             }
-            eggs.CloseReader();
+            eggs.CloseDataReader();
 
             for (int i = 0; i < EggList.Count; i++)
             {
@@ -209,8 +210,8 @@ namespace EggLottery
                 cvBack.RegisterName(img.Name, img);
                 img.MouseLeftButtonDown += new MouseButtonEventHandler(imgEgg_MouseLeftButtonDown);
                 DoDrawEgg(i);
-                Canvas.SetLeft(img, EggList[i].Left);
-                Canvas.SetTop(img, EggList[i].Top);
+                Canvas.SetLeft(img, EggList[i].EggLeft);
+                Canvas.SetTop(img, EggList[i].EggTop);
                 EggList[i].ZIndex = 100 - i;
                 Panel.SetZIndex(img, 100 - i);
             }

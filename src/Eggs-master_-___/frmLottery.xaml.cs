@@ -65,8 +65,8 @@ namespace EggLottery
                 return;
             }
 
-            eggName = (string)((Image)sender).Tag;
-            mintEggIndex = int.Parse(eggName.Substring(10));
+            eggName = ((Image)sender).Name;
+            mintEggIndex = int.Parse(eggName.Substring(6));
 
             // 该蛋已被抽过
             if (!IsEggEnabled(EggList[mintEggIndex]))
@@ -122,16 +122,16 @@ namespace EggLottery
                 return;
             }
 
-            daeggWidth.From = EggList[eggIndex].宽度;
+            daeggWidth.From = EggList[eggIndex].EggWidth;
             daeggWidth.To = 0;
             daeggWidth.Duration = dt;
 
-            daeggLeft.From = EggList[eggIndex].左侧坐标;
-            daeggLeft.To = EggList[eggIndex].左侧坐标 + EggList[eggIndex].宽度 / 2;
+            daeggLeft.From = EggList[eggIndex].EggLeft;
+            daeggLeft.To = EggList[eggIndex].EggLeft + EggList[eggIndex].EggWidth / 2;
             daeggLeft.Duration = dt;
 
-            daeggTop.From = EggList[eggIndex].顶部坐标;
-            daeggTop.To = EggList[eggIndex].顶部坐标 + EggList[eggIndex].高度 * 0.93;
+            daeggTop.From = EggList[eggIndex].EggTop;
+            daeggTop.To = EggList[eggIndex].EggTop + EggList[eggIndex].EggHeight * 0.93;
             daeggTop.Duration = dt;
 
             Storyboard.SetTarget(daeggWidth, imgEgg);
@@ -166,8 +166,8 @@ namespace EggLottery
                 return;
             }
 
-            imgEgg.Source = PrizeList[NextPrize].图片;
-            mbiPrizePicture = (BitmapImage)PrizeList[NextPrize].图片;
+            imgEgg.Source = PrizeList[NextPrize].Picture;
+            mbiPrizePicture = (BitmapImage)PrizeList[NextPrize].Picture;
 
             dt = new Duration(TimeSpan.FromSeconds(5.1d - mdblPrizeTransferSpeed));
             daPrizePictureWidth = new DoubleAnimation();
@@ -195,11 +195,11 @@ namespace EggLottery
             }
             daPrizePictureWidth.Duration = dt;
 
-            daPrizePictureLeft.From = EggList[mintEggIndex].左侧坐标 + EggList[mintEggIndex].宽度 / 2;
+            daPrizePictureLeft.From = EggList[mintEggIndex].EggLeft + EggList[mintEggIndex].EggWidth / 2;
             daPrizePictureLeft.To = (ActualWidth - daPrizePictureWidth.To) / 2;
             daPrizePictureLeft.Duration = dt;
 
-            daPrizePictureTop.From = EggList[mintEggIndex].顶部坐标 + EggList[mintEggIndex].高度 * 0.93;
+            daPrizePictureTop.From = EggList[mintEggIndex].EggTop + EggList[mintEggIndex].EggHeight * 0.93;
             daPrizePictureTop.To = (ActualHeight - daPrizePictureWidth.To * (double)mbiPrizePicture.PixelHeight / (double)mbiPrizePicture.PixelWidth) / 2;
             daPrizePictureTop.Duration = dt;
 

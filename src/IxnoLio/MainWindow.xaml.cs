@@ -22,11 +22,11 @@ namespace EggLottery
         private void DoMoveEgg(Int32 eggIndex)
         {
             dynamic eggObj;
-            eggObj = cvBack.FindName("Egg" + eggIndex);
+            eggObj = cvBack.FindName("imgEgg" + eggIndex);
             if (eggObj is Image)
             {
-                Canvas.SetLeft(eggObj as Image, EggList[eggIndex].eggLeft);
-                Canvas.SetTop(eggObj as Image, EggList[eggIndex].eggTop);
+                Canvas.SetLeft(eggObj as Image, EggList[eggIndex].EggLeft);
+                Canvas.SetTop(eggObj as Image, EggList[eggIndex].EggTop);
             }
         }
 
@@ -51,17 +51,17 @@ namespace EggLottery
             using (StreamGeometryContext context = geometryStream.Open())
             {
                 //楕円の始端
-                System.Windows.Point startPoint = new System.Windows.Point(EggList[eggIndex].eggWidth / 2, 0);
+                System.Windows.Point startPoint = new System.Windows.Point(EggList[eggIndex].EggWidth / 2, 0);
                 //右端
-                System.Windows.Point rightPoint = new System.Windows.Point(EggList[eggIndex].eggWidth, EggList[eggIndex].eggheight / 2);
+                System.Windows.Point rightPoint = new System.Windows.Point(EggList[eggIndex].EggWidth, EggList[eggIndex].EggHeight / 2);
                 //下端
-                System.Windows.Point endPoint = new System.Windows.Point(EggList[eggIndex].eggWidth / 2, EggList[eggIndex].eggheight * .93);
+                System.Windows.Point endPoint = new System.Windows.Point(EggList[eggIndex].EggWidth / 2, EggList[eggIndex].EggHeight * .93);
                 //左端
-                System.Windows.Point leftPoint = new System.Windows.Point(0, EggList[eggIndex].eggheight / 2);
+                System.Windows.Point leftPoint = new System.Windows.Point(0, EggList[eggIndex].EggHeight / 2);
                 //上側のサイズ
-                System.Windows.Size radiusSize = new System.Windows.Size(EggList[eggIndex].eggWidth / 2, EggList[eggIndex].eggheight / 2);
+                System.Windows.Size radiusSize = new System.Windows.Size(EggList[eggIndex].EggWidth / 2, EggList[eggIndex].EggHeight / 2);
                 //下側のサイズ
-                System.Windows.Size radiusSize2 = new System.Windows.Size(EggList[eggIndex].eggWidth / 2, EggList[eggIndex].eggheight * 0.93 / 2);
+                System.Windows.Size radiusSize2 = new System.Windows.Size(EggList[eggIndex].EggWidth / 2, EggList[eggIndex].EggHeight * 0.93 / 2);
 
                 context.BeginFigure(startPoint, true, true);
                 //右上を描く
@@ -76,9 +76,9 @@ namespace EggLottery
             geometryStream.Freeze();
 
             drawingGroup = new DrawingGroup();
-            geometryEgg = new EllipseGeometry(new Point(EggList[eggIndex].eggWidth / 2, EggList[eggIndex].eggheight * 0.93 / 2), EggList[eggIndex].eggWidth / 2, EggList[eggIndex].eggheight * 0.93 / 2);
+            geometryEgg = new EllipseGeometry(new Point(EggList[eggIndex].EggWidth / 2, EggList[eggIndex].EggHeight * 0.93 / 2), EggList[eggIndex].EggWidth / 2, EggList[eggIndex].EggHeight * 0.93 / 2);
 
-            eggColor = (System.Windows.Media.Color)ColorConverter.ConvertFromString(EggList[eggIndex].eggColor);
+            eggColor = (System.Windows.Media.Color)ColorConverter.ConvertFromString(EggList[eggIndex].EggColor);
             gradient = new RadialGradientBrush(LightenColor(eggColor, 1.8f), eggColor);
             gradient.GradientOrigin = new Point(0.25d, 0.25d);
 
@@ -88,49 +88,49 @@ namespace EggLottery
                 eggContext.DrawGeometry(gradient, null, geometryStream);
 
                 //ビットマップ画像
-                if (EggList[eggIndex].eggImage != null)
+                if (EggList[eggIndex].Picture != null)
                 {
                     ScaleTransform scale;
-                    scale = new ScaleTransform(EggList[eggIndex].eggImageScale, EggList[eggIndex].eggImageScale);
+                    scale = new ScaleTransform(EggList[eggIndex].PictureScale, EggList[eggIndex].PictureScale);
                     eggContext.PushTransform(scale);
 
-                    eggContext.DrawImage(EggList[eggIndex].eggImage, new Rect(EggList[eggIndex].eggImageX / EggList[eggIndex].eggImageScale, EggList[eggIndex].eggImageY / EggList[eggIndex].eggImageScale, EggList[eggIndex].eggImage.PixelWidth, EggList[eggIndex].eggImage.PixelHeight));
+                    eggContext.DrawImage(EggList[eggIndex].Picture, new Rect(EggList[eggIndex].PictureLeft / EggList[eggIndex].PictureScale, EggList[eggIndex].PictureTop / EggList[eggIndex].PictureScale, EggList[eggIndex].Picture.PixelWidth, EggList[eggIndex].Picture.PixelHeight));
                     eggContext.Pop();
                 }
 
                 //テキスト
                 FormattedText formattedEggNo;
 
-                if (EggList[eggIndex].eggName != null)
+                if (EggList[eggIndex].Text != null)
                 {
-                    if (EggList[eggIndex].eggName.Trim().Length > 0)
+                    if (EggList[eggIndex].Text.Trim().Length > 0)
                     {
                         string text;
-                        text = EggList[eggIndex].eggName;
+                        text = EggList[eggIndex].Text;
                         //縦書き
-                        if (EggList[eggIndex].eggTextDirection == 0)
+                        if (EggList[eggIndex].TextDirection == 0)
                         {
-                            text = ConvertToVerticalText(text);
+                            text = (string)ConvertToVerticalText(text);
                         }
                         formattedEggNo = new FormattedText(text, CultureInfo.GetCultureInfo("ja-jp"), System.Windows.FlowDirection.LeftToRight
-                            , new Typeface(EggList[eggIndex].eggFontName), 32, EggList[eggIndex].eggFontColor);
-                        formattedEggNo.SetFontSize(EggList[eggIndex].eggFontSize);
-                        if (EggList[eggIndex].eggFontBold)
+                            , new Typeface(EggList[eggIndex].mFontName), 32, EggList[eggIndex].brushTextColor);
+                        formattedEggNo.SetFontSize(EggList[eggIndex].FontSize);
+                        if (EggList[eggIndex].FontBold)
                         {
                             formattedEggNo.SetFontWeight(FontWeights.Bold);
                         }
-                        if (EggList[eggIndex].eggFontItalic)
+                        if (EggList[eggIndex].FontItalic)
                         {
                             formattedEggNo.SetFontStyle(FontStyles.Italic);
                         }
                         double m;
                         double n;
-                        m = (EggList[eggIndex].eggWidth - formattedEggNo.Width) / 2;
+                        m = (EggList[eggIndex].EggWidth - formattedEggNo.Width) / 2;
                         if (m < 0)
                         {
                             m = 0;
                         }
-                        n = (EggList[eggIndex].eggheight * 0.93 - formattedEggNo.Height) / 2;
+                        n = (EggList[eggIndex].EggHeight * 0.93 - formattedEggNo.Height) / 2;
                         if (n < 0)
                         {
                             n = 0;
@@ -145,13 +145,13 @@ namespace EggLottery
             drawingGroup.Children.Add(visual.Drawing);
             drawingGroup.ClipGeometry = geometryEgg;
 
-            imgEGG = cvBack.FindName("Egg" + eggIndex);
+            imgEGG = cvBack.FindName("imgEgg" + eggIndex);
 
             if (imgEGG is Image)
             {
                 (imgEGG as Image).Source = new DrawingImage(drawingGroup);
             }
-            EggList[eggIndex].eggDrawingImage = new DrawingImage(drawingGroup);
+            EggList[eggIndex].Egg = new DrawingImage(drawingGroup);
             gridEgg.RefreshRow(eggIndex);
         }
 
@@ -161,15 +161,15 @@ namespace EggLottery
 
             FormattedText formattedText;
             string text;
-            text = BackTextList[TextListIndex].text;
+            text = BackTextList[TextListIndex].TextContent;
             //縦書き
             if (BackTextList[TextListIndex].TextDirection == 0)
             {
-                text = ConvertToVerticalText(text);
+                text = (string)ConvertToVerticalText(text);
             }
             visual = new DrawingVisual();
             formattedText = new FormattedText(text, CultureInfo.GetCultureInfo("ja-jp"), System.Windows.FlowDirection.LeftToRight
-                            , new Typeface(BackTextList[TextListIndex].FontName), 32, BackTextList[TextListIndex].FontColor);
+                            , new Typeface(BackTextList[TextListIndex].mFontName), 32, BackTextList[TextListIndex].brushTextColor);
             formattedText.SetFontSize(BackTextList[TextListIndex].FontSize);
             if (BackTextList[TextListIndex].FontBold)
             {
@@ -180,12 +180,12 @@ namespace EggLottery
                 formattedText.SetFontStyle(FontStyles.Italic);
             }
             RotateTransform rotate;
-            rotate = new RotateTransform(BackTextList[TextListIndex].rotate, BackTextList[TextListIndex].X, BackTextList[TextListIndex].Y);
+            rotate = new RotateTransform(BackTextList[TextListIndex].TextAngle, BackTextList[TextListIndex].Left, BackTextList[TextListIndex].Top);
 
             using (DrawingContext context = visual.RenderOpen())
             {
                 context.PushTransform(rotate);
-                context.DrawText(formattedText, new Point(BackTextList[TextListIndex].X, BackTextList[TextListIndex].Y));
+                context.DrawText(formattedText, new Point(BackTextList[TextListIndex].Left, BackTextList[TextListIndex].Top));
                 context.Pop();
             }
             return new DrawingImage(visual.Drawing);
@@ -196,7 +196,7 @@ namespace EggLottery
         {
             if (prizeID > 0 && prizeID <= PrizeList.Count)
             {
-                return PrizeList[prizeID - 1].prizeName;
+                return PrizeList[prizeID - 1].PrizeName;
             }
             else
             {

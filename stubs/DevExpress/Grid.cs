@@ -61,7 +61,11 @@ namespace DevExpress.Xpf.Grid
         None
     }
 
-    public class GridColumn : FrameworkContentElement
+    public abstract class ColumnBase : FrameworkContentElement
+    {
+    }
+
+    public class GridColumn : ColumnBase
     {
         public GridColumn()
         {

@@ -1,7 +1,6 @@
 namespace EggLottery
 {
     using System;
-    using System.ComponentModel;
     using System.Data;
     using System.Linq;
     using System.Text;
@@ -33,7 +32,7 @@ namespace EggLottery
             {
                 lblLicense.Text = GetLicenseString(60);
             }
-            else if (licType == License_Type.TrialSpecial)
+            else if (licType == License_Type.Trial || licType == License_Type.TrialSpecial)
             {
                 lblLicense.Text = GetLicenseString(46);
             }

@@ -26,11 +26,11 @@ namespace EggLottery
                     break;
             }
 
-            if (App.LicenseType == License_Type.Shareware)
+            if (App.LicenseType() == License_Type.Shareware)
             {
                 if (Properties.Settings.Default.Resource.Length < 7 || App.LicenseProductID == "33816")
                 {
-                    Properties.Settings.Default.Resource = EncryptText(DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss"));
+                    Properties.Settings.Default.Resource = (string)EncryptText(DateTime.Now.ToString("yyyyMMdd"));
                     Properties.Settings.Default.Save();
                 }
             }
@@ -167,9 +167,9 @@ namespace EggLottery
             for (int i = 0; i < 2; i++)
             {
                 PrizeData prize = new PrizeData();
-                prize.Id = i + 1;
-                prize.Name = "賞品" + (i + 1).ToString();
-                prize.Ratio = 100;
+                prize.PrizeID = i + 1;
+                prize.PrizeName = "賞品" + (i + 1).ToString();
+                prize.PrizeRatio = 100;
                 prize.PresentTime = DateTime.Now;
                 prize.Quota = false;
                 prize.Picture = prizePicture;
@@ -177,7 +177,7 @@ namespace EggLottery
                 prize.SoundFileTitle = "";
                 prize.SoundFile = "";
                 prize.SoundIndex = 0;
-                prize.VoucherId = 0;
+                prize.VoucherID = 0;
                 prize.VoucherSelectedIndex = 0;
                 PrizeList.Add(prize);
             }
@@ -196,11 +196,11 @@ namespace EggLottery
             int intPictureControlIndex = intFromIndex;
             while (intPictureControlIndex < 100)
             {
-                var ctrl = cvBack.FindName("imgPictureBox" + intPictureControlIndex.ToString());
+                var ctrl = cvBack.FindName("imgEgg" + intPictureControlIndex.ToString());
                 if (ctrl is Image)
                 {
                     this.cvBack.Children.Remove((Image)ctrl); //画像のコントロール削除
-                    cvBack.UnregisterName("imgPictureBox" + intPictureControlIndex.ToString());
+                    cvBack.UnregisterName("imgEgg" + intPictureControlIndex.ToString());
                 }
                 else
                 {

@@ -47,7 +47,7 @@ namespace EggLottery
                 return;
             }
 
-            tvText.DataControl.CurrentColumn = colTextId;
+            tvText.DataControl.CurrentColumn = colTextID;
 
             var tempObj = new BackTextData();
 
@@ -80,7 +80,7 @@ namespace EggLottery
                 return;
             }
 
-            tvText.DataControl.CurrentColumn = colTextId;
+            tvText.DataControl.CurrentColumn = colTextID;
 
             var tempObj = new BackTextData();
 

@@ -17,55 +17,55 @@ namespace EggLottery
 
             clsProject data = new clsProject();
             data.DeleteAll();
-            data.EnableSave = true;
-            data.Name = "";
+            data.NewRecord = true;
+            data.ProjectName = "";
             data.FullScreen = (bool)chkFullScreen.IsChecked;
-            data.Width = (int)sptWindowWidth.Value;
-            data.Height = (int)sptWindowHeight.Value;
-            data.Left = (int)sptWindowLeft.Value;
-            data.Top = (int)sptWindowTop.Value;
+            data.WindowWidth = (int)sptWindowWidth.Value;
+            data.WindowHeight = (int)sptWindowHeight.Value;
+            data.WindowLeft = (int)sptWindowLeft.Value;
+            data.WindowTop = (int)sptWindowTop.Value;
             data.BackColor = BackColor.Color.ToString();
             data.BackPicture = mpictureBack;
-            data.BackVideoWidth = (int)sptVideoWidth.Value;
-            data.BackVideoHeight = (int)sptVideoHeight.Value;
-            data.BackVideoLeft = (int)sptVideoLeft.Value;
-            data.BackVideoTop = (int)sptVideoTop.Value;
-            data.BackMusic = mstrBackMusicFile;
+            data.VideoWidth = (int)sptVideoWidth.Value;
+            data.VideoHeight = (int)sptVideoHeight.Value;
+            data.VideoLeft = (int)sptVideoLeft.Value;
+            data.VideoTop = (int)sptVideoTop.Value;
+            data.BackMusicFile = mstrBackMusicFile;
             data.BackMusicLoop = true;
             data.ZadanSound = cmbZadanSound.SelectedIndex;
-            data.ZadanAction = cmbZadanEffect.SelectedIndex;
-            data.ZadanSpeed = tbeZadanTransferSpeed.Value;
-            data.PrizeIamgeAction = cmbPrizePictureStayAlign.SelectedIndex;
-            data.PrizeIamgeHide = (bool)chkHidePrizePicture.IsChecked;
-            data.PrizeIamgeSize = (double)tbePrizePictureMaxSize.Value;
-            data.PrizeIamgeSpeed = (double)tbePrizeTransferSpeed.Value;
+            data.ZadanEffect = cmbZadanEffect.SelectedIndex;
+            data.ZadanTransferSpeed = tbeZadanTransferSpeed.Value;
+            data.PrizePictureStayAlign = cmbPrizePictureStayAlign.SelectedIndex;
+            data.HidePrizePicture = (bool)chkHidePrizePicture.IsChecked;
+            data.PrizePictureMaxSize = (double)tbePrizePictureMaxSize.Value;
+            data.PrizeTransferSpeed = (double)tbePrizeTransferSpeed.Value;
             data.CuiziType = cmbCuiziType.SelectedIndex;
             data.CuiziColor = CuiziColor.Color.ToString();
             data.CuiziScale = tbeCuiziScale.Value;
             if (optDrawControlTime.IsChecked == true)
             {
-                data.DrawControl = 0;
+                data.DrawControlMode = 0;
             }
             if (optDrawControlKey.IsChecked == true)
             {
-                data.DrawControl = 1;
+                data.DrawControlMode = 1;
             }
             data.DrawControlTime = (int)sptDrawControlTime.Value;
             data.DrawControlKey = cmbDrawControlKey.Text;
             if (optResetAll.IsChecked == true)
             {
-                data.ResetType = 0;
+                data.ResetMode = 0;
             }
             if (optResetOne.IsChecked == true)
             {
-                data.ResetType = 1;
+                data.ResetMode = 1;
             }
             if (optResetManually.IsChecked == true)
             {
-                data.ResetType = 2;
+                data.ResetMode = 2;
             }
-            data.ResetWaitTime = (int)sptResetWaitAll.Value;
-            data.ResetWait = (int)sptResetWaitOne.Value;
+            data.ResetWaitAll = (int)sptResetWaitAll.Value;
+            data.ResetWaitOne = (int)sptResetWaitOne.Value;
             data.ResetKey = cmbResetKey.Text;
             data.Password = App.Password;
             if (mstrVideoFile != null && File.Exists(mstrVideoFile) == true)
@@ -75,17 +75,17 @@ namespace EggLottery
                     if (fs.Length > 100000000)
                     {
                         System.Windows.MessageBox.Show("Video size is more than 100MB, will not be save in project file!", App.Title, MessageBoxButton.OK, MessageBoxImage.Warning);
-                        data.BackVideo = "";
+                        data.VideoFile = "";
                     }
                     else
                     {
-                        data.BackVideo = mstrVideoFile;
+                        data.VideoFile = mstrVideoFile;
                     }
                 }
             }
             else
             {
-                data.BackVideo = "";
+                data.VideoFile = "";
             }
             data.Save();
         }
@@ -96,24 +96,24 @@ namespace EggLottery
             for(intIndex = 0; intIndex <= EggList.Count - 1; intIndex++)
             {
                 Egg2 data = new Egg2();
-                data.EnableSave = true;
-                data.No = intIndex + 1;
-                data.Left = EggList[intIndex].Left;
-                data.Top = EggList[intIndex].Top;
-                data.SizeWidth = EggList[intIndex].SizeWidth;
-                data.Color = EggList[intIndex].Color;
-                if (EggList[intIndex].EggText == null)
+                data.NewRecord = true;
+                data.EggID = intIndex + 1;
+                data.EggLeft = EggList[intIndex].EggLeft;
+                data.EggTop = EggList[intIndex].EggTop;
+                data.EggWidth = EggList[intIndex].EggWidth;
+                data.EggColor = EggList[intIndex].EggColor;
+                if (EggList[intIndex].Text == null)
                 {
-                    EggList[intIndex].EggText = "";
+                    EggList[intIndex].Text = "";
                 }
-                data.EggText = EggList[intIndex].EggText;
-                data.FontName = EggList[intIndex].FontName;
-                data.TextSize = EggList[intIndex].TextSize;
+                data.Text = EggList[intIndex].Text;
+                data.FontName = EggList[intIndex].mFontName;
+                data.FontSize = EggList[intIndex].FontSize;
                 data.FontBold = EggList[intIndex].FontBold;
                 data.FontItalic = EggList[intIndex].FontItalic;
                 data.TextColor = EggList[intIndex].TextColor;
                 data.TextDirection = EggList[intIndex].TextDirection;
-                data.PictureEgg = EggList[intIndex].PictureEgg;
+                data.Picture = EggList[intIndex].Picture;
                 data.PictureLeft = EggList[intIndex].PictureLeft;
                 data.PictureTop = EggList[intIndex].PictureTop;
                 data.PictureScale = EggList[intIndex].PictureScale;
@@ -146,10 +146,10 @@ namespace EggLottery
             for (intIndex = 0; intIndex <= PrizeList.Count - 1; intIndex++)
             {
                 clsPrize data = new clsPrize();
-                data.EnableSave = true;
-                data.No = intIndex + 1;
-                data.Name = PrizeList[intIndex].Name;
-                data.Ratio = PrizeList[intIndex].Ratio;
+                data.NewRecord = true;
+                data.PrizeID = intIndex + 1;
+                data.PrizeName = PrizeList[intIndex].PrizeName;
+                data.PrizeRatio = PrizeList[intIndex].PrizeRatio;
                 data.PresentTime = PrizeList[intIndex].PresentTime;
                 data.Quota = PrizeList[intIndex].Quota;
                 data.Picture = PrizeList[intIndex].Picture;
@@ -164,8 +164,8 @@ namespace EggLottery
             for (intIndex = 0; intIndex <= PrizeList.Count - 1; intIndex++)
             {
                 clsPrizeSound data = new clsPrizeSound();
-                data.EnableSave = true;
-                data.No = intIndex + 1;
+                data.NewRecord = true;
+                data.PrizeID = intIndex + 1;
                 data.SoundType = PrizeList[intIndex].SoundType;
                 data.SoundIndex = PrizeList[intIndex].SoundIndex;
                 data.SoundFile = PrizeList[intIndex].SoundFile;
@@ -179,18 +179,18 @@ namespace EggLottery
             for (intIndex = 0; intIndex <= BackTextList.Count - 1; intIndex++)
             {
                 clsText data = new clsText();
-                data.EnableSave = true;
-                data.No = intIndex + 1;
-                data.Text = BackTextList[intIndex].Text;
-                data.FontFamily = BackTextList[intIndex].FontFamily;
+                data.NewRecord = true;
+                data.ID = intIndex + 1;
+                data.Content = BackTextList[intIndex].TextContent;
+                data.FontName = BackTextList[intIndex].mFontName;
                 data.FontSize = BackTextList[intIndex].FontSize;
                 data.FontBold = BackTextList[intIndex].FontBold;
                 data.FontItalic = BackTextList[intIndex].FontItalic;
-                data.Color = BackTextList[intIndex].Color;
-                data.Angle = BackTextList[intIndex].Angle;
+                data.Color = BackTextList[intIndex].TextColor;
+                data.Angle = BackTextList[intIndex].TextAngle;
                 data.Left = BackTextList[intIndex].Left;
                 data.Top = BackTextList[intIndex].Top;
-                data.Direction = BackTextList[intIndex].Direction;
+                data.Direction = BackTextList[intIndex].TextDirection;
                 data.Save();
             }
         }
@@ -213,7 +213,7 @@ namespace EggLottery
             {
                 App.ConnectionProject = new SQLiteConnection("Data Source=" + strFile);
                 App.ConnectionProject.Open();
-                AlterTables();
+                App.DoAlterTables();
                 DoGetProject();
                 DoGetVouchers();
                 DoGetPrizes();

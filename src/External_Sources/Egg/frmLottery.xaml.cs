@@ -25,19 +25,19 @@ namespace EggLottery
             StreamGeometry streamGeometryInner = new StreamGeometry();
             StreamGeometry streamGeometryCenterInner = new StreamGeometry();
 
-            double dblPixel = EggList[eggIndex].Height * 0.93 / 20d;
-            double cx = EggList[eggIndex].Width / 2d;
-            double crackLeft = EggList[eggIndex].Width / 2d - dblPixel;
-            double crackRight = EggList[eggIndex].Width / 2d + dblPixel;
+            double dblPixel = EggList[eggIndex].EggHeight * 0.93 / 20d;
+            double cx = EggList[eggIndex].EggWidth / 2d;
+            double crackLeft = EggList[eggIndex].EggWidth / 2d - dblPixel;
+            double crackRight = EggList[eggIndex].EggWidth / 2d + dblPixel;
 
             // left half: zigzag crack down the middle, then the left outline
             using (StreamGeometryContext inner_ctx = streamGeometryInner.Open())
             {
                 System.Windows.Point pointTop = new System.Windows.Point(cx, 0d);
                 System.Windows.Point pointBottom = new System.Windows.Point(cx, dblPixel * 20d);
-                System.Windows.Point pointSide = new System.Windows.Point(0d, EggList[eggIndex].Height / 2d);
-                Size sizeOuter = new Size(EggList[eggIndex].Width / 2d, EggList[eggIndex].Height / 2d);
-                Size sizeInner = new Size(EggList[eggIndex].Width / 2d, EggList[eggIndex].Height * 0.93 / 2d);
+                System.Windows.Point pointSide = new System.Windows.Point(0d, EggList[eggIndex].EggHeight / 2d);
+                Size sizeOuter = new Size(EggList[eggIndex].EggWidth / 2d, EggList[eggIndex].EggHeight / 2d);
+                Size sizeInner = new Size(EggList[eggIndex].EggWidth / 2d, EggList[eggIndex].EggHeight * 0.93 / 2d);
 
                 inner_ctx.BeginFigure(pointTop, true, true);
                 for (int step = 1; step < 20; step += 2)
@@ -57,9 +57,9 @@ namespace EggLottery
             {
                 System.Windows.Point pointTop = new System.Windows.Point(cx, 0d);
                 System.Windows.Point pointBottom = new System.Windows.Point(cx, dblPixel * 20d);
-                System.Windows.Point pointSide = new System.Windows.Point(EggList[eggIndex].Width, EggList[eggIndex].Height / 2d);
-                Size sizeOuter = new Size(EggList[eggIndex].Width / 2d, EggList[eggIndex].Height / 2d);
-                Size sizeInner = new Size(EggList[eggIndex].Width / 2d, EggList[eggIndex].Height * 0.93 / 2d);
+                System.Windows.Point pointSide = new System.Windows.Point(EggList[eggIndex].EggWidth, EggList[eggIndex].EggHeight / 2d);
+                Size sizeOuter = new Size(EggList[eggIndex].EggWidth / 2d, EggList[eggIndex].EggHeight / 2d);
+                Size sizeInner = new Size(EggList[eggIndex].EggWidth / 2d, EggList[eggIndex].EggHeight * 0.93 / 2d);
 
                 center_inner_ctx.BeginFigure(pointTop, true, true);
                 for (int step = 1; step < 20; step += 2)
@@ -80,7 +80,7 @@ namespace EggLottery
             RadialGradientBrush brushInner;
             RadialGradientBrush centerBrushInner;
 
-            baseColor = (Color)ColorConverter.ConvertFromString(EggList[eggIndex].BaseColor);
+            baseColor = (Color)ColorConverter.ConvertFromString(EggList[eggIndex].EggColor);
             lightColor = LightenColor(baseColor, 1.8f);
             Color centerColor = LightenColor(baseColor, 1.3f);
 
@@ -100,7 +100,7 @@ namespace EggLottery
             }
             imgGroup.Children.Add(dv.Drawing);
 
-            var tempImg = cvBack.FindName("EggImg" + eggIndex.ToString()) as Image;
+            var tempImg = cvBack.FindName("imgEgg" + eggIndex.ToString()) as Image;
             if (tempImg != null)
             {
                 tempImg.Source = new DrawingImage(imgGroup);
@@ -111,11 +111,11 @@ namespace EggLottery
             DoubleAnimation daRotateRight = new DoubleAnimation(0d, 30d, duration);
 
             DoubleAnimation daTranslateX = new DoubleAnimation(GetEggLeft2(EggList[eggIndex]),
-                GetEggLeft2(EggList[eggIndex]) - EggList[eggIndex].Height * 0.93 * Math.Sin(Math.PI / 6) * Math.Sin(0.5585053606381855), duration);
+                GetEggLeft2(EggList[eggIndex]) - EggList[eggIndex].EggHeight * 0.93 * Math.Sin(Math.PI / 6) * Math.Sin(0.5585053606381855), duration);
             daTranslateX.Completed += new EventHandler(daZadan_Completed);
 
             DoubleAnimation daTranslateY = new DoubleAnimation(GetEggTop2(EggList[eggIndex]),
-                GetEggTop2(EggList[eggIndex]) + EggList[eggIndex].Height * 0.93 * (1d - Math.Cos(Math.PI / 6)) - EggList[eggIndex].Width * 0.3 * Math.Sin(0.19198621771937624), duration);
+                GetEggTop2(EggList[eggIndex]) + EggList[eggIndex].EggHeight * 0.93 * (1d - Math.Cos(Math.PI / 6)) - EggList[eggIndex].EggWidth * 0.3 * Math.Sin(0.19198621771937624), duration);
             daTranslateY.AccelerationRatio = 1d;
 
             Storyboard sbTranslate = new Storyboard();

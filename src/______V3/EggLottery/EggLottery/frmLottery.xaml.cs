@@ -40,21 +40,21 @@ namespace EggLottery {
 
             using (DrawingContext dc = dv.RenderOpen()) {
                 dc.DrawGeometry(eggGradientBrush, null, smgEllipseUp);
-                if (EggList[eggIndex].EggTagPicture != null) {
-                    double scale = EggList[eggIndex].EggTagPictureScale;
+                if (EggList[eggIndex].Picture != null) {
+                    double scale = EggList[eggIndex].PictureScale;
                     dc.PushTransform(new ScaleTransform(scale, scale));
-                    dc.DrawImage(EggList[eggIndex].EggTagPicture, new Rect(EggList[eggIndex].EggTagPictureLeft / scale, EggList[eggIndex].EggTagPictureTop / scale,
-                        (double)EggList[eggIndex].EggTagPicture.PixelWidth, (double)EggList[eggIndex].EggTagPicture.PixelHeight));
+                    dc.DrawImage(EggList[eggIndex].Picture, new Rect(EggList[eggIndex].PictureLeft / scale, EggList[eggIndex].PictureTop / scale,
+                        (double)EggList[eggIndex].Picture.PixelWidth, (double)EggList[eggIndex].Picture.PixelHeight));
                     dc.Pop();
                 }
-                if (EggList[eggIndex].EggText != null && EggList[eggIndex].EggText.Trim().Length > 0) {
-                    string text = EggList[eggIndex].EggText;
-                    if (EggList[eggIndex].EggTextDirection == 0) text = DoVerticalText(text);
+                if (EggList[eggIndex].Text != null && EggList[eggIndex].Text.Trim().Length > 0) {
+                    string text = EggList[eggIndex].Text;
+                    if (EggList[eggIndex].TextDirection == 0) text = DoVerticalText(text);
                     FormattedText ft = new FormattedText(text, CultureInfo.GetCultureInfo(""), FlowDirection.LeftToRight,
-                        new Typeface(EggList[eggIndex].EggFontFamily), 32, EggList[eggIndex].EggFontBrush);
-                    ft.SetFontSize(EggList[eggIndex].EggFontSize);
-                    if (EggList[eggIndex].EggFontBold) ft.SetFontWeight(FontWeights.Bold);
-                    if (EggList[eggIndex].EggFontItalic) ft.SetFontStyle(FontStyles.Italic);
+                        new Typeface(EggList[eggIndex].mFontName), 32, EggList[eggIndex].brushTextColor);
+                    ft.SetFontSize(EggList[eggIndex].FontSize);
+                    if (EggList[eggIndex].FontBold) ft.SetFontWeight(FontWeights.Bold);
+                    if (EggList[eggIndex].FontItalic) ft.SetFontStyle(FontStyles.Italic);
                     double left = (EggList[eggIndex].EggWidth - ft.Width) / 2;
                     if (left < 0) left = 0;
                     double top = (EggList[eggIndex].EggHeight * 0.93d - ft.Height) / 2;
@@ -68,7 +68,7 @@ namespace EggLottery {
             dgEggInfo.ClipGeometry = geometryUp;
 
             // Draw the icon onto the canvas.
-            var iconImage = cvBack.FindName("ImageEgg" + eggIndex.ToString()) as Image;
+            var iconImage = cvBack.FindName("imgEgg" + eggIndex.ToString()) as Image;
             if (iconImage != null) {
                 iconImage.Source = new DrawingImage(dgEggInfo);
             }
@@ -119,7 +119,7 @@ namespace EggLottery {
                 dc.Close();
             }
             dv.Drawing.Freeze();
-            var iconImage = cvBack.FindName("ImageEgg" + eggIndex.ToString()) as Image;
+            var iconImage = cvBack.FindName("imgEgg" + eggIndex.ToString()) as Image;
             if (iconImage != null) {
                 iconImage.Source = new DrawingImage(dv.Drawing);
             }

@@ -41,7 +41,7 @@ namespace EggLottery {
         }
         
         private void bToolsOptionSpecial_ItemClick(object sender, DevExpress.Xpf.Bars.ItemClickEventArgs e) {
-            if (!IsSpecialLicense()) {
+            if (!App.IsSpecialLicenseType()) {
                 return;
             }
             if (App.ProjectFile.Length < 4) {

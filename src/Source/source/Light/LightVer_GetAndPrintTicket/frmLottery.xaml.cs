@@ -97,7 +97,7 @@ namespace EggLottery {
 
 		[global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private void workerPrintVoucher_DoWork(object sender, System.ComponentModel.DoWorkEventArgs e) {
-			App.DoPrintVoucher(mintVoucherID, -1);
+			Dispatcher.Invoke(new Action(() => App.DoPrintVoucher(mintVoucherID, -1)));
 		}
 
 		[global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

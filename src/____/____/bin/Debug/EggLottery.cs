@@ -37,7 +37,7 @@ namespace EggLottery
 
                 if (bitmapImage.Width <= 3840 && bitmapImage.Height <= 2160)
                 {
-                    EggList[mintFocusedRowEgg].EggPicture = new BitmapImage(new Uri(dialog.FileName));
+                    EggList[mintFocusedRowEgg].Picture = new BitmapImage(new Uri(dialog.FileName));
                     DoDrawEgg(mintFocusedRowEgg);
                     mblnDataChanged = true;
                 }
@@ -49,7 +49,7 @@ namespace EggLottery
         }
         private void cmdDeleteEggPicture_Click(object sender, RoutedEventArgs e)
         {
-            EggList[mintFocusedRowEgg].EggPicture = null;
+            EggList[mintFocusedRowEgg].Picture = null;
             DoDrawEgg(mintFocusedRowEgg);
             mblnDataChanged = true;
         }
@@ -59,7 +59,7 @@ namespace EggLottery
             if (mblnLoading) return;
             if (mintFocusedRowEgg < 0) return;
             TrackBarEdit tbeSender = (TrackBarEdit)sender;
-            EggList[mintFocusedRowEgg].EggPictureScale = tbeSender.Value;
+            EggList[mintFocusedRowEgg].PictureScale = tbeSender.Value;
             DoUpdateEggs();
             DoDrawEgg(mintFocusedRowEgg);
             mblnDataChanged = true;
@@ -69,7 +69,7 @@ namespace EggLottery
             if (mblnLoading) return;
             if (mintFocusedRowEgg < 0) return;
             TrackBarEdit tbeSender = (TrackBarEdit)sender;
-            EggList[mintFocusedRowEgg].EggPictureLeft = tbeSender.Value;
+            EggList[mintFocusedRowEgg].PictureLeft = tbeSender.Value;
             DoUpdateEggs();
             DoDrawEgg(mintFocusedRowEgg);
             mblnDataChanged = true;
@@ -79,7 +79,7 @@ namespace EggLottery
             if (mblnLoading) return;
             if (mintFocusedRowEgg < 0) return;
             TrackBarEdit tbeSender = (TrackBarEdit)sender;
-            EggList[mintFocusedRowEgg].EggPictureTop = tbeSender.Value;
+            EggList[mintFocusedRowEgg].PictureTop = tbeSender.Value;
             DoUpdateEggs();
             DoDrawEgg(mintFocusedRowEgg);
             mblnDataChanged = true;
@@ -97,14 +97,14 @@ namespace EggLottery
         private void DoExportEgg(string pngFile)
         {
             double _length = 96;
-            double _width = EggList[0].Width;
-            double _height = EggList[0].Height * 0.93;
+            double _width = EggList[0].EggWidth;
+            double _height = EggList[0].EggHeight * 0.93;
 
             RenderTargetBitmap rbmp = new RenderTargetBitmap((int)(_width / _length * 96), (int)(_height / _length * 96), 96, 96, PixelFormats.Default);
             DrawingVisual dv = new DrawingVisual();
             using (DrawingContext dc = dv.RenderOpen())
             {
-                var vb = new VisualBrush(cvBack.FindName("imgEggBack") as Image);
+                var vb = new VisualBrush(cvBack.FindName("imgEgg0") as Image);
                 dc.DrawRectangle(vb, null, new Rect(new Point(), new Size(_width, _height)));
             }
 
@@ -163,11 +163,11 @@ namespace EggLottery
             sqlCmd.CommandText = strSQL;
             sqlCmd.ExecuteNonQuery();
 
-            if (IsSpecialLicense())
+            if (App.IsSpecialLicenseType())
             {
-                if (!TableExists(""))
+                if (!App.DoTableExist("Special"))
                 {
-                    CreateSpecialTables();
+                    App.DoCreateSpecialTables();
                 }
             }
         }
