@@ -202,12 +202,12 @@ namespace EggLottery
         {
             String strSQL = "";
 
-            strSQL = "CREATE TABLE IF NOT EXISTS [Special] ([SpecialID] INTEGER PRIMARY KEY AUTOINCREMENT, [EnableSpecial] INTEGER, [GenerateModeAfterQuota] INTEGER, [GlobalPrizePriority] NVARCHAR(50), [DateTime] TIMESTAMP NOT NULL DEFAULT CURRENT_TIMESTAMP);";
+            strSQL = "CREATE TABLE IF NOT EXISTS [Special] ([ID] INTEGER PRIMARY KEY AUTOINCREMENT, [ENABLE_SPECIAL] INTEGER, [GENERATE_MODE_AFTER_QUOTA] INTEGER, [GLOBAL_PRIZE_PRIORITY] NVARCHAR(500), [DateTime] TIMESTAMP NOT NULL DEFAULT CURRENT_TIMESTAMP);";
             SQLiteCommand commandSpecial = new SQLiteCommand(ConnectionProject);
             commandSpecial.CommandText = strSQL;
             commandSpecial.ExecuteNonQuery();
 
-            strSQL = "CREATE TABLE IF NOT EXISTS [PrizePriority] ([PrizeID] INTEGER, [Priority] INTEGER, [DateTime] TIMESTAMP NOT NULL DEFAULT CURRENT_TIMESTAMP);";
+            strSQL = "CREATE TABLE IF NOT EXISTS [PrizeKeyAndPriority] ([NID] INTEGER, [KeyIndex] INTEGER, [Priority] NVARCHAR(500), [DateTime] TIMESTAMP NOT NULL DEFAULT CURRENT_TIMESTAMP);";
             SQLiteCommand commandPrizePriority = new SQLiteCommand(ConnectionProject);
             commandPrizePriority.CommandText = strSQL;
             commandPrizePriority.ExecuteNonQuery();
@@ -224,18 +224,18 @@ namespace EggLottery
         {
             String strSQL = "";
 
-            strSQL = "CREATE TABLE IF NOT EXISTS [Voucher] (" +
-                "[VoucherID]           INT, " +
-                "[Name]                CHAR(32), " +
-                "[Width]               DOUBLE, " +
-                "[Height]              DOUBLE, " +
+            strSQL = "CREATE TABLE IF NOT EXISTS [tblDefineVoucher] (" +
+                "[voucherID]           INT, " +
+                "[voucherName]         CHAR(32), " +
+                "[voucherWidth]        DOUBLE, " +
+                "[voucherHeight]       DOUBLE, " +
                 "[PrintFrequency]      INT, " +
                 "[DateTime]            TIMESTAMP            NOT NULL DEFAULT CURRENT_TIMESTAMP);";
             SQLiteCommand commandSpecial = new SQLiteCommand(ConnectionProject);
             commandSpecial.CommandText = strSQL;
             commandSpecial.ExecuteNonQuery();
 
-            strSQL = "CREATE TABLE IF NOT EXISTS [VoucherText] (" +
+            strSQL = "CREATE TABLE IF NOT EXISTS [Voucher_Texts] (" +
                 "[VoucherID]           INT, " +
                 "[TextID]              INT, " +
                 "[Text]                CHAR(255), " +
@@ -288,14 +288,14 @@ namespace EggLottery
                 }
             }
 
-            if (!DoTableExist("PrizePriority"))
+            if (!DoTableExist("tblDefineVoucher"))
             {
                 DoCreateVoucherTables();
             }
 
-            if (!DoColumnExist("PrizePriority", "Priority", "INTEGER"))
+            if (DoTableExist("PrizeKeyAndPriority") && !DoColumnExist("PrizeKeyAndPriority", "Priority", "NVARCHAR(500)"))
             {
-                String strSQL = "ALTER TABLE [PrizePriority] ADD COLUMN [Priority] INTEGER;";
+                String strSQL = "ALTER TABLE [PrizeKeyAndPriority] ADD COLUMN [Priority] NVARCHAR(500);";
                 SQLiteCommand commandPrizePriority = new SQLiteCommand(ConnectionProject);
                 commandPrizePriority.CommandText = strSQL;
                 commandPrizePriority.ExecuteNonQuery();

@@ -141,7 +141,7 @@ namespace EggLottery
             strStartTime = startTime.ToString((String)"yyyy-MM-dd HH:mm:ss");
 
             strSQL = (String)(""
-                              + (String)"SELECT prizeID, "
+                              + (String)"SELECT prizeID, prizeName, "
                               + (String)"       Count(*) AS Total "
                               + (String)"FROM   Record "
                               + (String)"WHERE  lotteryTime >= @startTime "
@@ -163,7 +163,7 @@ namespace EggLottery
             string strSQL;
             SQLiteCommand sc;
 
-            strSQL = (String)"SELECT prizeID, Count(*) AS Total FROM Record GROUP BY prizeID";
+            strSQL = (String)"SELECT prizeID, prizeName, Count(*) AS Total FROM Record GROUP BY prizeID";
             sc = new SQLiteCommand(App.ConnectionProject);
             sc.CommandText = strSQL;
             dr = sc.ExecuteReader();
@@ -202,6 +202,7 @@ namespace EggLottery
             sda.UpdateCommand.Parameters.Add("@lotteryTime", System.Data.DbType.DateTime, 16, "lotteryTime");
             sda.UpdateCommand.Parameters.Add("@prizeID", System.Data.DbType.Int32, 4, "prizeID");
             sda.UpdateCommand.Parameters.Add("@prizeName", System.Data.DbType.String, 200, "prizeName");
+            sda.UpdateCommand.Parameters.Add("@recordID", System.Data.DbType.Int32, 4, "recordID");
 
             DataSet ds = new DataSet((String)"Table");
             sda.Fill(ds);
@@ -296,7 +297,7 @@ namespace EggLottery
 
             strSQL = (String)("SELECT * "
                           + (String)"FROM   Record"
-                          + (String)" ORDER  BY lotteryTime DESC LIMIT 1");
+                          + (String)" ORDER  BY lotteryTime ASC LIMIT 1");
 
             sc = new SQLiteCommand(App.ConnectionProject);
             sc.CommandText = strSQL;
@@ -311,7 +312,7 @@ namespace EggLottery
             String strSQL;
             SQLiteCommand sc;
 
-            strSQL = (String)"SELECT * FROM Record ORDER BY lotteryTime ASC LIMIT 1";
+            strSQL = (String)"SELECT * FROM Record ORDER BY lotteryTime DESC LIMIT 1";
 
             sc = new SQLiteCommand(App.ConnectionProject);
             sc.CommandText = strSQL;

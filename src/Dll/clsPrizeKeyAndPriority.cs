@@ -41,11 +41,11 @@ namespace EggLottery
 
 			     if (newRecord)
 				 { 
-                     mySQL += "" ;
+                     mySQL += "SELECT * FROM PrizeKeyAndPriority" ;
 				 }
 				 else
 				 { 
- mySQL = "SELECT * FROM PrizeKeyAndPriority WHERE PrizeID = " + prizeID.ToString();
+ mySQL = "SELECT * FROM PrizeKeyAndPriority WHERE NID = " + prizeID.ToString();
  }
 
 				 SQLiteCommand myCommand = new SQLiteCommand(App.ConnectionProject);
@@ -55,10 +55,11 @@ namespace EggLottery
 				mfDataAdapter.InsertCommand.Parameters.Add("NID", System.Data.DbType.Int32, 4, "NID");
 				mfDataAdapter.InsertCommand.Parameters.Add("KeyIndex", System.Data.DbType.Int32, 4, "KeyIndex");
 				mfDataAdapter.InsertCommand.Parameters.Add("Priority", System.Data.DbType.String, 500, "Priority");
-				mfDataAdapter.UpdateCommand = new System.Data.SQLite.SQLiteCommand("update PrizeKeyAndPriority Set NID= ?, KeyIndex= ?, Priority= ?", App.ConnectionProject);
+				mfDataAdapter.UpdateCommand = new System.Data.SQLite.SQLiteCommand("update PrizeKeyAndPriority Set NID= ?, KeyIndex= ?, Priority= ? WHERE NID = ?", App.ConnectionProject);
 				mfDataAdapter.UpdateCommand.Parameters.Add("NID", System.Data.DbType.Int32, 4, "NID");
 				mfDataAdapter.UpdateCommand.Parameters.Add("KeyIndex", System.Data.DbType.Int32, 4, "KeyIndex");
 				mfDataAdapter.UpdateCommand.Parameters.Add("Priority", System.Data.DbType.String, 500, "Priority");
+				mfDataAdapter.UpdateCommand.Parameters.Add("NID_Original", System.Data.DbType.Int32, 4, "NID");
 
                  System.Data.DataSet DS = new System.Data.DataSet("Tables");
                  mfDataAdapter.Fill(DS);
@@ -89,7 +90,7 @@ namespace EggLottery
 		       string mySQL="";
                 SQLiteCommand myCommand;
 
-			     mySQL = "SELECT ROWNUM FROM KeyIndex, NID, Priority ORDER BY NID";
+			     mySQL = "SELECT NID, KeyIndex, Priority FROM PrizeKeyAndPriority ORDER BY NID";
 		     
 				 myCommand = new SQLiteCommand(App.ConnectionProject);
 				 myCommand.CommandText = mySQL;

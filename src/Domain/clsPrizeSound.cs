@@ -99,7 +99,7 @@ namespace EggLottery
             
             SQLiteDataAdapter adpChanges = new SQLiteDataAdapter(comMain);
             byte[] buffer = null;
-            SQLiteParameter param = new SQLiteParameter(@"@fl");
+            SQLiteParameter param = new SQLiteParameter(@"@c4");
             if (soundFile.Length > 0)
                 buffer = (byte[])ReadFile(soundFile);
             param.Value = buffer;
@@ -111,7 +111,7 @@ namespace EggLottery
             adpChanges.InsertCommand.Parameters.Add(@"@c3", DbType.String, 256, @"soundfile");
             adpChanges.InsertCommand.Parameters.Add(param);            
             adpChanges.UpdateCommand = new SQLiteCommand(@"UPDATE prizesound SET " +
-                "prizeid = @c0, soundtype = @c1, soundindex = @c2, soundfile = @c3 WHERE prizeid",App.ConnectionProject);
+                "prizeid = @c0, soundtype = @c1, soundindex = @c2, soundfile = @c3, soundfl = @c4 WHERE prizeid = @c0",App.ConnectionProject);
             adpChanges.UpdateCommand.Parameters.Add(@"@c0",DbType.Int32,4,@"prizeid");
             adpChanges.UpdateCommand.Parameters.Add(@"@c1",DbType.Int32,4,@"soundtype");
             adpChanges.UpdateCommand.Parameters.Add(@"@c2",DbType.Int32,4,@"soundindex");

@@ -62,7 +62,7 @@ namespace EggLottery
             cmd.CommandText = sqlCommandText;
 
             SQLiteDataAdapter da = new SQLiteDataAdapter(cmd);
-            da.InsertCommand = new SQLiteCommand("insert into tblDefineVoucher values (@voucherID,@voucherName,@voucherWidth,@voucherHeight)", App.ConnectionProject);
+            da.InsertCommand = new SQLiteCommand("insert into tblDefineVoucher (voucherID, voucherName, voucherWidth, voucherHeight) values (@voucherID,@voucherName,@voucherWidth,@voucherHeight)", App.ConnectionProject);
             da.InsertCommand.Parameters.Add("@voucherID", DbType.Int32, 4, "voucherID");
             da.InsertCommand.Parameters.Add("@voucherName", DbType.String, 200, "voucherName");
             da.InsertCommand.Parameters.Add("@voucherWidth", DbType.Double, 8, "voucherWidth");
@@ -161,13 +161,13 @@ namespace EggLottery
             string sqlCommandText;
             SQLiteCommand cmd;
 
-            sqlCommandText = "select defVoucherID from tblDefineProductService where defVoucherID = " + intVoucherID.ToString();
+            sqlCommandText = "delete from Voucher_Texts where VoucherID = " + intVoucherID.ToString();
 
             cmd = new SQLiteCommand(App.ConnectionProject);
             cmd.CommandText = sqlCommandText;
             cmd.ExecuteNonQuery();
 
-            sqlCommandText = "select voucherID from tblDefineVoucher where voucherID = " + intVoucherID.ToString();
+            sqlCommandText = "delete from VoucherPicture where VoucherID = " + intVoucherID.ToString();
 
             cmd = new SQLiteCommand(App.ConnectionProject);
             cmd.CommandText = sqlCommandText;
@@ -195,7 +195,7 @@ namespace EggLottery
             id = 0;
             intIndex = 0;
 
-            sqlText = "SELECT MAX(voucherID) FROM defineVoucher";
+            sqlText = "SELECT MAX(voucherID) AS voucherID FROM tblDefineVoucher";
 
             cmd = new SQLiteCommand(App.ConnectionProject);
             cmd.CommandText = sqlText;

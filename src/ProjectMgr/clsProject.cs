@@ -307,7 +307,7 @@ namespace EggLottery
                 }
             };
             encoder.Save(stream);
-            return stream.GetBuffer();
+            return stream.ToArray();
         }
 
         //下载背景图片
@@ -380,16 +380,16 @@ namespace EggLottery
                 backBuffer = BufferFromImage((BitmapImage)backPicture);
             paramBackPicture.Value = backBuffer;
             byte[] backMusicBuffer = null;
-            SQLiteParameter paramBackMusicFile = new SQLiteParameter("@BackMusicFile");
+            SQLiteParameter paramBackMusicFile = new SQLiteParameter("@BackMusic");
             if (((string)backMusicFile).Length > 0)
                 backMusicBuffer = (byte[])ReadFile(backMusicFile);
             paramBackMusicFile.Value = backMusicBuffer;
             byte[] videoFileBuffer = null;
-            SQLiteParameter paramVideoFile = new SQLiteParameter("@VideoFile");
+            SQLiteParameter paramVideoFile = new SQLiteParameter("@VideoPath");
             if (((string)videoFile).Length > 0)
                 videoFileBuffer = (byte[])ReadFile(videoFile);
             paramVideoFile.Value = videoFileBuffer;
-            adapter.InsertCommand = new SQLiteCommand("INSERT INTO Project (NewRecord,ProjectName,DeleteRecordPassword,WindowLeft,WindowTop,WindowWidth,WindowHeight,FullScreen,BackColor,BackPicturePath,BackPicture,BackMusicFile,BackMusicLoop,VideoFilePath,VideoFile,VideoLeft,VideoTop,VideoWidth,VideoHeight,ZadanEffect,ZadanSound,ZadanTransferSpeed,PrizePictureMaxSize,PrizeTransferSpeed,HidePrizePicture,PrizePictureStayAlign,DrawControlMode,DrawControlTime,DrawControlKey,CuiziType,CuiziColor,CuiziScale,ResetMode,ResetWaitAll,ResetWaitOne,ResetKey) VALUES (@NewRecord,@ProjectName,@DeleteRecordPassword,@WindowLeft,@WindowTop,@WindowWidth,@WindowHeight,@FullScreen,@BackColor,@BackPicturePath,@BackPicture,@BackMusicFile,@BackMusicLoop,@VideoFilePath,@VideoFile,@VideoLeft,@VideoTop,@VideoWidth,@VideoHeight,@ZadanEffect,@ZadanSound,@ZadanTransferSpeed,@PrizePictureMaxSize,@PrizeTransferSpeed,@HidePrizePicture,@PrizePictureStayAlign,@DrawControlMode,@DrawControlTime,@DrawControlKey,@CuiziType,@CuiziColor,@CuiziScale,@ResetMode,@ResetWaitAll,@ResetWaitOne,@ResetKey)", App.ConnectionProject);
+            adapter.InsertCommand = new SQLiteCommand("INSERT INTO Project (NewRecord,ProjectName,DeleteRecordPassword,WindowLeft,WindowTop,WindowWidth,WindowHeight,FullScreen,BackColor,BackPicture,BackMusicFile,BackMusic,BackMusicLoop,VideoFile,VideoPath,VideoLeft,VideoTop,VideoWidth,VideoHeight,ZadanEffect,ZadanSound,ZadanTransferSpeed,PrizePictureMaxSize,PrizeTransferSpeed,HidePrizePicture,PrizePictureStayAlign,DrawControlMode,DrawControlTime,DrawControlKey,CuiziType,CuiziColor,CuiziScale,ResetMode,ResetWaitAll,ResetWaitOne,ResetKey) VALUES (0,@ProjectName,@DeleteRecordPassword,@WindowLeft,@WindowTop,@WindowWidth,@WindowHeight,@FullScreen,@BackColor,@BackPicture,@BackMusicFile,@BackMusic,@BackMusicLoop,@VideoFile,@VideoPath,@VideoLeft,@VideoTop,@VideoWidth,@VideoHeight,@ZadanEffect,@ZadanSound,@ZadanTransferSpeed,@PrizePictureMaxSize,@PrizeTransferSpeed,@HidePrizePicture,@PrizePictureStayAlign,@DrawControlMode,@DrawControlTime,@DrawControlKey,@CuiziType,@CuiziColor,@CuiziScale,@ResetMode,@ResetWaitAll,@ResetWaitOne,@ResetKey)", App.ConnectionProject);
             adapter.InsertCommand.Parameters.Add("@ProjectName", System.Data.DbType.String, 200, "ProjectName");
             adapter.InsertCommand.Parameters.Add("@DeleteRecordPassword", System.Data.DbType.String, 256, "DeleteRecordPassword");
             adapter.InsertCommand.Parameters.Add("@WindowLeft", System.Data.DbType.Int32, 4, "WindowLeft");
@@ -426,7 +426,7 @@ namespace EggLottery
             adapter.InsertCommand.Parameters.Add(paramBackMusicFile);
             adapter.InsertCommand.Parameters.Add(paramVideoFile);
 
-            adapter.UpdateCommand = new SQLiteCommand("UPDATE Project SET NewRecord = 0,ProjectName = @ProjectName,DeleteRecordPassword = @DeleteRecordPassword,WindowLeft = @WindowLeft,WindowTop = @WindowTop,WindowWidth = @WindowWidth,WindowHeight = @WindowHeight,FullScreen = @FullScreen,BackColor = @BackColor,BackPicturePath = @BackPicturePath,BackPicture = @BackPicture,BackMusicFile = @BackMusicFile,BackMusicLoop = @BackMusicLoop,VideoFilePath = @VideoFilePath,VideoFile = @VideoFile,VideoLeft = @VideoLeft,VideoTop = @VideoTop,VideoWidth = @VideoWidth,VideoHeight = @VideoHeight,ZadanEffect = @ZadanEffect,ZadanSound = @ZadanSound,ZadanTransferSpeed = @ZadanTransferSpeed,PrizePictureMaxSize = @PrizePictureMaxSize,PrizeTransferSpeed = @PrizeTransferSpeed,HidePrizePicture = @HidePrizePicture,PrizePictureStayAlign = @PrizePictureStayAlign,DrawControlMode = @DrawControlMode,DrawControlTime = @DrawControlTime,DrawControlKey = @DrawControlKey,CuiziType = @CuiziType,CuiziColor = @CuiziColor,CuiziScale = @CuiziScale,ResetMode = @ResetMode,ResetWaitAll = @ResetWaitAll,ResetWaitOne = @ResetWaitOne,ResetKey = @ResetKey WHERE NewRecord = 0", App.ConnectionProject);
+            adapter.UpdateCommand = new SQLiteCommand("UPDATE Project SET NewRecord = 0,ProjectName = @ProjectName,DeleteRecordPassword = @DeleteRecordPassword,WindowLeft = @WindowLeft,WindowTop = @WindowTop,WindowWidth = @WindowWidth,WindowHeight = @WindowHeight,FullScreen = @FullScreen,BackColor = @BackColor,BackPicture = @BackPicture,BackMusicFile = @BackMusicFile,BackMusic = @BackMusic,BackMusicLoop = @BackMusicLoop,VideoFile = @VideoFile,VideoPath = @VideoPath,VideoLeft = @VideoLeft,VideoTop = @VideoTop,VideoWidth = @VideoWidth,VideoHeight = @VideoHeight,ZadanEffect = @ZadanEffect,ZadanSound = @ZadanSound,ZadanTransferSpeed = @ZadanTransferSpeed,PrizePictureMaxSize = @PrizePictureMaxSize,PrizeTransferSpeed = @PrizeTransferSpeed,HidePrizePicture = @HidePrizePicture,PrizePictureStayAlign = @PrizePictureStayAlign,DrawControlMode = @DrawControlMode,DrawControlTime = @DrawControlTime,DrawControlKey = @DrawControlKey,CuiziType = @CuiziType,CuiziColor = @CuiziColor,CuiziScale = @CuiziScale,ResetMode = @ResetMode,ResetWaitAll = @ResetWaitAll,ResetWaitOne = @ResetWaitOne,ResetKey = @ResetKey WHERE NewRecord = 0", App.ConnectionProject);
             adapter.UpdateCommand.Parameters.Add("@ProjectName", System.Data.DbType.String, 200, "ProjectName");
             adapter.UpdateCommand.Parameters.Add("@DeleteRecordPassword", System.Data.DbType.String, 256, "DeleteRecordPassword");
             adapter.UpdateCommand.Parameters.Add("@WindowLeft", System.Data.DbType.Int32, 4, "WindowLeft");

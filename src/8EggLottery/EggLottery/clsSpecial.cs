@@ -66,11 +66,12 @@ namespace EggLottery
                 "set ENABLE_SPECIAL = @ENABLE_SPECIAL," +
                 "GENERATE_MODE_AFTER_QUOTA = @GENERATE_MODE_AFTER_QUOTA," +
                 "GLOBAL_PRIZE_PRIORITY = @GLOBAL_PRIZE_PRIORITY " +
-                "WHERE ID = 0", App.ConnectionProject);
+                "WHERE ID = @ID", App.ConnectionProject);
 
             da.UpdateCommand.Parameters.Add("@ENABLE_SPECIAL", System.Data.DbType.Int32, 4, "ENABLE_SPECIAL");
             da.UpdateCommand.Parameters.Add("@GENERATE_MODE_AFTER_QUOTA", System.Data.DbType.Int32, 4, "GENERATE_MODE_AFTER_QUOTA");
             da.UpdateCommand.Parameters.Add("@GLOBAL_PRIZE_PRIORITY", System.Data.DbType.String, 500, "GLOBAL_PRIZE_PRIORITY");
+            da.UpdateCommand.Parameters.Add("@ID", System.Data.DbType.Int32, 4, "ID");
 
             DataSet ds = new DataSet("DataSet");
             da.Fill(ds);

@@ -86,7 +86,7 @@ namespace EggLottery
             PngBitmapEncoder encoder = new PngBitmapEncoder();
             encoder.Frames.Add(BitmapFrame.Create(imageSource));
             encoder.Save(stream);
-            return stream.GetBuffer();
+            return stream.ToArray();
         }
 
         private BitmapImage ImageFromBuffer(byte[] buffer)
@@ -126,7 +126,7 @@ namespace EggLottery
             parPicture.Value = _Picture;
 
             //*** INSERT SECTION ***
-            daSQL.InsertCommand = new SQLiteCommand("INSERT INTO VoucherPicture(PictureID, VoucherID, PictureName, Width, Height, Left, Top) VALUES (@PictureID,@VoucherID, @PictureName, @Width, @Height, @Left, @Top)", App.ConnectionProject);
+            daSQL.InsertCommand = new SQLiteCommand("INSERT INTO VoucherPicture(PictureID, VoucherID, PictureName, Width, Height, Left, Top, Picture) VALUES (@PictureID,@VoucherID, @PictureName, @Width, @Height, @Left, @Top, @Picture)", App.ConnectionProject);
             daSQL.InsertCommand.Parameters.Add("@PictureID", DbType.Int32, 4, "PictureID");
             daSQL.InsertCommand.Parameters.Add("@VoucherID", DbType.Int32, 4, "VoucherID");
             daSQL.InsertCommand.Parameters.Add("@PictureName", DbType.String, 200, "PictureName");
@@ -137,7 +137,7 @@ namespace EggLottery
             daSQL.InsertCommand.Parameters.Add(parPicture);
 
             //*** EDIT SECTION ***
-            daSQL.UpdateCommand = new SQLiteCommand("UPDATE VoucherPicture SET PictureID = @PictureID,VoucherID = @VoucherID,PictureName = @PictureName,Width = @Width,Height = @Height,Left = @Left,Top = @Top WHERE PictureID = @PictureID", App.ConnectionProject);
+            daSQL.UpdateCommand = new SQLiteCommand("UPDATE VoucherPicture SET PictureID = @PictureID,VoucherID = @VoucherID,PictureName = @PictureName,Width = @Width,Height = @Height,Left = @Left,Top = @Top,Picture = @Picture WHERE PictureID = @PictureID", App.ConnectionProject);
             daSQL.UpdateCommand.Parameters.Add("@PictureID", DbType.Int32, 4, "PictureID");
             daSQL.UpdateCommand.Parameters.Add("@VoucherID", DbType.Int32, 4, "VoucherID");
             daSQL.UpdateCommand.Parameters.Add("@PictureName", DbType.String, 200, "PictureName");

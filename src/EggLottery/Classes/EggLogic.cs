@@ -55,7 +55,7 @@ namespace EggLottery
             string strsql;
             if (newRecord == true)
             {
-                strsql = "Insert Into tblAdvOfficerPrize(PrizeID, PresentTime, Status)" + "Values(?,?,?)";
+                strsql = "Select * From tblAdvOfficerPrize";
             }
             else
             {
@@ -74,10 +74,10 @@ namespace EggLottery
 
             //Update Command Definition and Parameters
             da.UpdateCommand = new SQLiteCommand("Update tblAdvOfficerPrize Set " + "PrizeID=?," + "PresentTime=?, " + "Status=?" + "Where AdvPrizeID =?", App.ConnectionProject);
-            da.UpdateCommand.Parameters.Add("AdvPrizeID", DbType.Int32, 4, "AdvPrizeID");
             da.UpdateCommand.Parameters.Add("PrizeID", DbType.Int32, 4, "PrizeID");
             da.UpdateCommand.Parameters.Add("PresentTime", DbType.DateTime, 16, "PresentTime");
             da.UpdateCommand.Parameters.Add("Status", DbType.Int32, 4, "Status");
+            da.UpdateCommand.Parameters.Add("AdvPrizeID", DbType.Int32, 4, "AdvPrizeID");
 
             //赋予DataSet
             DataSet myDataSet = new DataSet("tblAdvOfficerPrize");

@@ -146,7 +146,7 @@ namespace EggLottery
             var ms = new MemoryStream();
             var encoder = new PngBitmapEncoder { Frames = { BitmapFrame.Create(imageSource) } };
             encoder.Save(ms);
-            return ms.GetBuffer();
+            return ms.ToArray();
         }
 
 
@@ -179,7 +179,7 @@ namespace EggLottery
             SQLiteParameter param = new SQLiteParameter("@Picture");
 
             // Serialize to stream 
-            byte[] img = BufferFromImage((BitmapImage)picture);
+            byte[] img = picture == null ? null : BufferFromImage((BitmapImage)picture);
             param.Value = img;
 
             dtaAdapter.InsertCommand = new SQLiteCommand("INSERT INTO Prizes (PrizeID, PrizeName, PrizeRatio, PresentTime, Quota, VoucherID, Picture) VALUES(@PrizeID,@PrizeName,@PrizeRatio,@PresentTime,@Quota,@VoucherID,@Picture)", App.ConnectionProject);
@@ -232,7 +232,7 @@ namespace EggLottery
         public void GetPrizes()
         {
 
-            var statement = "SELECT * FROM Prizes";            
+            var statement = "SELECT * FROM Prizes ORDER BY PrizeID";            
             SQLiteCommand cmmd = new SQLiteCommand(App.ConnectionProject);
 
             cmmd.CommandText = statement;
@@ -272,8 +272,8 @@ namespace EggLottery
 			voucherID = dr.GetInt32(ordinal);
 
 			ordinal = dr.GetOrdinal("Picture");
-			byte[] buffer = (byte[])dr.GetValue(ordinal);
-			picture = ImageFromBuffer(buffer);
+			byte[] buffer = dr.GetValue(ordinal) as byte[];
+			picture = buffer == null ? null : ImageFromBuffer(buffer);
 
 			return true;
 

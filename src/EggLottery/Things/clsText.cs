@@ -106,17 +106,17 @@ namespace EggLottery
             string sql;
             if (newRecord)
             {
-                sql = "";
+                sql = "SELECT * FROM Texts";
             }
             else
             {
-                sql = "UPDATE Texts SET union" + this.textID.ToString();
+                sql = "SELECT * FROM Texts WHERE id=" + this.textID.ToString();
             }
 
             System.Data.SQLite.SQLiteCommand cmInsertText = new System.Data.SQLite.SQLiteCommand(App.ConnectionProject);
             cmInsertText.CommandText = sql;
             SQLiteDataAdapter daText = new SQLiteDataAdapter(cmInsertText);
-            daText.InsertCommand = new SQLiteCommand("id,TextContent,FontName,FontSize,FontItalic,FontBold,Color,Left,Top,Angle,TextDirection values (@id,@TextContent,@FontName,@FontSize,@FontItalic,@FontBold,@Color,@Left,@Top,@Angle,@TextDirection);", App.ConnectionProject);
+            daText.InsertCommand = new SQLiteCommand("INSERT INTO Texts(id,TextContent,FontName,FontSize,FontItalic,FontBold,Color,Left,Top,Angle,TextDirection) values (@id,@TextContent,@FontName,@FontSize,@FontItalic,@FontBold,@Color,@Left,@Top,@Angle,@TextDirection);", App.ConnectionProject);
             daText.InsertCommand.Parameters.Add("@id", DbType.Int32, 4, "id");
             daText.InsertCommand.Parameters.Add("@TextContent", DbType.String, 256, "TextContent");
             daText.InsertCommand.Parameters.Add("@FontName", DbType.String, 16, "FontName");
@@ -129,7 +129,7 @@ namespace EggLottery
             daText.InsertCommand.Parameters.Add("@Angle", DbType.Double, 8, "Angle");
             daText.InsertCommand.Parameters.Add("@TextDirection", DbType.Int32, 4, "TextDirection");
 
-            daText.UpdateCommand = new SQLiteCommand("SELECT * FROM Texts WHERE id=@id;", App.ConnectionProject);
+            daText.UpdateCommand = new SQLiteCommand("UPDATE Texts SET TextContent=@TextContent,FontName=@FontName,FontSize=@FontSize,FontItalic=@FontItalic,FontBold=@FontBold,Color=@Color,Left=@Left,Top=@Top,Angle=@Angle,TextDirection=@TextDirection WHERE id=@id;", App.ConnectionProject);
             daText.UpdateCommand.Parameters.Add("@id", DbType.Int32, 4, "id");
             daText.UpdateCommand.Parameters.Add("@TextContent", DbType.String, 256, "TextContent");
             daText.UpdateCommand.Parameters.Add("@FontName", DbType.String, 16, "FontName");

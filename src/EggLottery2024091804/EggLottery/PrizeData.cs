@@ -103,7 +103,7 @@ namespace EggLottery
                 }
                 else if (SoundType == 2)
                 {
-                    if(SoundFileTitle.Length > 0)
+                    if(!string.IsNullOrEmpty(SoundFileTitle))
                     {
                         blnCanPlay = true;
                     }

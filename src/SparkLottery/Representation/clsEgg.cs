@@ -141,7 +141,7 @@ namespace EggLottery
                 PngBitmapEncoder encoder = new PngBitmapEncoder();
                 encoder.Frames.Add(BitmapFrame.Create(imageSource));
                 encoder.Save(mStream);
-                return mStream.GetBuffer();
+                return mStream.ToArray();
             }
         }
 
@@ -179,41 +179,41 @@ namespace EggLottery
                     "PictureTop," +
                     "PictureScale)" +
                     " VALUES (" +
-                    ":EggID," +
-                    ":EggLeft," +
-                    ":EggTop," +
-                    ":EggWidth," +
-                    ":EggColor," +
-                    ":Text," +
-                    ":FontName," +
-                    ":FontSize," +
-                    ":FontItalic," +
-                    ":FontBold," +
-                    ":TextColor," +
-                    ":TextDirection," +
-                    ":Picture," +
-                    ":PictureLeft," +
-                    ":PictureTop," +
-                    ":PictureScale " +
+                    "@EggID," +
+                    "@EggLeft," +
+                    "@EggTop," +
+                    "@EggWidth," +
+                    "@EggColor," +
+                    "@Text," +
+                    "@FontName," +
+                    "@FontSize," +
+                    "@FontItalic," +
+                    "@FontBold," +
+                    "@TextColor," +
+                    "@TextDirection," +
+                    "@Picture," +
+                    "@PictureLeft," +
+                    "@PictureTop," +
+                    "@PictureScale " +
                      ")";
             string strUpdateSQL = "UPDATE tblEgg SET " +
-                     "  EggID = :EggID " +
-                     ", EggLeft = :EggLeft " +
-                     ", EggTop = :EggTop " +
-                     ", EggWidth = :EggWidth " +
-                     ", EggColor = :EggColor " +
-                     ", Text = :Text " +
-                     ", FontName = :FontName " +
-                     ", FontSize = :FontSize " +
-                     ", FontItalic = :FontItalic " +
-                     ", FontBold = :FontBold " +
-                     ", TextColor = :TextColor " +
-                     ", TextDirection = :TextDirection " +
-                     ", Picture = :Picture " +
-                     ", PictureLeft = :PictureLeft " +
-                     ", PictureTop = :PictureTop " +
-                     ", PictureScale = :PictureScale " +
-                     " WHERE EggID = :EggID ";
+                     "  EggID = @EggID " +
+                     ", EggLeft = @EggLeft " +
+                     ", EggTop = @EggTop " +
+                     ", EggWidth = @EggWidth " +
+                     ", EggColor = @EggColor " +
+                     ", Text = @Text " +
+                     ", FontName = @FontName " +
+                     ", FontSize = @FontSize " +
+                     ", FontItalic = @FontItalic " +
+                     ", FontBold = @FontBold " +
+                     ", TextColor = @TextColor " +
+                     ", TextDirection = @TextDirection " +
+                     ", Picture = @Picture " +
+                     ", PictureLeft = @PictureLeft " +
+                     ", PictureTop = @PictureTop " +
+                     ", PictureScale = @PictureScale " +
+                     " WHERE EggID = @EggID ";
             SQLiteCommand cmd = new SQLiteCommand(App.ConnectionProject);
             cmd.CommandText = strSQL;
             SQLiteDataAdapter da = new SQLiteDataAdapter(cmd);

@@ -122,46 +122,36 @@ namespace EggLottery
 
         private void DoCreateTables()
         {
-            string strSQL = "";
+            string strSQL = "CREATE TABLE IF NOT EXISTS [Project] ([NewRecord] INTEGER DEFAULT 0, [ProjectName] NVARCHAR(200), [DeleteRecordPassword] NVARCHAR(256), [WindowLeft] INTEGER, [WindowTop] INTEGER, [WindowWidth] INTEGER, [WindowHeight] INTEGER, [FullScreen] INTEGER, [BackColor] NVARCHAR(16), [BackPicture] BLOB, [BackMusicFile] NVARCHAR(256), [BackMusic] BLOB, [BackMusicLoop] INTEGER, [VideoFile] NVARCHAR(256), [VideoPath] BLOB, [VideoLeft] INTEGER, [VideoTop] INTEGER, [VideoWidth] INTEGER, [VideoHeight] INTEGER, [ZadanEffect] INTEGER, [ZadanSound] INTEGER, [ZadanTransferSpeed] DOUBLE, [PrizePictureMaxSize] DOUBLE, [PrizeTransferSpeed] DOUBLE, [HidePrizePicture] INTEGER, [PrizePictureStayAlign] INTEGER, [DrawControlMode] INTEGER, [DrawControlTime] INTEGER, [DrawControlKey] NVARCHAR(16), [CuiziType] INTEGER, [CuiziColor] NVARCHAR(16), [CuiziScale] DOUBLE, [ResetMode] INTEGER, [ResetWaitAll] INTEGER, [ResetWaitOne] INTEGER, [ResetKey] NVARCHAR(64));";
             SQLiteCommand sqlCmd = new SQLiteCommand(App.ConnectionProject);
             sqlCmd.CommandText = strSQL;
             sqlCmd.ExecuteNonQuery();
 
-            strSQL = "";
+            strSQL = "CREATE TABLE IF NOT EXISTS [Prizes] ([PrizeID] INTEGER, [PrizeName] NVARCHAR(200), [PrizeRatio] DOUBLE, [PresentTime] DATETIME, [Quota] INTEGER, [VoucherID] INTEGER, [Picture] BLOB);";
             sqlCmd.CommandText = strSQL;
             sqlCmd.ExecuteNonQuery();
 
-            strSQL = "";
+            strSQL = "CREATE TABLE IF NOT EXISTS [tblEgg] ([EggID] INTEGER, [EggLeft] DOUBLE, [EggTop] DOUBLE, [EggWidth] DOUBLE, [EggColor] NVARCHAR(16), [Text] NVARCHAR(64), [FontName] NVARCHAR(64), [FontSize] DOUBLE, [FontItalic] INTEGER, [FontBold] INTEGER, [TextColor] NVARCHAR(16), [TextDirection] INTEGER, [Picture] BLOB, [PictureLeft] DOUBLE, [PictureTop] DOUBLE, [PictureScale] DOUBLE);";
             sqlCmd.CommandText = strSQL;
             sqlCmd.ExecuteNonQuery();
 
-            strSQL = "";
+            strSQL = "CREATE TABLE IF NOT EXISTS [Texts] ([id] INTEGER, [TextContent] NVARCHAR(256), [FontName] NVARCHAR(64), [FontSize] DOUBLE, [FontItalic] INTEGER, [FontBold] INTEGER, [Color] NVARCHAR(16), [Left] DOUBLE, [Top] DOUBLE, [Angle] DOUBLE, [TextDirection] INTEGER);";
             sqlCmd.CommandText = strSQL;
             sqlCmd.ExecuteNonQuery();
 
-            strSQL = "";
+            strSQL = "CREATE TABLE IF NOT EXISTS [prizesound] ([prizeid] INTEGER, [soundtype] INTEGER, [soundindex] INTEGER, [soundfile] NVARCHAR(256), [soundfl] BLOB);";
             sqlCmd.CommandText = strSQL;
             sqlCmd.ExecuteNonQuery();
 
-            strSQL = "";
+            strSQL = "CREATE TABLE IF NOT EXISTS [Record] ([recordID] INTEGER PRIMARY KEY, [lotteryTime] DATETIME, [prizeID] INTEGER, [prizeName] NVARCHAR(200));";
             sqlCmd.CommandText = strSQL;
             sqlCmd.ExecuteNonQuery();
 
-            strSQL = "";
+            strSQL = "CREATE TABLE IF NOT EXISTS [tblAdvOfficerPrize] ([AdvPrizeID] INTEGER, [PrizeID] INTEGER, [PresentTime] DATETIME, [Status] INTEGER);";
             sqlCmd.CommandText = strSQL;
             sqlCmd.ExecuteNonQuery();
 
-            strSQL = "";
-            sqlCmd.CommandText = strSQL;
-            sqlCmd.ExecuteNonQuery();
-
-            strSQL = "";
-            sqlCmd.CommandText = strSQL;
-            sqlCmd.ExecuteNonQuery();
-
-            strSQL = "";
-            sqlCmd.CommandText = strSQL;
-            sqlCmd.ExecuteNonQuery();
+            App.DoCreateVoucherTables();
 
             if (App.IsSpecialLicenseType())
             {
