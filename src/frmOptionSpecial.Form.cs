@@ -99,10 +99,10 @@ namespace EggLottery
                 }
             }
 
-            int MissingGlobal = PrizeList.Count - GlobalPriorityList.Count;
-            for (int i = 0; i < MissingGlobal; i++)
+            for (int i = 0; i < PrizeList.Count; i++)
             {
-                GlobalPriorityList.Add(new GlobalPriority { PriorityOrder = Order++, PrizeID = GlobalPriorityList.Count + 1, PrizeName = PrizeList[GlobalPriorityList.Count].PrizeName, Quota = PrizeList[GlobalPriorityList.Count].Quota });
+                if (!GlobalPriorityList.Exists(g => g.PrizeID == PrizeList[i].PrizeID))
+                    GlobalPriorityList.Add(new GlobalPriority { PriorityOrder = Order++, PrizeID = PrizeList[i].PrizeID, PrizeName = PrizeList[i].PrizeName, Quota = PrizeList[i].Quota });
             }
 
             string PrizeKeyText = "";
@@ -435,16 +435,13 @@ namespace EggLottery
                 }
             }
 
-            if (PrizePriorityList.Count < PrizeList.Count - 1)
+            for (int i = 0; i < PrizeList.Count; i++)
             {
-                int Missing = PrizeList.Count - (PrizePriorityList.Count + 1);
-                for (int i = 0; i < Missing; i++)
-                {
-                    PrizePriorityList.Add(new PrizePriority { PriorityOrder = Order++, PrizeID = PrizePriorityList.Count + 2, PrizeName = PrizeList[PrizePriorityList.Count + 1].PrizeName, Quota = PrizeList[PrizePriorityList.Count + 1].Quota });
-                }
+                if (!PrizePriorityList.Exists(p => p.PrizeID == PrizeList[i].PrizeID))
+                    PrizePriorityList.Add(new PrizePriority { PriorityOrder = Order++, PrizeID = PrizeList[i].PrizeID, PrizeName = PrizeList[i].PrizeName, Quota = PrizeList[i].Quota });
             }
 
-            for (int j = 0; j < PrizePriorityList.Count; j++)
+            for (int j = PrizePriorityList.Count - 1; j >= 0; j--)
             {
                 if (PrizePriorityList[j].PrizeID == QuotaPrizeIDList[cmbQuotaPrize.SelectedIndex])
                 {

@@ -117,6 +117,7 @@ namespace EggLottery
 
             diChi = new DrawingImage(dvChi.Drawing);
             imgChiH.Source = diChi;
+            imgChiH.Width = dcWidth / App.MMperPixel;
 
         }
 
@@ -168,6 +169,7 @@ namespace EggLottery
 
             diChi = new DrawingImage(dvChi.Drawing);
             imgChiV.Source = diChi;
+            imgChiV.Height = dcHeight / App.MMperPixel;
 
         }
 
@@ -471,6 +473,7 @@ namespace EggLottery
             // Refresh the prize voucher id
             ((MainWindow)this.Owner).DoDeletePrizeVoucherID(intVoucherID);
             //
+            mblnDataChanged = false;
             navGroupVoucher.Items.Remove(navGroupVoucher.SelectedItem);
 
             if (navGroupVoucher.Items.Count > 0)

@@ -113,13 +113,13 @@ namespace EggLottery
                 if (e.Value.ToString().Length==0)
                 {
                     e.IsValid = false;
-                    e.ErrorContent = "LBL-VoucherTextWrong";
+                    e.ErrorContent = "请输入文字内容";
                 }
             }
             else
             {
                 e.IsValid = false;
-                e.ErrorContent = "LBL-VoucherTextWrong";
+                e.ErrorContent = "请输入文字内容";
             }
         }
 
@@ -227,7 +227,7 @@ namespace EggLottery
             }
             else
             {
-                MessageBox.Show("LBL-VoucherTextWrong", App.Title, System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Warning);
+                MessageBox.Show("请输入文字内容", App.Title, System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Warning);
                 txtContent.Focus();
             }
         }
@@ -237,7 +237,7 @@ namespace EggLottery
             //	如果已经没有记录可删除，显示提示讯息，并且结束删除作业。
             if (tvText.FocusedRowHandle >= 0)
             {
-                if (MessageBox.Show("LBL-DeleteConfirm",App.Title, System.Windows.MessageBoxButton.YesNo, System.Windows.MessageBoxImage.Question) == MessageBoxResult.Yes)
+                if (MessageBox.Show("确定删除选择的文字?",App.Title, System.Windows.MessageBoxButton.YesNo, System.Windows.MessageBoxImage.Question) == MessageBoxResult.Yes)
                 {
                     //删除目前指标所指向的记录
                     TextList.RemoveAt(tvText.FocusedRowHandle);
@@ -249,7 +249,7 @@ namespace EggLottery
             }
             else
             {
-                MessageBox.Show("LBL-NoVoucherText", App.Title, System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Information);
+                MessageBox.Show("请选择文字", App.Title, System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Information);
                 return;
             }
         }
@@ -272,12 +272,12 @@ namespace EggLottery
             }
             else if (intTextID == 0)
             {
-                MessageBox.Show("LBL-NoMoveUpData", App.Title, System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Information);
+                MessageBox.Show("此文字已在最前面", App.Title, System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Information);
                 return;
             }
             else
             {
-                MessageBox.Show("LBL-NoVoucherText", App.Title, System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Information);
+                MessageBox.Show("请选择文字", App.Title, System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Information);
                 return;
             }
             DoEditValueChanged(null, null);
@@ -292,7 +292,7 @@ namespace EggLottery
                 //如果已是最後一個記錄，顯示錯誤訊息則結束。
                 if (intTextID == TextList.Count - 1)
                 {
-                    MessageBox.Show("LBL-NoMoveDownData", App.Title, System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Information);
+                    MessageBox.Show("此文字已在最后面", App.Title, System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Information);
                     return;
                 }
                 else
@@ -311,7 +311,7 @@ namespace EggLottery
                     
             else
             {
-                MessageBox.Show("LBL-NoVoucherText", App.Title, System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Information);
+                MessageBox.Show("请选择文字", App.Title, System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Information);
                 return;
             }
             DoEditValueChanged(null, null);
@@ -396,7 +396,7 @@ namespace EggLottery
                         }
                         else
                         {
-                            strText = App.DoReplaceVoucherPrizeName(strText, MainWindow.PrizeList[0].PrizeName);
+                            strText = App.DoReplaceVoucherPrizeName(strText, MainWindow.PrizeList.Count > 0 ? MainWindow.PrizeList[0].PrizeName : "");
                         }
                         strText = App.DoReplaceVoucherRecordID(strText, 1234);
                     }

@@ -532,7 +532,13 @@ namespace DevExpress.Xpf.Editors.Settings
 
     public class ComboBoxEditSettings : BaseEditSettings
     {
-        public System.Collections.IEnumerable ItemsSource { get; set; }
+        public static readonly DependencyProperty ItemsSourceProperty = DependencyProperty.Register("ItemsSource", typeof(System.Collections.IEnumerable), typeof(ComboBoxEditSettings));
+
+        public System.Collections.IEnumerable ItemsSource
+        {
+            get { return (System.Collections.IEnumerable)GetValue(ItemsSourceProperty); }
+            set { SetValue(ItemsSourceProperty, value); }
+        }
 
         internal override BaseEdit CreateEditor()
         {

@@ -445,7 +445,7 @@ namespace DevExpress.Xpf.Grid
         {
             if (item == null || string.IsNullOrEmpty(fieldName))
                 return null;
-            PropertyDescriptor property = TypeDescriptor.GetProperties(item)[fieldName];
+            PropertyDescriptor property = TypeDescriptor.GetProperties(item).Find(fieldName, true);
             return property == null ? null : property.GetValue(item);
         }
     }

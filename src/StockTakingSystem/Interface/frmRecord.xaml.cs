@@ -74,12 +74,23 @@ namespace EggLottery
 
             objRecord.GetPrizeCount((DateTime)dtStartTime.EditValue, (DateTime)dtEndTime.EditValue);
 
-            gridStat.ItemsSource = objRecord.DR;
+            System.Data.DataTable tableStat = new System.Data.DataTable();
+            tableStat.Load(objRecord.DR);
+            tableStat.Columns["prizeID"].ColumnName = "PrizeID";
+            tableStat.Columns["prizeName"].ColumnName = "PrizeName";
+            tableStat.Columns["Total"].ColumnName = "PrizeCount";
+            gridStat.ItemsSource = tableStat.DefaultView;
             objRecord.CloseDataReader();
             
             objRecord.GetRecords((DateTime)dtStartTime.EditValue, (DateTime)dtEndTime.EditValue);
             
-            gridRecord.ItemsSource = objRecord.DR;
+            System.Data.DataTable tableRecord = new System.Data.DataTable();
+            tableRecord.Load(objRecord.DR);
+            tableRecord.Columns["recordID"].ColumnName = "RecordID";
+            tableRecord.Columns["prizeID"].ColumnName = "PrizeID";
+            tableRecord.Columns["prizeName"].ColumnName = "PrizeName";
+            tableRecord.Columns["lotteryTime"].ColumnName = "LotteryTime";
+            gridRecord.ItemsSource = tableRecord.DefaultView;
             objRecord.CloseDataReader();
                     
             if (gridRecord.VisibleRowCount > 0)
@@ -160,7 +171,7 @@ namespace EggLottery
 
             if (App.PasswordEntered != App.Password)
             {
-                MessageBox.Show("数据库没有连接", App.Title, MessageBoxButton.OK, MessageBoxImage.Exclamation);
+                MessageBox.Show("密码错误", App.Title, MessageBoxButton.OK, MessageBoxImage.Exclamation);
                 return;
             }
 
@@ -188,8 +199,6 @@ namespace EggLottery
 
         private void cmdExport_Click(object sender, RoutedEventArgs e)
         {
-            MessageBox.Show("报表成功输出到\n", App.Title, MessageBoxButton.OK, MessageBoxImage.Asterisk);
-
             SaveFileDialog objSave = new SaveFileDialog();
 
             objSave.AddExtension = true;
@@ -261,6 +270,8 @@ namespace EggLottery
                     break;
 
             }
+
+            MessageBox.Show("报表成功输出到\n" + objSave.FileName, App.Title, MessageBoxButton.OK, MessageBoxImage.Asterisk);
         }
 
         private void cmdSetPassword_Click(object sender, RoutedEventArgs e)
@@ -302,7 +313,7 @@ namespace EggLottery
 
             if (App.PasswordEntered != App.Password)
             {
-                MessageBox.Show("数据库没有连接", App.Title, MessageBoxButton.OK, MessageBoxImage.Exclamation);
+                MessageBox.Show("密码错误", App.Title, MessageBoxButton.OK, MessageBoxImage.Exclamation);
                 return;
             }
 

@@ -147,8 +147,8 @@ namespace EggLottery
 			{
 				MessageBox.Show(
 					string.Concat(
-						"圖檔像素寬度不可大於: ", image.PixelWidth.ToString(),
-						" 目前大小: ", image.PixelHeight.ToString(),
+						"圖檔像素不可大於 3840 x 2160,",
+						" 目前大小: ", image.PixelWidth.ToString() + " x " + image.PixelHeight.ToString(),
 						" 為求最佳品質及最小磁碟容量，建議最大寬度為 1500 像素。"), App.Title,
 					MessageBoxButton.OK, MessageBoxImage.Warning);
 				return;
@@ -222,7 +222,7 @@ namespace EggLottery
 
 			if (tvPicture.FocusedRowHandle < 0)
 			{
-				MessageBox.Show("沒有可刪除的圖檔", App.Title,
+				MessageBox.Show("請挑選圖檔", App.Title,
 					MessageBoxButton.OK, MessageBoxImage.Information);
 				return;
 			}
@@ -253,13 +253,13 @@ namespace EggLottery
 
 			if (tvPicture.FocusedRowHandle < 0)
 			{
-				MessageBox.Show("沒有可刪除的圖檔", App.Title,
+				MessageBox.Show("請挑選圖檔", App.Title,
 					MessageBoxButton.OK, MessageBoxImage.Information);
 				return;
 			}
 			else if (tvPicture.FocusedRowHandle == PictureList.Count - 1)
 			{
-				MessageBox.Show("此商品資訊排序已在最前面", App.Title,
+				MessageBox.Show("此圖排序已在最後面", App.Title,
 					MessageBoxButton.OK, MessageBoxImage.Information);
 				return;
 			}
