@@ -278,7 +278,7 @@ namespace EggLottery
 
         private void RotateCanExecute(object sender, CanExecuteRoutedEventArgs e)
         {
-            e.CanExecute = bTextMove.IsEnabled && destObj == DestObj.Text;
+            e.CanExecute = bTextRotate.IsEnabled && destObj == DestObj.Text;
         }
 
         #endregion

@@ -59,6 +59,7 @@ namespace EggLottery
             {
                 try
                 {
+                    mmediaPlayer.MediaEnded -= mediaPlayer_MediaEnded;
                     mmediaPlayer.MediaEnded += mediaPlayer_MediaEnded;
                     mmediaPlayer.Open(new Uri(mstrBackMusicFile));
                     mmediaPlayer.Play();

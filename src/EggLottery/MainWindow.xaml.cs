@@ -205,6 +205,7 @@ namespace EggLottery
             bool lblnVideo = false;
             int j = BackTextList.Count;
 
+            mvideoPlayer.MediaEnded -= new EventHandler(videoPlayer_MediaEnded);
             mvideoPlayer.MediaEnded += new EventHandler(videoPlayer_MediaEnded);
 
             if (File.Exists(mstrVideoFile))

@@ -34,7 +34,7 @@ namespace EggLottery
                 if (key == specialPrizeKey)
                 {
                     isSpecialKeyFound = true;
-                    intPrizeIndex = j;
+                    intPrizeIndex = PrizeKeyList[j].PrizeID - 1;
                     break;
                 }
             }
@@ -85,7 +85,7 @@ namespace EggLottery
         {
             PrizePriorityList.Clear();
 
-            string strPriority = (string)GetPrizeKeyPriority(PrizeKeyList[prizeIndex]);
+            string strPriority = (string)GetPrizeKeyPriority(PrizeKeyList.Find(k => k.PrizeID == prizeIndex + 1));
 
             if (strPriority.Length == 0)
             {
@@ -118,17 +118,15 @@ namespace EggLottery
                 PrizePriorityList.Add(prizePriority);
             }
 
-            if (PrizePriorityList.Count < PrizeList.Count - 1)
+            for (int r = 0; r < PrizeList.Count; r++)
             {
-                var rest = PrizeList.Count - (PrizePriorityList.Count + 1);
-                for (int r = 0; r < rest; r++)
+                if (r != prizeIndex && !PrizePriorityList.Exists(p => GetPrizePriorityId(p) == r + 1))
                 {
-                    int intCount = PrizePriorityList.Count;
                     PrizePriority prizePriority = new PrizePriority();
                     SetPrizePriorityOrder(prizePriority, j++);
-                    SetPrizePriorityId(prizePriority, intCount + 2);
-                    SetPrizePriorityName(prizePriority, GetPrizeName(PrizeList[intCount + 1]));
-                    SetPrizePriorityQuota(prizePriority, GetPrizeQuota(PrizeList[intCount + 1]));
+                    SetPrizePriorityId(prizePriority, r + 1);
+                    SetPrizePriorityName(prizePriority, GetPrizeName(PrizeList[r]));
+                    SetPrizePriorityQuota(prizePriority, GetPrizeQuota(PrizeList[r]));
                     PrizePriorityList.Add(prizePriority);
                 }
             }
@@ -190,17 +188,15 @@ namespace EggLottery
                 GlobalPriorityList.Add(globalPriority);
             }
 
-            if (GlobalPriorityList.Count < PrizeList.Count)
+            for (var j = 0; j < PrizeList.Count; j++)
             {
-                int rest = PrizeList.Count - GlobalPriorityList.Count;
-                for (var j = 0; j < rest; j++)
+                if (!GlobalPriorityList.Exists(g => GetGlobalPrizeId(g) == j + 1))
                 {
-                    int intCount = GlobalPriorityList.Count;
                     GlobalPriority globalPriority = new GlobalPriority();
                     SetGlobalPriorityOrder(globalPriority, intPriorityOrder++);
-                    SetGlobalPrizeId(globalPriority, intCount + 1);
-                    SetGlobalPrizeName(globalPriority, GetPrizeName(PrizeList[intCount]));
-                    SetGlobalPrizeQuota(globalPriority, GetPrizeQuota(PrizeList[intCount]));
+                    SetGlobalPrizeId(globalPriority, j + 1);
+                    SetGlobalPrizeName(globalPriority, GetPrizeName(PrizeList[j]));
+                    SetGlobalPrizeQuota(globalPriority, GetPrizeQuota(PrizeList[j]));
                     GlobalPriorityList.Add(globalPriority);
                 }
             }

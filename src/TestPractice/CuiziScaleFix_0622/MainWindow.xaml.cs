@@ -141,7 +141,7 @@ namespace EggLottery
                     ctx3.ArcTo(p2, size, 0, false, SweepDirection.Clockwise, true, true);
                     ctx3.ArcTo(p1, size, 0, false, SweepDirection.Clockwise, true, true);
                     ctx3.Close();
-                    geometry2.Freeze();
+                    geometry3.Freeze();
                 }
 
                 Color cuizicolor = CuiziColor.Color;

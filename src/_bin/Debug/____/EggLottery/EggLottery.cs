@@ -106,7 +106,7 @@ namespace EggLottery
                     context6.ArcTo(new Point(40.0, 12.0), size, 0.0, false, SweepDirection.Clockwise, true, true);
                     context6.Close();
                 }
-                geometry2.Freeze();
+                geometry3.Freeze();
                 Pen pen = new Pen(new SolidColorBrush(cuiziColor), 2.0);
                 Color lightColor2 = LightenColor(cuiziColor, 1.5f);
                 LinearGradientBrush brush3 = new LinearGradientBrush(cuiziColor, lightColor2, 0.0);
