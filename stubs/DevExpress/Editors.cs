@@ -345,21 +345,34 @@ namespace DevExpress.Xpf.Editors
 
     public abstract class LookUpEditBase : TextEditBase
     {
+        public static readonly DependencyProperty SelectedIndexProperty = DependencyProperty.Register("SelectedIndex", typeof(int), typeof(LookUpEditBase),
+            new FrameworkPropertyMetadata(-1, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, (d, e) => ((LookUpEditBase)d).ShowSelectedIndex()));
+
         protected LookUpEditBase(Selector editCore) : base(editCore)
         {
             editCore.SelectionChanged += delegate
             {
                 if (editCore.SelectedIndex >= 0)
                     SetValueFromCore(editCore.SelectedItem);
+                SetCurrentValue(SelectedIndexProperty, editCore.SelectedIndex);
                 if (SelectedIndexChanged != null)
                     SelectedIndexChanged(this, new RoutedEventArgs());
             };
+            // An index set before the items came is applied when they come.
+            ((System.Collections.Specialized.INotifyCollectionChanged)editCore.Items).CollectionChanged += delegate { ShowSelectedIndex(); };
         }
 
         public int SelectedIndex
         {
-            get { return ((Selector)EditCore).SelectedIndex; }
-            set { ((Selector)EditCore).SelectedIndex = value; }
+            get { return (int)GetValue(SelectedIndexProperty); }
+            set { SetValue(SelectedIndexProperty, value); }
+        }
+
+        private void ShowSelectedIndex()
+        {
+            Selector selector = (Selector)EditCore;
+            if (SelectedIndex < selector.Items.Count && selector.SelectedIndex != SelectedIndex)
+                selector.SelectedIndex = SelectedIndex;
         }
 
         public event RoutedEventHandler SelectedIndexChanged;
