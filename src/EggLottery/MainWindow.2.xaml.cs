@@ -193,7 +193,7 @@ namespace EggLottery
                     if (App.PasswordEntered != App.Password)
                     {
                         tabGroup.SelectedTabIndex = 0;
-                        System.Windows.MessageBox.Show("请先新建一个项目或者打开一个已有的项目！", App.Title,
+                        System.Windows.MessageBox.Show((string)BoxInt(27722), App.Title,
                             MessageBoxButton.OK, MessageBoxImage.Exclamation);
                         tabGroup.SelectedTabIndex = 5;
                         return;
@@ -206,11 +206,11 @@ namespace EggLottery
             }
 
             strName = e.Item.Name;
-            if (strName == "文字设置")
+            if (strName == "panelText")
             {
                 destObj = DestObj.Text;
             }
-            else if (strName == "蛋形状设置")
+            else if (strName == "panelEgg")
             {
                 destObj = DestObj.Egg;
             }

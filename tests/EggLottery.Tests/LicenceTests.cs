@@ -34,5 +34,14 @@ namespace EggLottery.Tests
             Assert.False(License.Status.IsLicenseValid());
             Assert.Equal(0, License.Status.GetRemainingDays());
         }
+
+        // One CRC-32 a chosen component: CPU and board for the licence, all four when asked.
+        [Fact]
+        public void HardwareIdHasOnePartAChosenComponent()
+        {
+            Assert.Matches("^[0-9A-F]{8}-[0-9A-F]{8}$", License.Status.GetHardwareID(true, true, false, false));
+            Assert.Matches("^[0-9A-F]{8}(-[0-9A-F]{8}){3}$", License.Status.GetHardwareID(true, true, true, true));
+            Assert.Equal(License.Status.GetHardwareID(true, true, false, false), License.Status.NAJPj27uL(true, true, false, false));
+        }
     }
 }
