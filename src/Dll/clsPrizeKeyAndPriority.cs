@@ -51,15 +51,14 @@ namespace EggLottery
 				 SQLiteCommand myCommand = new SQLiteCommand(App.ConnectionProject);
                  myCommand.CommandText = mySQL;
                  SQLiteDataAdapter mfDataAdapter = new SQLiteDataAdapter(myCommand);
-				 mfDataAdapter.InsertCommand = new System.Data.SQLite.SQLiteCommand("INSERT INTO PrizeKeyAndPriority(NID, KeyIndex, Priority) VALUES (?, ?, ?)", App.ConnectionProject);
+				 mfDataAdapter.InsertCommand = new System.Data.SQLite.SQLiteCommand("INSERT INTO PrizeKeyAndPriority(NID, KeyIndex, Priority) VALUES (@NID, @KeyIndex, @Priority)", App.ConnectionProject);
 				mfDataAdapter.InsertCommand.Parameters.Add("NID", System.Data.DbType.Int32, 4, "NID");
 				mfDataAdapter.InsertCommand.Parameters.Add("KeyIndex", System.Data.DbType.Int32, 4, "KeyIndex");
 				mfDataAdapter.InsertCommand.Parameters.Add("Priority", System.Data.DbType.String, 500, "Priority");
-				mfDataAdapter.UpdateCommand = new System.Data.SQLite.SQLiteCommand("update PrizeKeyAndPriority Set NID= ?, KeyIndex= ?, Priority= ? WHERE NID = ?", App.ConnectionProject);
+				mfDataAdapter.UpdateCommand = new System.Data.SQLite.SQLiteCommand("update PrizeKeyAndPriority Set NID= @NID, KeyIndex= @KeyIndex, Priority= @Priority WHERE NID = @NID", App.ConnectionProject);
 				mfDataAdapter.UpdateCommand.Parameters.Add("NID", System.Data.DbType.Int32, 4, "NID");
 				mfDataAdapter.UpdateCommand.Parameters.Add("KeyIndex", System.Data.DbType.Int32, 4, "KeyIndex");
 				mfDataAdapter.UpdateCommand.Parameters.Add("Priority", System.Data.DbType.String, 500, "Priority");
-				mfDataAdapter.UpdateCommand.Parameters.Add("NID_Original", System.Data.DbType.Int32, 4, "NID");
 
                  System.Data.DataSet DS = new System.Data.DataSet("Tables");
                  mfDataAdapter.Fill(DS);

@@ -65,7 +65,7 @@ namespace EggLottery
             objCmd.CommandText = strsql;
             SQLiteDataAdapter da = new SQLiteDataAdapter(objCmd);
 
-            da.InsertCommand = new SQLiteCommand("Insert Into tblAdvOfficerPrize(AdvPrizeID, PrizeID, PresentTime, Status)" + "Values(?,?,?,?)", App.ConnectionProject);
+            da.InsertCommand = new SQLiteCommand("Insert Into tblAdvOfficerPrize(AdvPrizeID, PrizeID, PresentTime, Status)" + "Values(@AdvPrizeID,@PrizeID,@PresentTime,@Status)", App.ConnectionProject);
             //Add parameters
             da.InsertCommand.Parameters.Add("AdvPrizeID", DbType.Int32, 4, "AdvPrizeID");
             da.InsertCommand.Parameters.Add("PrizeID", DbType.Int32, 4, "PrizeID");
@@ -73,7 +73,7 @@ namespace EggLottery
             da.InsertCommand.Parameters.Add("Status", DbType.Int32, 4, "Status");
 
             //Update Command Definition and Parameters
-            da.UpdateCommand = new SQLiteCommand("Update tblAdvOfficerPrize Set " + "PrizeID=?," + "PresentTime=?, " + "Status=?" + "Where AdvPrizeID =?", App.ConnectionProject);
+            da.UpdateCommand = new SQLiteCommand("Update tblAdvOfficerPrize Set " + "PrizeID=@PrizeID," + "PresentTime=@PresentTime, " + "Status=@Status" + " Where AdvPrizeID =@AdvPrizeID", App.ConnectionProject);
             da.UpdateCommand.Parameters.Add("PrizeID", DbType.Int32, 4, "PrizeID");
             da.UpdateCommand.Parameters.Add("PresentTime", DbType.DateTime, 16, "PresentTime");
             da.UpdateCommand.Parameters.Add("Status", DbType.Int32, 4, "Status");
