@@ -13,6 +13,7 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Data;
 using System.Windows.Input;
+using System.Windows.Media;
 using System.Windows.Markup;
 using DevExpress.Xpf.Editors.Settings;
 
@@ -129,6 +130,18 @@ namespace DevExpress.Xpf.Grid
             BeginningEdit += delegate { editing = true; };
             RowEditEnding += delegate { editing = false; };
             CellEditEnding += OnCellEditEnding;
+            // Using an editor of a cell template focuses that row, as a click on the row would.
+            AddHandler(PreviewMouseLeftButtonDownEvent, new MouseButtonEventHandler((sender, e) => FocusRowOf(e.OriginalSource as DependencyObject)), true);
+            AddHandler(GotKeyboardFocusEvent, new KeyboardFocusChangedEventHandler((sender, e) => FocusRowOf(e.NewFocus as DependencyObject)), true);
+        }
+
+        private void FocusRowOf(DependencyObject element)
+        {
+            while (element != null && !(element is DataGridRow))
+                element = element is Visual ? VisualTreeHelper.GetParent(element) : LogicalTreeHelper.GetParent(element);
+            DataGridRow row = element as DataGridRow;
+            if (row != null && !row.IsSelected && ItemsControlFromItemContainer(row) == this)
+                SelectedItem = row.Item;
         }
 
         public DataControlBase DataControl { get; internal set; }
