@@ -91,7 +91,7 @@ namespace DevExpress.Xpf.Grid
             else if (combo != null)
                 GridColumnCore = new DataGridComboBoxColumn { ItemsSource = combo.ItemsSource, SelectedItemBinding = new Binding(FieldName) };
             else
-                GridColumnCore = new DataGridTextColumn { Binding = new Binding(FieldName) };
+                GridColumnCore = new DataGridTextColumn { Binding = new Binding(FieldName) { Mode = ReadOnly ? BindingMode.OneWay : BindingMode.Default } };
             GridColumnCore.Header = Header ?? FieldName;
             GridColumnCore.IsReadOnly = ReadOnly;
             GridColumnCore.Visibility = Visible ? Visibility.Visible : Visibility.Collapsed;
