@@ -150,17 +150,24 @@ namespace DevExpress.Xpf.Docking
             grid.Children.Clear();
             grid.RowDefinitions.Clear();
             grid.ColumnDefinitions.Clear();
+            // An item with its own size keeps it and the others share the rest; without any, the first item takes what it needs.
+            bool vertical = Orientation == Orientation.Vertical;
+            bool anySized = false;
+            foreach (BaseLayoutItem item in Items)
+                anySized |= !double.IsNaN(vertical ? item.Height : item.Width);
             for (int i = 0; i < Items.Count; i++)
             {
                 Items[i].OwnerGroup = this;
-                if (Orientation == Orientation.Vertical)
+                bool sized = !double.IsNaN(vertical ? Items[i].Height : Items[i].Width);
+                GridLength length = sized || (!anySized && i == 0 && Items.Count > 1) ? GridLength.Auto : new GridLength(1, GridUnitType.Star);
+                if (vertical)
                 {
-                    grid.RowDefinitions.Add(new RowDefinition());
+                    grid.RowDefinitions.Add(new RowDefinition { Height = length });
                     System.Windows.Controls.Grid.SetRow(Items[i], i);
                 }
                 else
                 {
-                    grid.ColumnDefinitions.Add(new ColumnDefinition { Width = i == 0 && Items.Count > 1 ? GridLength.Auto : new GridLength(1, GridUnitType.Star) });
+                    grid.ColumnDefinitions.Add(new ColumnDefinition { Width = length });
                     System.Windows.Controls.Grid.SetColumn(Items[i], i);
                 }
                 grid.Children.Add(Items[i]);
