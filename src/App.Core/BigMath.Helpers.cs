@@ -94,16 +94,15 @@ namespace App.Core
         internal static object AssembleEncodedText(bool cpu, bool board, bool mac, bool disk) { return BuildSummaryLine(cpu, board, mac, disk); }
 
         // The first non-empty value of a WMI property, from a class or a search; "" off Windows or on failure.
-        private static string ReadFirstValue(Func<object> source, string property)
+        private static string ReadFirstValue(object source, string property)
         {
             if (!OperatingSystem.IsWindows())
                 return "";
             try
             {
-                object handle = source();
-                ManagementObjectCollection items = handle is ManagementClass
-                    ? (ManagementObjectCollection)ColorCodec.GetManagementInstances(handle)
-                    : (ManagementObjectCollection)ColorCodec.ExecuteSearch(handle);
+                ManagementObjectCollection items = source is ManagementClass
+                    ? (ManagementObjectCollection)ColorCodec.GetManagementInstances(source)
+                    : (ManagementObjectCollection)ColorCodec.ExecuteSearch(source);
                 foreach (ManagementBaseObject item in items)
                 {
                     object value = ColorCodec.GetPropertyValue(item, property);
@@ -115,11 +114,6 @@ namespace App.Core
             {
             }
             return "";
-        }
-
-        private static string ReadFirstValue(object source, string property)
-        {
-            return ReadFirstValue(() => source, property);
         }
 
         internal static object ReadManagementClassValue() { return OperatingSystem.IsWindows() ? new ManagementClass("Win32_Processor") : null; }
