@@ -161,11 +161,6 @@ namespace App.Core
                 return new BigNumber(a.Value + b.Value);
             }
 
-            public static BigNumber operator -(BigNumber a, BigNumber b)
-            {
-                return new BigNumber(a.Value - b.Value);
-            }
-
             public static BigNumber operator *(BigNumber a, BigNumber b)
             {
                 return new BigNumber(a.Value * b.Value);
