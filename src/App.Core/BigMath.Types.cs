@@ -196,17 +196,6 @@ namespace App.Core
                 return a.Value != b;
             }
 
-            public override bool Equals(object obj)
-            {
-                BigNumber other = obj as BigNumber;
-                return (object)other != null && other.Value == Value;
-            }
-
-            public override int GetHashCode()
-            {
-                return Value.GetHashCode();
-            }
-
             public static BigNumber ModPow(BigNumber value, BigNumber exponent, BigNumber modulus)
             {
                 return new BigNumber(System.Numerics.BigInteger.ModPow(value.Value, exponent.Value, modulus.Value));

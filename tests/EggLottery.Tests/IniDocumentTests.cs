@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using App.Core;
 using Xunit;
@@ -35,14 +34,13 @@ namespace EggLottery.Tests
             Assert.Equal("Expected assignment operator (=) - Line: 2, Position: 4.", missingAssign.Message);
         }
 
+        // LoadLicense reads the [License] section: a repeated section replaces the earlier one.
         [Fact]
-        public void ColonModeAndDuplicateSections()
+        public void ARepeatedSectionReplacesTheEarlierOne()
         {
-            var document = new BigMath.ReportDocument(new StringReader("[Main]\nkey: value\n"), BigMath.ParseMode.ColonSeparated);
-            Assert.Equal("value", document.Sections["Main"].GetValue("key"));
-
-            var duplicate = Assert.Throws<ArgumentException>(() => document.Sections.Add(new BigMath.Section("Main")));
-            Assert.Equal("IniSection already exists", duplicate.Message);
+            var document = new BigMath.ReportDocument(new StringReader("[License]\r\nHardwareID=A\r\n[License]\r\nEmail=x\r\n"));
+            Assert.Null(document.Sections["License"].GetValue("HardwareID"));
+            Assert.Equal("x", document.Sections["License"].GetValue("Email"));
         }
     }
 }

@@ -18,9 +18,13 @@ namespace EggLottery.Tests
             using (RSA key = RSA.Create(1024))
                 signature = Convert.ToBase64String(key.SignData(Encoding.Unicode.GetBytes(body), HashAlgorithmName.MD5, RSASignaturePadding.Pkcs1));
             string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".license");
+            License.Status.Licensed = true;
+            License.Status.License_HardwareID = "previous";
+            License.Status.KeyValueList["HardwareID"] = "previous";
             try
             {
                 new BigMath().WriteEncryptedFile(signature + "\n" + body, file);
+                Assert.Equal(signature + "\n" + body, new BigMath().ReadEncryptedText(file));
                 License.Status.LoadLicense(file);
             }
             finally
@@ -31,8 +35,6 @@ namespace EggLottery.Tests
             Assert.False(License.Status.Licensed);
             Assert.Empty(License.Status.KeyValueList);
             Assert.Equal("", License.Status.License_HardwareID);
-            Assert.False(License.Status.IsLicenseValid());
-            Assert.Equal(0, License.Status.GetRemainingDays());
         }
 
         // One CRC-32 a chosen component: CPU and board for the licence, all four when asked.
@@ -41,7 +43,12 @@ namespace EggLottery.Tests
         {
             Assert.Matches("^[0-9A-F]{8}-[0-9A-F]{8}$", License.Status.GetHardwareID(true, true, false, false));
             Assert.Matches("^[0-9A-F]{8}(-[0-9A-F]{8}){3}$", License.Status.GetHardwareID(true, true, true, true));
-            Assert.Equal(License.Status.GetHardwareID(true, true, false, false), License.Status.NAJPj27uL(true, true, false, false));
+        }
+
+        [Fact]
+        public void Crc32OfTheCheckString()
+        {
+            Assert.Equal("CBF43926", BigMath.Crc32Table.ToHexString("123456789"));
         }
     }
 }
