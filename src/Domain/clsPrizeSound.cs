@@ -171,6 +171,7 @@ namespace EggLottery
                 fieldOrdinal = ((System.Data.IDataReader)dr).GetOrdinal(@"soundfile");
                 soundFile = ((System.Data.IDataReader)dr).GetString(fieldOrdinal);
                 fieldOrdinal = ((System.Data.IDataReader)dr).GetOrdinal(@"soundfl");
+                tempSoundFile = "";
                 if (((System.Data.IDataRecord)dr).GetValue(fieldOrdinal) != System.DBNull.Value)
                 {
                     byte[] buffer = (byte[])((System.Data.IDataRecord)dr).GetValue(fieldOrdinal);

@@ -39,8 +39,8 @@ namespace EggLottery
 
         void cmdDeletePicture_Click(object sender, RoutedEventArgs e)
         {
-            imgBack.Source = null;
             mpictureBack = null;
+            DoDrawBack();
             mblnDataChanged = true;
         }
 

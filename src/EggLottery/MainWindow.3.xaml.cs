@@ -152,8 +152,8 @@ namespace EggLottery
 
             openFileDialog = new OpenFileDialog();
             openFileDialog.Title = "选择奖品声音";
-            openFileDialog.DefaultExt = ".mp3";
-            openFileDialog.Filter = "MP3 audio files|*.mp3";
+            openFileDialog.DefaultExt = ".wav";
+            openFileDialog.Filter = "WAV audio files|*.wav";
             blnResult = openFileDialog.ShowDialog();
             if (blnResult == false)
             {

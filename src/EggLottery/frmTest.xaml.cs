@@ -101,7 +101,7 @@ namespace EggLottery
         #region 数据读写
         private void DoSavePrize(int prize)
         {
-            if ((GetLicenseType() == License_Type.Trial || GetLicenseType() == License_Type.TrialSpecial) && LotteryCount >= 50)
+            if ((GetLicenseType() == License_Type.Trial || GetLicenseType() == License_Type.TrialSpecial) && LotteryCount > 50)
                 return;
 
             clsRecord r = new clsRecord();
