@@ -629,6 +629,7 @@ namespace EggLottery
                     clsVoucherPictureCopy.Height = clsVoucherPictureOrigin.Height;
                     clsVoucherPictureCopy.Picture = clsVoucherPictureOrigin.Picture;
                     clsVoucherPictureCopy.PictureID = clsVoucherPictureOrigin.PictureID;
+                    clsVoucherPictureCopy.PictureName = clsVoucherPictureOrigin.PictureName;
                     clsVoucherPictureCopy.Save();
                 }
                 clsVoucherPictureOrigin.CloseDataReader();
