@@ -14,12 +14,6 @@ namespace DevExpress.Xpf.Bars
 {
     public class ItemClickEventArgs : RoutedEventArgs
     {
-        public ItemClickEventArgs(BarItem item)
-        {
-            Item = item;
-        }
-
-        public BarItem Item { get; private set; }
     }
 
     public delegate void ItemClickEventHandler(object sender, ItemClickEventArgs e);
@@ -60,7 +54,7 @@ namespace DevExpress.Xpf.Bars
         internal void PerformClick()
         {
             if (ItemClick != null)
-                ItemClick(this, new ItemClickEventArgs(this));
+                ItemClick(this, new ItemClickEventArgs());
         }
 
         // The control that shows this item in a bar.
@@ -199,11 +193,8 @@ namespace DevExpress.Xpf.Bars
 
     public enum BarContainerType
     {
-        None,
         Top,
-        Bottom,
-        Left,
-        Right
+        Bottom
     }
 
     public class BarDockInfo : DependencyObject
@@ -270,11 +261,6 @@ namespace DevExpress.Xpf.Bars
             }
         }
 
-        public static PopupMenu GetDXContextMenu(DependencyObject element)
-        {
-            return (PopupMenu)element.GetValue(DXContextMenuProperty);
-        }
-
         public static void SetDXContextMenu(DependencyObject element, PopupMenu value)
         {
             element.SetValue(DXContextMenuProperty, value);
@@ -306,23 +292,7 @@ namespace DevExpress.Xpf.Bars
                 }
                 ToolBarTray tray = new ToolBarTray();
                 tray.ToolBars.Add(bar);
-                switch (bar.DockInfo.ContainerType)
-                {
-                    case BarContainerType.Bottom:
-                        SetDock(tray, Dock.Bottom);
-                        break;
-                    case BarContainerType.Left:
-                        SetDock(tray, Dock.Left);
-                        tray.Orientation = Orientation.Vertical;
-                        break;
-                    case BarContainerType.Right:
-                        SetDock(tray, Dock.Right);
-                        tray.Orientation = Orientation.Vertical;
-                        break;
-                    default:
-                        SetDock(tray, Dock.Top);
-                        break;
-                }
+                SetDock(tray, bar.DockInfo.ContainerType == BarContainerType.Bottom ? Dock.Bottom : Dock.Top);
                 Children.Insert(index++, tray);
             }
         }
@@ -334,10 +304,12 @@ namespace DevExpress.Xpf.Bars
             if (target == null || popup == null)
                 return;
             target.ContextMenu = new ContextMenu();
-            target.ContextMenuOpening += delegate
+            // A menu whose items are all hidden does not open.
+            target.ContextMenuOpening += (sender, e) =>
             {
                 BarManager manager = FindManager(target);
                 target.ContextMenu.Items.Clear();
+                e.Handled = true;
                 if (manager == null)
                     return;
                 IInputElement commandTarget = target is BaseEdit ? ((BaseEdit)target).EditCore : target;
@@ -345,7 +317,10 @@ namespace DevExpress.Xpf.Bars
                 {
                     BarItem item = manager.FindItem(link.BarItemName);
                     if (item != null)
+                    {
                         target.ContextMenu.Items.Add(item.CreateMenuItem(commandTarget));
+                        e.Handled &= !item.IsVisible;
+                    }
                 }
             };
         }

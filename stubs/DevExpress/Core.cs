@@ -6,21 +6,6 @@ namespace DevExpress.Xpf.Core
 {
     public static class DXMessageBox
     {
-        public static MessageBoxResult Show(string text)
-        {
-            return MessageBox.Show(text);
-        }
-
-        public static MessageBoxResult Show(string text, string caption)
-        {
-            return MessageBox.Show(text, caption);
-        }
-
-        public static MessageBoxResult Show(string text, string caption, MessageBoxButton button)
-        {
-            return MessageBox.Show(text, caption, button);
-        }
-
         public static MessageBoxResult Show(string text, string caption, MessageBoxButton button, MessageBoxImage icon)
         {
             return MessageBox.Show(text, caption, button, icon);
@@ -29,14 +14,6 @@ namespace DevExpress.Xpf.Core
 
     public class TabControlSelectionChangedEventArgs : RoutedEventArgs
     {
-        public TabControlSelectionChangedEventArgs(int oldSelectedIndex, int newSelectedIndex)
-        {
-            OldSelectedIndex = oldSelectedIndex;
-            NewSelectedIndex = newSelectedIndex;
-        }
-
-        public int OldSelectedIndex { get; private set; }
-        public int NewSelectedIndex { get; private set; }
     }
 
     public delegate void TabControlSelectionChangedEventHandler(object sender, TabControlSelectionChangedEventArgs e);
@@ -52,10 +29,9 @@ namespace DevExpress.Xpf.Core
             base.OnSelectionChanged(e);
             if (e.OriginalSource != this || SelectedIndex == lastIndex)
                 return;
-            int old = lastIndex;
             lastIndex = SelectedIndex;
             if (SelectionChanged != null)
-                SelectionChanged(this, new TabControlSelectionChangedEventArgs(old, SelectedIndex));
+                SelectionChanged(this, new TabControlSelectionChangedEventArgs());
         }
     }
 

@@ -13,12 +13,8 @@ namespace DevExpress.Xpf.Layout.Core
 {
     public enum DockType
     {
-        None,
         Left,
-        Top,
-        Right,
-        Bottom,
-        Fill
+        Right
     }
 }
 
@@ -62,6 +58,13 @@ namespace DevExpress.Xpf.Docking
         public bool ShowCloseButton { get; set; }
 
         internal LayoutGroup OwnerGroup { get; set; }
+
+        protected override void OnPropertyChanged(DependencyPropertyChangedEventArgs e)
+        {
+            base.OnPropertyChanged(e);
+            if (e.Property == VisibilityProperty && OwnerGroup != null)
+                OwnerGroup.UpdateLengths();
+        }
     }
 
     // A panel with its caption above its content.
@@ -150,27 +153,44 @@ namespace DevExpress.Xpf.Docking
             grid.Children.Clear();
             grid.RowDefinitions.Clear();
             grid.ColumnDefinitions.Clear();
-            // An item with its own size keeps it and the others share the rest; without any, the first item takes what it needs.
+            bool vertical = Orientation == Orientation.Vertical;
+            for (int i = 0; i < Items.Count; i++)
+            {
+                Items[i].OwnerGroup = this;
+                if (vertical)
+                {
+                    grid.RowDefinitions.Add(new RowDefinition());
+                    System.Windows.Controls.Grid.SetRow(Items[i], i);
+                }
+                else
+                {
+                    grid.ColumnDefinitions.Add(new ColumnDefinition());
+                    System.Windows.Controls.Grid.SetColumn(Items[i], i);
+                }
+                grid.Children.Add(Items[i]);
+            }
+            UpdateLengths();
+        }
+
+        // An item with its own size keeps it and the others share the rest; without any, the first item takes what
+        // it needs. A collapsed item gives up its share.
+        internal void UpdateLengths()
+        {
+            if (grid == null)
+                return;
             bool vertical = Orientation == Orientation.Vertical;
             bool anySized = false;
             foreach (BaseLayoutItem item in Items)
                 anySized |= !double.IsNaN(vertical ? item.Height : item.Width);
             for (int i = 0; i < Items.Count; i++)
             {
-                Items[i].OwnerGroup = this;
                 bool sized = !double.IsNaN(vertical ? Items[i].Height : Items[i].Width);
-                GridLength length = sized || (!anySized && i == 0 && Items.Count > 1) ? GridLength.Auto : new GridLength(1, GridUnitType.Star);
+                bool collapsed = Items[i].Visibility == Visibility.Collapsed;
+                GridLength length = sized || collapsed || (!anySized && i == 0 && Items.Count > 1) ? GridLength.Auto : new GridLength(1, GridUnitType.Star);
                 if (vertical)
-                {
-                    grid.RowDefinitions.Add(new RowDefinition { Height = length });
-                    System.Windows.Controls.Grid.SetRow(Items[i], i);
-                }
+                    grid.RowDefinitions[i].Height = length;
                 else
-                {
-                    grid.ColumnDefinitions.Add(new ColumnDefinition { Width = length });
-                    System.Windows.Controls.Grid.SetColumn(Items[i], i);
-                }
-                grid.Children.Add(Items[i]);
+                    grid.ColumnDefinitions[i].Width = length;
             }
         }
 
@@ -221,7 +241,7 @@ namespace DevExpress.Xpf.Docking
             if (item.OwnerGroup != null)
                 item.OwnerGroup.Items.Remove(item);
             int index = group.Items.IndexOf(target);
-            group.Items.Insert(type == DockType.Right || type == DockType.Bottom ? index + 1 : index, item);
+            group.Items.Insert(type == DockType.Right ? index + 1 : index, item);
             return true;
         }
     }

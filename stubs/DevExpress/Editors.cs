@@ -5,6 +5,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
+using System.Windows.Data;
 using System.Windows.Input;
 using System.Windows.Media;
 
@@ -43,7 +44,12 @@ namespace DevExpress.Xpf.Editors
         public static readonly DependencyProperty EditValueProperty = DependencyProperty.Register("EditValue", typeof(object), typeof(BaseEdit),
             new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, OnEditValueChanged));
 
+        // True while the editor shows a value in its control or takes one from it.
         private bool updating;
+
+        // Above 0 while a change comes from the user or from code through the editor's own properties:
+        // only those raise the change events, a value that a binding brings does not.
+        private int raising;
 
         protected BaseEdit(Control editCore)
         {
@@ -57,7 +63,18 @@ namespace DevExpress.Xpf.Editors
         public object EditValue
         {
             get { return GetValue(EditValueProperty); }
-            set { SetValue(EditValueProperty, value); }
+            set { Change(true, () => SetValue(EditValueProperty, value)); }
+        }
+
+        protected bool Updating
+        {
+            get { return updating; }
+        }
+
+        // Before the editor is initialized (while its markup is read) no change event is raised.
+        protected bool RaisesEvents
+        {
+            get { return raising > 0 && IsInitialized; }
         }
 
         public bool IsReadOnly { get; set; }
@@ -71,20 +88,47 @@ namespace DevExpress.Xpf.Editors
             return EditCore.Focus();
         }
 
-        // Called when the control changed the value.
-        protected void SetValueFromCore(object value)
+        protected void Change(bool raise, Action change)
         {
-            if (updating)
-                return;
-            updating = true;
+            if (raise)
+                raising++;
             try
             {
-                EditValue = value;
+                change();
             }
             finally
             {
-                updating = false;
+                if (raise)
+                    raising--;
             }
+        }
+
+        // Called when the user changed the value in the control.
+        protected void SetValueFromCore(object value)
+        {
+            if (!updating)
+                Change(true, () => TakeValue(value));
+        }
+
+        // Shows a value in the control; what the control reports meanwhile is not the user's input.
+        protected void Show(Action show)
+        {
+            bool wasUpdating = updating;
+            updating = true;
+            try
+            {
+                show();
+            }
+            finally
+            {
+                updating = wasUpdating;
+            }
+        }
+
+        // Takes a value that the control shows, without showing it again.
+        protected void TakeValue(object value)
+        {
+            Show(() => SetCurrentValue(EditValueProperty, value));
         }
 
         // Shows a value that the code or a binding set.
@@ -94,17 +138,13 @@ namespace DevExpress.Xpf.Editors
         {
             BaseEdit edit = (BaseEdit)d;
             if (!edit.updating)
-            {
-                edit.updating = true;
-                try
-                {
-                    edit.ShowValue(e.NewValue);
-                }
-                finally
-                {
-                    edit.updating = false;
-                }
-            }
+                edit.Show(() => edit.ShowValue(e.NewValue));
+            if (!edit.RaisesEvents)
+                return;
+            // The bound field gets the value before the handlers read it.
+            BindingExpression binding = edit.GetBindingExpression(EditValueProperty);
+            if (binding != null && binding.ParentBinding.Mode != BindingMode.OneWay && binding.ParentBinding.Mode != BindingMode.OneTime)
+                binding.UpdateSource();
             if (edit.EditValueChanged != null)
                 edit.EditValueChanged(edit, new EditValueChangedEventArgs(e.OldValue, e.NewValue));
         }
@@ -221,7 +261,7 @@ namespace DevExpress.Xpf.Editors
         {
             MinValue = decimal.MinValue;
             MaxValue = decimal.MaxValue;
-            EditValue = 0m;
+            IsFloatValue = true;
             Box.PreviewKeyDown += (sender, e) =>
             {
                 if (e.Key == Key.Up || e.Key == Key.Down)
@@ -230,7 +270,14 @@ namespace DevExpress.Xpf.Editors
                     e.Handled = true;
                 }
             };
-            Box.MouseWheel += (sender, e) => Value += e.Delta > 0 ? 1 : -1;
+            // The wheel steps the value only while the editor has the keyboard focus; else it scrolls.
+            Box.MouseWheel += (sender, e) =>
+            {
+                if (!Box.IsKeyboardFocusWithin)
+                    return;
+                Value += e.Delta > 0 ? 1 : -1;
+                e.Handled = true;
+            };
         }
 
         public decimal MinValue { get; set; }
@@ -309,13 +356,18 @@ namespace DevExpress.Xpf.Editors
         public TrackBarEdit() : base(new Slider { IsSnapToTickEnabled = false })
         {
         }
+
+        public Orientation Orientation
+        {
+            get { return ((Slider)EditCore).Orientation; }
+            set { ((Slider)EditCore).Orientation = value; }
+        }
     }
 
     public class CheckEdit : BaseEdit
     {
         public CheckEdit() : base(new CheckBox())
         {
-            EditValue = false;
             Box.Checked += delegate { SetValueFromCore(Box.IsChecked); };
             Box.Unchecked += delegate { SetValueFromCore(Box.IsChecked); };
         }
@@ -333,7 +385,7 @@ namespace DevExpress.Xpf.Editors
 
         public bool? IsChecked
         {
-            get { return EditValue as bool?; }
+            get { return EditValue == null ? false : EditValue as bool?; }
             set { EditValue = value; }
         }
 
@@ -348,16 +400,20 @@ namespace DevExpress.Xpf.Editors
         public static readonly DependencyProperty SelectedIndexProperty = DependencyProperty.Register("SelectedIndex", typeof(int), typeof(LookUpEditBase),
             new FrameworkPropertyMetadata(-1, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, (d, e) => ((LookUpEditBase)d).ShowSelectedIndex()));
 
+        // True while the editor selects the item of a new EditValue.
+        private bool showingEditValue;
+
         protected LookUpEditBase(Selector editCore) : base(editCore)
         {
-            editCore.SelectionChanged += delegate
+            // The index (and its binding) first, then the value, so the handlers read the new index.
+            editCore.SelectionChanged += (sender, e) => Change(!Updating, delegate
             {
-                if (editCore.SelectedIndex >= 0)
-                    SetValueFromCore(editCore.SelectedItem);
                 SetCurrentValue(SelectedIndexProperty, editCore.SelectedIndex);
-                if (SelectedIndexChanged != null)
+                if (!showingEditValue && editCore.SelectedIndex >= 0)
+                    TakeValue(editCore.SelectedItem);
+                if (SelectedIndexChanged != null && RaisesEvents)
                     SelectedIndexChanged(this, new RoutedEventArgs());
-            };
+            });
             // An index set before the items came is applied when they come.
             ((System.Collections.Specialized.INotifyCollectionChanged)editCore.Items).CollectionChanged += delegate { ShowSelectedIndex(); };
         }
@@ -365,14 +421,27 @@ namespace DevExpress.Xpf.Editors
         public int SelectedIndex
         {
             get { return (int)GetValue(SelectedIndexProperty); }
-            set { SetValue(SelectedIndexProperty, value); }
+            set { Change(true, () => SetValue(SelectedIndexProperty, value)); }
         }
 
         private void ShowSelectedIndex()
         {
             Selector selector = (Selector)EditCore;
             if (SelectedIndex < selector.Items.Count && selector.SelectedIndex != SelectedIndex)
-                selector.SelectedIndex = SelectedIndex;
+                Show(() => selector.SelectedIndex = SelectedIndex);
+        }
+
+        protected void ShowEditValue(Action show)
+        {
+            showingEditValue = true;
+            try
+            {
+                show();
+            }
+            finally
+            {
+                showingEditValue = false;
+            }
         }
 
         public event RoutedEventHandler SelectedIndexChanged;
@@ -411,9 +480,10 @@ namespace DevExpress.Xpf.Editors
             set { Combo.IsEditable = value; }
         }
 
+        // The selected item, also while the selection changes (the combo box updates its text after).
         public override string Text
         {
-            get { return Combo.Text; }
+            get { return Combo.SelectedIndex >= 0 ? Convert.ToString(Combo.SelectedItem, CultureInfo.CurrentCulture) : Combo.Text; }
             set { Combo.Text = value; }
         }
 
@@ -422,7 +492,7 @@ namespace DevExpress.Xpf.Editors
             int index = value == null ? -1 : Items.IndexOf(value);
             if (index < 0 && value != null)
                 index = Items.Cast<object>().ToList().FindIndex(item => Convert.ToString(item) == Convert.ToString(value));
-            Combo.SelectedIndex = index;
+            ShowEditValue(() => Combo.SelectedIndex = index);
             if (index < 0 && Combo.IsEditable)
                 Combo.Text = value == null ? "" : value.ToString();
         }
@@ -441,11 +511,11 @@ namespace DevExpress.Xpf.Editors
     public class PopupColorEdit : BaseEdit
     {
         public static readonly DependencyProperty ColorProperty = DependencyProperty.Register("Color", typeof(Color), typeof(PopupColorEdit),
-            new FrameworkPropertyMetadata(Colors.Black, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, OnColorChanged));
+            new FrameworkPropertyMetadata(Colors.Transparent, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, OnColorChanged));
 
         public PopupColorEdit() : base(new Button { MinWidth = 40, MinHeight = 20 })
         {
-            ShowValue(Color);
+            ((Button)EditCore).Background = new SolidColorBrush(Color);
             ((Button)EditCore).Click += delegate
             {
                 using (System.Windows.Forms.ColorDialog dialog = new System.Windows.Forms.ColorDialog())
@@ -460,7 +530,7 @@ namespace DevExpress.Xpf.Editors
         public Color Color
         {
             get { return (Color)GetValue(ColorProperty); }
-            set { SetValue(ColorProperty, value); }
+            set { Change(true, () => SetValue(ColorProperty, value)); }
         }
 
         public event RoutedEventHandler ColorChanged;
@@ -468,18 +538,16 @@ namespace DevExpress.Xpf.Editors
         protected override void ShowValue(object value)
         {
             if (value is Color)
-            {
-                Color = (Color)value;
-                ((Button)EditCore).Background = new SolidColorBrush((Color)value);
-            }
+                SetCurrentValue(ColorProperty, value);
         }
 
         private static void OnColorChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             PopupColorEdit edit = (PopupColorEdit)d;
-            edit.EditValue = e.NewValue;
             ((Button)edit.EditCore).Background = new SolidColorBrush((Color)e.NewValue);
-            if (edit.ColorChanged != null)
+            if (!edit.Updating)
+                edit.TakeValue(e.NewValue);
+            if (edit.ColorChanged != null && edit.RaisesEvents)
                 edit.ColorChanged(edit, new RoutedEventArgs());
         }
     }

@@ -21,14 +21,6 @@ namespace DevExpress.Xpf.Grid
 {
     public class CurrentItemChangedEventArgs : RoutedEventArgs
     {
-        public CurrentItemChangedEventArgs(object oldItem, object newItem)
-        {
-            OldItem = oldItem;
-            NewItem = newItem;
-        }
-
-        public object OldItem { get; private set; }
-        public object NewItem { get; private set; }
     }
 
     public delegate void CurrentItemChangedEventHandler(object sender, CurrentItemChangedEventArgs e);
@@ -68,16 +60,10 @@ namespace DevExpress.Xpf.Grid
 
     public class GridColumn : ColumnBase
     {
-        public GridColumn()
-        {
-            Visible = true;
-        }
-
         public string FieldName { get; set; }
         public object Header { get; set; }
         public double Width { get; set; }
         public bool ReadOnly { get; set; }
-        public bool Visible { get; set; }
         public BaseEditSettings EditSettings { get; set; }
         public DataTemplate CellTemplate { get; set; }
 
@@ -94,7 +80,6 @@ namespace DevExpress.Xpf.Grid
                 GridColumnCore = new DataGridTextColumn { Binding = new Binding(FieldName) { Mode = ReadOnly ? BindingMode.OneWay : BindingMode.Default } };
             GridColumnCore.Header = Header ?? FieldName;
             GridColumnCore.IsReadOnly = ReadOnly;
-            GridColumnCore.Visibility = Visible ? Visibility.Visible : Visibility.Collapsed;
             if (Width > 0)
                 GridColumnCore.Width = Width;
             return GridColumnCore;
@@ -120,6 +105,7 @@ namespace DevExpress.Xpf.Grid
     {
         private bool editing;
         private bool refreshPending;
+        private int rowCount;
 
         protected DataViewBase()
         {
@@ -165,43 +151,73 @@ namespace DevExpress.Xpf.Grid
             }
         }
 
-        // While a cell or a cell template's editor is in use, the refresh waits for the edit to end.
+        // True while the rows change: a focus that moves meanwhile raises CurrentItemChanged once the change is over.
+        internal bool ChangingRows { get; private set; }
+
+        // The rows are shown again after the current event and layout pass; while a cell is edited the edit
+        // ends first, and while a cell template's editor is in use the refresh waits until it is left.
         internal void RefreshRows()
         {
-            if (IsKeyboardFocusWithin && !editing)
-            {
-                if (!refreshPending)
-                {
-                    refreshPending = true;
-                    KeyboardFocusChangedEventHandler handler = null;
-                    handler = delegate
-                    {
-                        if (IsKeyboardFocusWithin)
-                            return;
-                        LostKeyboardFocus -= handler;
-                        refreshPending = false;
-                        Items.Refresh();
-                    };
-                    LostKeyboardFocus += handler;
-                }
+            if (refreshPending)
                 return;
-            }
+            refreshPending = true;
+            Dispatcher.BeginInvoke(new Action(RefreshWhenIdle));
+        }
+
+        private void RefreshWhenIdle()
+        {
             if (editing)
             {
-                if (!refreshPending)
+                CommitEdit(DataGridEditingUnit.Row, true);
+                editing = false;
+            }
+            else if (IsKeyboardFocusWithin)
+            {
+                KeyboardFocusChangedEventHandler handler = null;
+                handler = delegate
                 {
-                    refreshPending = true;
-                    Dispatcher.BeginInvoke(new Action(delegate
-                    {
-                        refreshPending = false;
-                        CommitEdit(DataGridEditingUnit.Row, true);
-                        editing = false;
-                        Items.Refresh();
-                    }));
-                }
+                    if (IsKeyboardFocusWithin)
+                        return;
+                    LostKeyboardFocus -= handler;
+                    Dispatcher.BeginInvoke(new Action(RefreshWhenIdle));
+                };
+                LostKeyboardFocus += handler;
                 return;
             }
+            refreshPending = false;
             Items.Refresh();
+        }
+
+        // As DevExpress does: rows that arrive in an empty grid focus the first one; when the focused row is
+        // deleted or moved, its row (or the one now in its place) stays focused.
+        protected override void OnItemsChanged(System.Collections.Specialized.NotifyCollectionChangedEventArgs e)
+        {
+            object focusedItem = SelectedItem;
+            int focusedIndex = SelectedIndex;
+            ChangingRows = true;
+            try
+            {
+                base.OnItemsChanged(e);
+                if (SelectedIndex < 0 && Items.Count > 0 && focusedIndex >= 0 && rowCount > 0)
+                {
+                    int index = Items.IndexOf(focusedItem);
+                    SelectedIndex = index >= 0 ? index : Math.Min(focusedIndex, Items.Count - 1);
+                }
+            }
+            finally
+            {
+                ChangingRows = false;
+            }
+            if (SelectedIndex < 0 && Items.Count > 0 && rowCount == 0)
+                SelectedIndex = 0;
+            rowCount = Items.Count;
+        }
+
+        // New rows arrive.
+        protected override void OnItemsSourceChanged(IEnumerable oldValue, IEnumerable newValue)
+        {
+            rowCount = 0;
+            base.OnItemsSourceChanged(oldValue, newValue);
         }
 
         private void OnCellEditEnding(object sender, DataGridCellEditEndingEventArgs e)
@@ -232,7 +248,7 @@ namespace DevExpress.Xpf.Grid
             IList list = ItemsSource as IList;
             if (list != null && rowHandle >= 0 && rowHandle < list.Count)
                 list.RemoveAt(rowHandle);
-            Items.Refresh();
+            RefreshRows();
         }
     }
 
@@ -385,12 +401,21 @@ namespace DevExpress.Xpf.Grid
 
         private void OnViewSelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            if (e.OriginalSource != view || Equals(currentItem, view.SelectedItem))
+            if (e.OriginalSource != view)
                 return;
-            object old = currentItem;
+            if (view.ChangingRows)
+                Dispatcher.BeginInvoke(new Action(RaiseCurrentItemChanged));
+            else
+                RaiseCurrentItemChanged();
+        }
+
+        private void RaiseCurrentItemChanged()
+        {
+            if (view == null || Equals(currentItem, view.SelectedItem))
+                return;
             currentItem = view.SelectedItem;
             if (CurrentItemChanged != null)
-                CurrentItemChanged(this, new CurrentItemChangedEventArgs(old, currentItem));
+                CurrentItemChanged(this, new CurrentItemChangedEventArgs());
         }
     }
 
@@ -465,11 +490,7 @@ namespace DevExpress.Xpf.Grid
 
     public enum SummaryItemType
     {
-        Sum,
-        Count,
-        Min,
-        Max,
-        Average
+        Sum
     }
 
     public class GridSummaryItem : FrameworkContentElement
@@ -480,17 +501,7 @@ namespace DevExpress.Xpf.Grid
 
         internal string Compute(System.Collections.Generic.IEnumerable<object> rows)
         {
-            System.Collections.Generic.List<double> values = rows.Select(r => Convert.ToDouble(GridControl.ValueOf(r, FieldName) ?? 0)).ToList();
-            double result;
-            switch (SummaryType)
-            {
-                case SummaryItemType.Count: result = values.Count; break;
-                case SummaryItemType.Min: result = values.Count == 0 ? 0 : values.Min(); break;
-                case SummaryItemType.Max: result = values.Count == 0 ? 0 : values.Max(); break;
-                case SummaryItemType.Average: result = values.Count == 0 ? 0 : values.Average(); break;
-                default: result = values.Sum(); break;
-            }
-            return string.Format(DisplayFormat ?? "{0}", result);
+            return string.Format(DisplayFormat ?? "{0}", rows.Sum(r => Convert.ToDouble(GridControl.ValueOf(r, FieldName) ?? 0)));
         }
     }
 

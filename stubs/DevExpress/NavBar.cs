@@ -3,6 +3,7 @@ using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Input;
 using System.Windows.Markup;
 using System.Windows.Media;
 
@@ -50,12 +51,42 @@ namespace DevExpress.Xpf.NavBar
         }
     }
 
+    // A click or a key that selects another item, and an index set from code, raise ItemSelecting first.
     public class NavBarGroup : ListBox
     {
+        public NavBarGroup()
+        {
+            PreviewMouseLeftButtonDown += (sender, e) =>
+            {
+                ListBoxItem item = ContainerFromElement(this, e.OriginalSource as DependencyObject) as ListBoxItem;
+                if (item != null && !item.IsSelected)
+                    RaiseSelecting();
+            };
+            PreviewKeyDown += (sender, e) =>
+            {
+                if (e.Key == Key.Up || e.Key == Key.Down || e.Key == Key.Home || e.Key == Key.End || e.Key == Key.PageUp || e.Key == Key.PageDown)
+                    RaiseSelecting();
+            };
+        }
+
+        internal NavBarControl NavBar { get; set; }
+
         public int SelectedItemIndex
         {
             get { return SelectedIndex; }
-            set { SelectedIndex = value; }
+            set
+            {
+                if (value != SelectedIndex)
+                    RaiseSelecting();
+                SelectedIndex = value;
+            }
+        }
+
+        private void RaiseSelecting()
+        {
+            NavigationPaneView view = NavBar == null ? null : NavBar.View as NavigationPaneView;
+            if (view != null)
+                view.RaiseSelecting();
         }
     }
 
@@ -63,7 +94,7 @@ namespace DevExpress.Xpf.NavBar
     {
     }
 
-    // Raises ItemSelecting before and ItemSelected after the selection in a group changes.
+    // Raises ItemSelecting before (see NavBarGroup) and ItemSelected after the selection in a group changes.
     public class NavigationPaneView : NavBarViewBase
     {
         public event NavBarItemSelectingEventHandler ItemSelecting;
@@ -96,6 +127,7 @@ namespace DevExpress.Xpf.NavBar
                 panel.Children.Clear();
                 foreach (NavBarGroup group in Groups)
                 {
+                    group.NavBar = this;
                     group.SelectionChanged -= OnGroupSelectionChanged;
                     group.SelectionChanged += OnGroupSelectionChanged;
                     panel.Children.Add(group);
@@ -113,7 +145,6 @@ namespace DevExpress.Xpf.NavBar
             NavigationPaneView view = View as NavigationPaneView;
             if (view == null || e.OriginalSource != sender)
                 return;
-            view.RaiseSelecting();
             view.RaiseSelected();
         }
     }
