@@ -77,8 +77,6 @@ namespace DevExpress.Xpf.Editors
             get { return raising > 0 && IsInitialized; }
         }
 
-        public bool IsReadOnly { get; set; }
-
         public event EditValueChangedEventHandler EditValueChanged;
 
         public event Validation.ValidateEventHandler Validate;
@@ -188,7 +186,7 @@ namespace DevExpress.Xpf.Editors
             set { Box.Text = value; }
         }
 
-        public new bool IsReadOnly
+        public bool IsReadOnly
         {
             get { return Box.IsReadOnly; }
             set { Box.IsReadOnly = value; }
@@ -289,7 +287,13 @@ namespace DevExpress.Xpf.Editors
         public decimal Value
         {
             get { return EditValue == null ? 0m : Convert.ToDecimal(EditValue, CultureInfo.CurrentCulture); }
-            set { EditValue = Math.Min(MaxValue, Math.Max(MinValue, value)); }
+            set { EditValue = Typed(Math.Min(MaxValue, Math.Max(MinValue, value))); }
+        }
+
+        // As DevExpress does, a value keeps the type of the one the editor holds: a double stays a double.
+        private object Typed(decimal value)
+        {
+            return EditValue is double ? (object)(double)value : value;
         }
 
         protected override object ParseText(string text)
@@ -297,7 +301,7 @@ namespace DevExpress.Xpf.Editors
             decimal value;
             if (!decimal.TryParse(text, NumberStyles.Number, CultureInfo.CurrentCulture, out value))
                 return EditValue;
-            return Math.Min(MaxValue, Math.Max(MinValue, IsFloatValue ? value : Math.Round(value)));
+            return Typed(Math.Min(MaxValue, Math.Max(MinValue, IsFloatValue ? value : Math.Round(value))));
         }
     }
 
@@ -453,7 +457,7 @@ namespace DevExpress.Xpf.Editors
         {
             Combo.AddHandler(TextBoxBase.TextChangedEvent, new TextChangedEventHandler(delegate
             {
-                if (Combo.IsEditable && Combo.SelectedIndex < 0)
+                if (Combo.IsEditable && Combo.SelectedIndex < 0 && Combo.Text != Convert.ToString(EditValue, CultureInfo.CurrentCulture))
                     SetValueFromCore(Combo.Text);
             }));
         }
@@ -522,7 +526,7 @@ namespace DevExpress.Xpf.Editors
                 {
                     dialog.Color = System.Drawing.Color.FromArgb(Color.A, Color.R, Color.G, Color.B);
                     if (dialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
-                        Color = Color.FromArgb(dialog.Color.A, dialog.Color.R, dialog.Color.G, dialog.Color.B);
+                        Change(true, () => SetCurrentValue(ColorProperty, Color.FromArgb(dialog.Color.A, dialog.Color.R, dialog.Color.G, dialog.Color.B)));
                 }
             };
         }
@@ -591,7 +595,10 @@ namespace DevExpress.Xpf.Editors.Settings
     // Describes an editor that a bar item or a grid column creates.
     public abstract class BaseEditSettings : DependencyObject
     {
-        internal abstract BaseEdit CreateEditor();
+        internal virtual BaseEdit CreateEditor()
+        {
+            return new TextEdit();
+        }
     }
 
     public class TrackBarEditSettings : BaseEditSettings
@@ -619,15 +626,6 @@ namespace DevExpress.Xpf.Editors.Settings
         {
             get { return (System.Collections.IEnumerable)GetValue(ItemsSourceProperty); }
             set { SetValue(ItemsSourceProperty, value); }
-        }
-
-        internal override BaseEdit CreateEditor()
-        {
-            ComboBoxEdit edit = new ComboBoxEdit { IsTextEditable = false };
-            if (ItemsSource != null)
-                foreach (object item in ItemsSource)
-                    edit.Items.Add(item);
-            return edit;
         }
     }
 }

@@ -49,9 +49,7 @@ namespace DevExpress.Xpf.Grid
 
     public enum GridViewNavigationStyle
     {
-        Row,
-        Cell,
-        None
+        Row
     }
 
     public abstract class ColumnBase : FrameworkContentElement
@@ -88,15 +86,10 @@ namespace DevExpress.Xpf.Grid
 
     public class GridColumnCollection : ObservableCollection<GridColumn>
     {
-        // A column by its field name, else by its name or caption.
-        public GridColumn this[string name]
+        // A column by its field name.
+        public GridColumn this[string fieldName]
         {
-            get
-            {
-                return this.FirstOrDefault(c => c.FieldName == name)
-                    ?? this.FirstOrDefault(c => c.Name == name)
-                    ?? this.FirstOrDefault(c => Convert.ToString(c.Header) == name);
-            }
+            get { return this.FirstOrDefault(c => c.FieldName == fieldName); }
         }
     }
 
@@ -105,6 +98,7 @@ namespace DevExpress.Xpf.Grid
     {
         private bool editing;
         private bool refreshPending;
+        private bool refreshAfterEdit;
         private int rowCount;
 
         protected DataViewBase()
@@ -155,9 +149,11 @@ namespace DevExpress.Xpf.Grid
         internal bool ChangingRows { get; private set; }
 
         // The rows are shown again after the current event and layout pass; while a cell is edited the edit
-        // ends first, and while a cell template's editor is in use the refresh waits until it is left.
+        // ends first (a refresh asked for during an edit is done as soon as it ends), and while a cell
+        // template's editor is in use the refresh waits until it is left.
         internal void RefreshRows()
         {
+            refreshAfterEdit |= editing;
             if (refreshPending)
                 return;
             refreshPending = true;
@@ -171,7 +167,7 @@ namespace DevExpress.Xpf.Grid
                 CommitEdit(DataGridEditingUnit.Row, true);
                 editing = false;
             }
-            else if (IsKeyboardFocusWithin)
+            else if (IsKeyboardFocusWithin && !refreshAfterEdit)
             {
                 KeyboardFocusChangedEventHandler handler = null;
                 handler = delegate
@@ -185,6 +181,7 @@ namespace DevExpress.Xpf.Grid
                 return;
             }
             refreshPending = false;
+            refreshAfterEdit = false;
             Items.Refresh();
         }
 
@@ -216,8 +213,8 @@ namespace DevExpress.Xpf.Grid
         // New rows arrive.
         protected override void OnItemsSourceChanged(IEnumerable oldValue, IEnumerable newValue)
         {
-            rowCount = 0;
             base.OnItemsSourceChanged(oldValue, newValue);
+            rowCount = Items.Count;
         }
 
         private void OnCellEditEnding(object sender, DataGridCellEditEndingEventArgs e)
@@ -271,11 +268,8 @@ namespace DevExpress.Xpf.Grid
             set { ColumnWidth = value ? new DataGridLength(1, DataGridLengthUnitType.Star) : DataGridLength.Auto; }
         }
 
-        public GridViewNavigationStyle NavigationStyle
-        {
-            get { return SelectionUnit == DataGridSelectionUnit.FullRow ? GridViewNavigationStyle.Row : GridViewNavigationStyle.Cell; }
-            set { SelectionUnit = value == GridViewNavigationStyle.Row ? DataGridSelectionUnit.FullRow : DataGridSelectionUnit.Cell; }
-        }
+        // Whole rows are selected, as the data grid does by default.
+        public GridViewNavigationStyle NavigationStyle { get; set; }
 
         public event GridMenuEventHandler ShowGridMenu;
 

@@ -64,7 +64,8 @@ namespace DevExpress.Xpf.NavBar
             };
             PreviewKeyDown += (sender, e) =>
             {
-                if (e.Key == Key.Up || e.Key == Key.Down || e.Key == Key.Home || e.Key == Key.End || e.Key == Key.PageUp || e.Key == Key.PageDown)
+                bool up = e.Key == Key.Up || e.Key == Key.Home || e.Key == Key.PageUp;
+                if ((up || e.Key == Key.Down || e.Key == Key.End || e.Key == Key.PageDown) && Items.Count > 0 && SelectedIndex != (up ? 0 : Items.Count - 1))
                     RaiseSelecting();
             };
         }

@@ -221,6 +221,9 @@ namespace EggLottery
                 DoGetEggs();
                 DoGetBackTexts();
                 DoDrawBack();
+                mintFocusedRowEgg = tvEgg.FocusedRowHandle;
+                mintFocusedRowPrize = tvPrize.FocusedRowHandle;
+                mintFocusedRowText = tvText.FocusedRowHandle;
                 groupProperity.Visibility = Visibility.Visible;
                 bScaleSlider.IsEnabled = true;
                 App.ProjectFile = strFile;
