@@ -1048,7 +1048,7 @@ namespace EggLottery
                                 text.SetFontStyle(FontStyles.Italic);
                             }
 
-                            RotateTransform rotateTransform = new RotateTransform(objListTextList[j].Angle, objListTextList[j].Left / MMperPixel, objListTextList[j].Top / MMperPixel);
+                            RotateTransform rotateTransform = new RotateTransform(objListTextList[j].Angle, (objListTextList[j].Left + VoucherOffsetX) / MMperPixel, (objListTextList[j].Top + VoucherOffsetY) / MMperPixel);
                             drawing.PushTransform(rotateTransform);
                             drawing.DrawText(text, new Point((objListTextList[j].Left + VoucherOffsetX) / MMperPixel, (objListTextList[j].Top + VoucherOffsetY) / MMperPixel));
                             drawing.Pop();

@@ -297,6 +297,8 @@ namespace EggLottery
                 GlobalPriority item = GlobalPriorityList[i - 1];
                 GlobalPriorityList[i - 1] = GlobalPriorityList[i];
                 GlobalPriorityList[i] = item;
+                GlobalPriorityList[i - 1].PriorityOrder = i;
+                GlobalPriorityList[i].PriorityOrder = i + 1;
                 gridGlobalPriority.RefreshData();
                 gridGlobalPriority.View.FocusedRowHandle = i - 1;
             
@@ -323,6 +325,8 @@ namespace EggLottery
                 GlobalPriority item = GlobalPriorityList[i + 1];
                 GlobalPriorityList[i + 1] = GlobalPriorityList[i];
                 GlobalPriorityList[i] = item;
+                GlobalPriorityList[i].PriorityOrder = i + 1;
+                GlobalPriorityList[i + 1].PriorityOrder = i + 2;
                 gridGlobalPriority.RefreshData();
                 gridGlobalPriority.View.FocusedRowHandle = i + 1;
 
@@ -348,6 +352,7 @@ namespace EggLottery
                 PrizePriority prizePriority = PrizePriorityList[i - 1];
                 PrizePriorityList[i - 1] = PrizePriorityList[i];
                 PrizePriorityList[i] = prizePriority;
+                DoUpdatePriorityOrder();
                 gridPrizePriority.RefreshData();
                 gridPrizePriority.View.FocusedRowHandle = i - 1;
                 DoUpdatePrizePriority();
@@ -374,6 +379,7 @@ namespace EggLottery
                 PrizePriority prizePriority = PrizePriorityList[i + 1];
                 PrizePriorityList[i + 1] = PrizePriorityList[i];
                 PrizePriorityList[i] = prizePriority;
+                DoUpdatePriorityOrder();
                 gridPrizePriority.RefreshData();
                 gridPrizePriority.View.FocusedRowHandle = i + 1;
                 DoUpdatePrizePriority();

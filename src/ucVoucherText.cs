@@ -422,7 +422,7 @@ namespace EggLottery
                         {
                             ft.SetFontWeight(System.Windows.FontWeights.Bold);
                         }
-                        System.Windows.Media.RotateTransform transform = new System.Windows.Media.RotateTransform(TextList[i].Angle, TextList[i].Left / App.MMperPixel, TextList[i].Top / App.MMperPixel);
+                        System.Windows.Media.RotateTransform transform = new System.Windows.Media.RotateTransform(TextList[i].Angle, (TextList[i].Left + dblOffsetX) / App.MMperPixel, (TextList[i].Top + dblOffsetY) / App.MMperPixel);
                         drawingContext.PushTransform(transform);
                         drawingContext.DrawText(ft, new System.Windows.Point((TextList[i].Left + dblOffsetX) / App.MMperPixel, (TextList[i].Top + dblOffsetY) / App.MMperPixel));
                         drawingContext.Pop();

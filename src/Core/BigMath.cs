@@ -30,6 +30,10 @@ namespace App.Core
                             AddSection(sectionList, section);
                             break;
                         case EntryKind.Key:
+                            if (section == null)
+                            {
+                                throw new CsvFormatException("Expected section start ([)");
+                            }
                             section.SetEntry(reader.Name, reader.GetEntryValue(), reader.ReadValue());
                             break;
                         case EntryKind.Comment:

@@ -1,3 +1,4 @@
+using System.IO;
 using System.Security.Cryptography;
 using System.Text;
 using App.Core;
@@ -26,6 +27,22 @@ namespace EggLottery.Tests
             data[0] ^= 1;
             signature[10] ^= 1;
             Assert.False(custom.VerifySignature(data, signature));
+        }
+
+        // The cipher wrappers: what one encrypts the other decrypts; a wrong key or a broken cipher text gives no result.
+        [Fact]
+        public void CipherWrappersRoundTripAndGiveNoResultOnFailure()
+        {
+            byte[] data = Encoding.UTF8.GetBytes("Name=Test");
+            byte[] key = new byte[32];
+            var cipher = new BigMath();
+            byte[] encrypted = cipher.Encrypt(new MemoryStream(data), key, false);
+            Assert.Equal(encrypted, cipher.EncryptFromStream(new MemoryStream(data), key));
+            Assert.Equal(data, cipher.Decrypt(encrypted, key));
+
+            Assert.Null(cipher.Encrypt(new MemoryStream(data), new byte[5], false));
+            Assert.Null(cipher.EncryptFromStream(new MemoryStream(data), new byte[5]));
+            Assert.Null(cipher.Decrypt(data, key));
         }
     }
 }

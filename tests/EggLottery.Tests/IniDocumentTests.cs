@@ -32,6 +32,9 @@ namespace EggLottery.Tests
 
             var missingAssign = Assert.Throws<BigMath.CsvFormatException>(() => new BigMath.ReportDocument(new StringReader("[Main]\nkey\n")));
             Assert.Equal("Expected assignment operator (=) - Line: 2, Position: 4.", missingAssign.Message);
+
+            var keyBeforeSection = Assert.Throws<BigMath.CsvFormatException>(() => new BigMath.ReportDocument(new StringReader("key = 1\n[Main]\n")));
+            Assert.Equal("Expected section start ([)", keyBeforeSection.Message);
         }
 
         // LoadLicense reads the [License] section: a repeated section replaces the earlier one.
