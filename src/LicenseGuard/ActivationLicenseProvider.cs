@@ -1,21 +1,6 @@
 using System;
 using System.ComponentModel;
 
-namespace EggLottery
-{
-    public enum License_Type
-    {
-        Trial = 0,
-        TrialSpecial,
-        Shareware,
-        HASP,
-        HASPSpecial,
-        Hire,
-        HireSpecial,
-        NoLicense
-    }
-}
-
 namespace LicenseGuard
 {
     // The licence provider named on App: no licence is granted through it.
