@@ -108,7 +108,7 @@ namespace EggLottery
 
         private void Window_Loaded(object sender, RoutedEventArgs e)
         {
-            txtHardwareID.Text = License.Status.NAJPj27uL(true, true, false, false);
+            txtHardwareID.Text = License.Status.GetHardwareID(true, true, false, false);
         }
 
         private void cmdSend_Click(object sender, RoutedEventArgs e)
@@ -142,7 +142,7 @@ namespace EggLottery
             objDate = DateTime.Now;
             lngDateTicks = objDate.Ticks;
             strTicks = lngDateTicks.ToString();
-            strHardwareID = License.Status.NAJPj27uL(true, true, false, false);
+            strHardwareID = License.Status.GetHardwareID(true, true, false, false);
             strCurrentVersion = Assembly.GetExecutingAssembly().GetName().Version.ToString();
             strCurrentVersion = strCurrentVersion.Substring(0, strCurrentVersion.Length - 2);
             strQuery = "Activate.php?ActivationCode=" + strCode + "&HardwareID=" + strHardwareID + "&CurrentVersion=" + strCurrentVersion + "&Ticks=" + strTicks;
@@ -188,7 +188,7 @@ namespace EggLottery
             objDate = DateTime.Now;
             lngDateTicks = objDate.Ticks;
             strTicks = lngDateTicks.ToString();
-            strHardwareID = License.Status.NAJPj27uL(true, true, false, false);
+            strHardwareID = License.Status.GetHardwareID(true, true, false, false);
             strCurrentVersion = Assembly.GetExecutingAssembly().GetName().Version.ToString();
             strCurrentVersion = strCurrentVersion.Substring(0, strCurrentVersion.Length - 2);
             strQuery = "Activate.php?ActivationCode=" + strCode + "&HardwareID=" + strHardwareID + "&CurrentVersion=" + strCurrentVersion + "&Ticks=" + strTicks;

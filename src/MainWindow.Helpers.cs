@@ -8,7 +8,7 @@ namespace EggLottery
     // The one-line helpers MainWindow's pieces call: the string table, App, License.Status and the data classes.
     public partial class MainWindow
     {
-        internal static object BoxInt(int id) => ResourceHost.StringTable.KX0HrYNeb(id);
+        internal static object BoxInt(int id) => ResourceHost.StringTable.GetString(id);
 
         internal static License_Type GetLicenseType() => App.LicenseType();
 
@@ -114,7 +114,7 @@ namespace EggLottery
 
     internal static class Util
     {
-        internal static string GetLanguageTextByID(int id) => ResourceHost.StringTable.KX0HrYNeb(id);
+        internal static string GetLanguageTextByID(int id) => ResourceHost.StringTable.GetString(id);
     }
 
     // The shareware licence calls under their other names.

@@ -220,20 +220,15 @@ internal static class ResourceHost
             { 49254, "" },
         };
 
-        internal static string KX0HrYNeb(int id)
+        internal static string GetString(int id)
         {
             string text;
             return entries.TryGetValue(id, out text) ? text : "";
         }
 
-        internal static string GetString(int id)
-        {
-            return KX0HrYNeb(id);
-        }
-
         internal static object Lookup(object id)
         {
-            return KX0HrYNeb((int)id);
+            return GetString((int)id);
         }
     }
 }

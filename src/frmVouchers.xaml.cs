@@ -97,7 +97,7 @@ namespace EggLottery
                     {
                         dc.DrawLine(pnChi0, new Point((dcX / App.MMperPixel), dcY), new Point((dcX / App.MMperPixel), dcY2));
 
-                        FormattedText txt = new FormattedText(dcX.ToString(), CultureInfo.GetCultureInfo(ResourceHost.StringTable.KX0HrYNeb(26170)), FlowDirection.LeftToRight, new Typeface(ResourceHost.StringTable.KX0HrYNeb(28724)), 9, Brushes.Black);
+                        FormattedText txt = new FormattedText(dcX.ToString(), CultureInfo.GetCultureInfo(ResourceHost.StringTable.GetString(26170)), FlowDirection.LeftToRight, new Typeface(ResourceHost.StringTable.GetString(28724)), 9, Brushes.Black);
 
                         dc.DrawText(txt, new Point(((dcX + 1) / App.MMperPixel), dcY));
                         continue;
@@ -149,7 +149,7 @@ namespace EggLottery
                     {
                         dc.DrawLine(pnChi0, new Point(dcX, (dcY / App.MMperPixel)), new Point(dcX2, (dcY / App.MMperPixel)));
 
-                        FormattedText txt = new FormattedText(DoVerticalText(dcY.ToString()), CultureInfo.GetCultureInfo(ResourceHost.StringTable.KX0HrYNeb(26170)), FlowDirection.LeftToRight, new Typeface(ResourceHost.StringTable.KX0HrYNeb(28724)), 9, Brushes.Black);
+                        FormattedText txt = new FormattedText(DoVerticalText(dcY.ToString()), CultureInfo.GetCultureInfo(ResourceHost.StringTable.GetString(26170)), FlowDirection.LeftToRight, new Typeface(ResourceHost.StringTable.GetString(28724)), 9, Brushes.Black);
 
                         dc.DrawText(txt, new Point(dcX, ((dcY + 1) / App.MMperPixel)));
                         continue;
@@ -180,7 +180,7 @@ namespace EggLottery
             txtVertical = string.Empty;
             for (int lngI = 0; lngI < txtSrc.Length; lngI++)
             {
-                txtVertical = txtVertical + txtSrc.Substring(lngI, 1) + ResourceHost.StringTable.KX0HrYNeb(26242);
+                txtVertical = txtVertical + txtSrc.Substring(lngI, 1) + ResourceHost.StringTable.GetString(26242);
             }
             return txtVertical;
         }
@@ -197,7 +197,7 @@ namespace EggLottery
                 navItem.Content = vouchers.VoucherName;
                 navItem.Tag = vouchers.VoucherID;
                 // add icon image to navitem
-                navItem.ImageSource = new BitmapImage(new Uri(ResourceHost.StringTable.KX0HrYNeb(28738), UriKind.Relative));
+                navItem.ImageSource = new BitmapImage(new Uri(ResourceHost.StringTable.GetString(28738), UriKind.Relative));
                 navGroupVoucher.Items.Add(navItem);
             }
             vouchers.CloseDataReader();
@@ -216,15 +216,15 @@ namespace EggLottery
             intBuffer++;
             clsVoucherBuffer.NewRecord = true;
             clsVoucherBuffer.VoucherID = intBuffer;
-            clsVoucherBuffer.VoucherName = ResourceHost.StringTable.KX0HrYNeb(28828);
+            clsVoucherBuffer.VoucherName = ResourceHost.StringTable.GetString(28828);
             clsVoucherBuffer.VoucherWidth = 86;
             clsVoucherBuffer.VoucherHeight = 54;
             clsVoucherBuffer.Save();
             //
             navItemBuffer = new DevExpress.Xpf.NavBar.NavBarItem();
-            navItemBuffer.Content = ResourceHost.StringTable.KX0HrYNeb(28828);
+            navItemBuffer.Content = ResourceHost.StringTable.GetString(28828);
             navItemBuffer.Tag = intBuffer;
-            navItemBuffer.ImageSource = new BitmapImage(new Uri(ResourceHost.StringTable.KX0HrYNeb(28738), UriKind.Relative));
+            navItemBuffer.ImageSource = new BitmapImage(new Uri(ResourceHost.StringTable.GetString(28738), UriKind.Relative));
             navGroupVoucher.Items.Add(navItemBuffer);
         }
 
@@ -267,38 +267,38 @@ namespace EggLottery
             ltGeneral = new DevExpress.Xpf.Docking.DocumentPanel();
             dgMain.Items.Add(ltGeneral);
             ltGeneral.ShowCloseButton = false;
-            ltGeneral.Caption = ResourceHost.StringTable.KX0HrYNeb(28840);
+            ltGeneral.Caption = ResourceHost.StringTable.GetString(28840);
             ltGeneral.AllowFloat = false;
             ltGeneral.AllowMove = false;
             ltGeneral.AllowDrag = false;
             ltGeneral.AllowHide = false;
             ltGeneral.AllowContextMenu = false;
             ltGeneral.AllowClose = false;
-            ltGeneral.CaptionImage = new BitmapImage(new Uri(ResourceHost.StringTable.KX0HrYNeb(28848)));
+            ltGeneral.CaptionImage = new BitmapImage(new Uri(ResourceHost.StringTable.GetString(28848)));
             //
             ltText = new DevExpress.Xpf.Docking.DocumentPanel();
             dgMain.Items.Add(ltText);
             ltText.ShowCloseButton = false;
-            ltText.Caption = ResourceHost.StringTable.KX0HrYNeb(28982);
+            ltText.Caption = ResourceHost.StringTable.GetString(28982);
             ltText.AllowFloat = false;
             ltText.AllowMove = false;
             ltText.AllowDrag = false;
             ltText.AllowHide = false;
             ltText.AllowContextMenu = false;
             ltText.AllowClose = false;
-            ltText.CaptionImage = new BitmapImage(new Uri(ResourceHost.StringTable.KX0HrYNeb(28990)));
+            ltText.CaptionImage = new BitmapImage(new Uri(ResourceHost.StringTable.GetString(28990)));
             //
             ltPicture = new DevExpress.Xpf.Docking.DocumentPanel();
             dgMain.Items.Add(ltPicture);
             ltPicture.ShowCloseButton = false;
-            ltPicture.Caption = ResourceHost.StringTable.KX0HrYNeb(29118);
+            ltPicture.Caption = ResourceHost.StringTable.GetString(29118);
             ltPicture.AllowFloat = false;
             ltPicture.AllowMove = false;
             ltPicture.AllowDrag = false;
             ltPicture.AllowHide = false;
             ltPicture.AllowContextMenu = false;
             ltPicture.AllowClose = false;
-            ltPicture.CaptionImage = new BitmapImage(new Uri(ResourceHost.StringTable.KX0HrYNeb(29126)));
+            ltPicture.CaptionImage = new BitmapImage(new Uri(ResourceHost.StringTable.GetString(29126)));
             //
             uVoucher = new ucVoucher();
             ltGeneral.Content = uVoucher;
@@ -421,7 +421,7 @@ namespace EggLottery
             {
                 return;
             }
-            if (MessageBox.Show(ResourceHost.StringTable.KX0HrYNeb(29260), App.Title, MessageBoxButton.YesNo, MessageBoxImage.Question) != MessageBoxResult.Yes)
+            if (MessageBox.Show(ResourceHost.StringTable.GetString(29260), App.Title, MessageBoxButton.YesNo, MessageBoxImage.Question) != MessageBoxResult.Yes)
             {
                 mblnDataChanged = false;
                 return;
@@ -460,7 +460,7 @@ namespace EggLottery
 
         private void bVoucherDelete_ItemClick(object sender, DevExpress.Xpf.Bars.ItemClickEventArgs e)
         {
-            if (MessageBox.Show(ResourceHost.StringTable.KX0HrYNeb(29290), App.Title, MessageBoxButton.YesNo, MessageBoxImage.Question) != MessageBoxResult.Yes)
+            if (MessageBox.Show(ResourceHost.StringTable.GetString(29290), App.Title, MessageBoxButton.YesNo, MessageBoxImage.Question) != MessageBoxResult.Yes)
             {
                 return;
             }
@@ -532,7 +532,7 @@ namespace EggLottery
 
             if (printDialog.PrintQueue == null)
             {
-                MessageBox.Show(ResourceHost.StringTable.KX0HrYNeb(26254), App.Title, MessageBoxButton.OK, MessageBoxImage.Warning);
+                MessageBox.Show(ResourceHost.StringTable.GetString(26254), App.Title, MessageBoxButton.OK, MessageBoxImage.Warning);
                 return;
             }
             try
@@ -577,7 +577,7 @@ namespace EggLottery
                 clsVoucherNew.VoucherID = intI;
                 if (clsVoucherOriginal.VoucherName.Length < 97)
                 {
-                    clsVoucherNew.VoucherName = clsVoucherOriginal.VoucherName + ResourceHost.StringTable.KX0HrYNeb(29318);
+                    clsVoucherNew.VoucherName = clsVoucherOriginal.VoucherName + ResourceHost.StringTable.GetString(29318);
                 }
                 else
                 {
@@ -639,7 +639,7 @@ namespace EggLottery
             navItem = new DevExpress.Xpf.NavBar.NavBarItem();
             navItem.Content = clsVoucherNew.VoucherName;
             navItem.Tag = clsVoucherNew.VoucherID;
-            navItem.ImageSource = new BitmapImage(new Uri(ResourceHost.StringTable.KX0HrYNeb(28738), UriKind.Relative));
+            navItem.ImageSource = new BitmapImage(new Uri(ResourceHost.StringTable.GetString(28738), UriKind.Relative));
             navGroupVoucher.Items.Add(navItem);
         }
     }

@@ -147,19 +147,19 @@ namespace App.Core
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            internal static void Normalize(object e) { ((BigNumber)e).CwuUGk85tb(); }
+            internal static void Normalize(object e) { ((BigNumber)e).Normalize(); }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
             internal static object ToBigNumber(uint e) { return (BigNumber)e; }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            internal static Sign CompareSign(object e, object o) { return sYbeVPuPpI(e, o); }
+            internal static Sign CompareSign(object e, object o) { return Compare(e, o); }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
             internal static object IntToBigNumber(int e) { return (BigNumber)e; }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            internal static object AddUInt(object e, uint o) { return D0meWVsf8D(e, o); }
+            internal static object AddUInt(object e, uint o) { return AddNumber(e, o); }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
             internal static object ShiftLeftBoxed(object e, int o) { return (BigNumber)e << o; }
@@ -183,16 +183,16 @@ namespace App.Core
             internal static object MultiplyObjects(object e, object o) { return (BigNumber)e * (BigNumber)o; }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            internal static object ReduceModular(object e, object o, object s) { return ((Reducer)e).t3meepVbhr((BigNumber)o, (BigNumber)s); }
+            internal static object ReduceModular(object e, object o, object s) { return ((Reducer)e).Difference((BigNumber)o, (BigNumber)s); }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            internal static object CreateDigitArray(object e, object o) { return n0QefqQBKx(e, o); }
+            internal static object CreateDigitArray(object e, object o) { return DivideWithRemainder(e, o); }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
             internal static bool NotEqualsUInt(object e, uint o) { return (BigNumber)e != o; }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            internal static object GetErrorMessage(int e) { return global::ResourceHost.StringTable.KX0HrYNeb(e); }
+            internal static object GetErrorMessage(int e) { return global::ResourceHost.StringTable.GetString(e); }
         }
 
         internal partial class AdapterInfoReader
@@ -221,9 +221,9 @@ namespace App.Core
                     else
                     {
                         AdapterInfo adapterInfo = (AdapterInfo)ReadStructure(buffer, typeof(AdapterInfo));
-                        for (int i = 0; i < adapterInfo.Count2; i++)
+                        for (int i = 0; i < adapterInfo.AddressLength; i++)
                         {
-                            text = (string)ConcatStrings(text, adapterInfo.awNetVJ152[i].ToString((string)GetResourceString(44524)));
+                            text = (string)ConcatStrings(text, adapterInfo.Address[i].ToString((string)GetResourceString(44524)));
                         }
                         FreeMemory(buffer);
                     }

@@ -32,7 +32,7 @@ namespace App.Core {
             }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             internal static object GetString4(int id) {
-                return global::ResourceHost.StringTable.KX0HrYNeb(id);
+                return global::ResourceHost.StringTable.GetString(id);
             }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             internal static object UIntToBytes(uint value) {
@@ -81,7 +81,7 @@ namespace App.Core {
             }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             internal static object GetResourceString(int id) {
-                return global::ResourceHost.StringTable.KX0HrYNeb(id);
+                return global::ResourceHost.StringTable.GetString(id);
             }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             internal static object SplitWithRegex(object regex, object input, int count) {
@@ -120,7 +120,7 @@ namespace App.Core {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             public KeyValueParser(string[] lines) {
                 Initialize();
-                SonytmxBeDdKKCA2hKJ(this);
+                InitializeInstance(this);
                 entries = new System.Collections.Hashtable();
                 System.Text.RegularExpressions.Regex splitter = new System.Text.RegularExpressions.Regex((string) GetResourceString(46150), System.Text.RegularExpressions.RegexOptions.Compiled);
                 System.Text.RegularExpressions.Regex cleaner = new System.Text.RegularExpressions.Regex((string) GetResourceString(46182), System.Text.RegularExpressions.RegexOptions.Compiled);
@@ -174,7 +174,7 @@ namespace App.Core {
                 EnsureTrace();
                 sectionList = new HandlerRegistry();
                 itemList = new System.Collections.ArrayList();
-                Jca7HKxoqO9gO9asej9(this);
+                InitializeInstance(this);
                 ReadEntries(OpenReader(reader , mode));
             }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -182,7 +182,7 @@ namespace App.Core {
                 EnsureTrace();
                 sectionList = new HandlerRegistry();
                 itemList = new System.Collections.ArrayList();
-                Jca7HKxoqO9gO9asej9(this);
+                InitializeInstance(this);
                 ReadEntries(reader);
             }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -190,7 +190,7 @@ namespace App.Core {
                 EnsureTrace();
                 sectionList = new HandlerRegistry();
                 itemList = new System.Collections.ArrayList();
-                Jca7HKxoqO9gO9asej9(this);
+                InitializeInstance(this);
             }
             public HandlerRegistry Settings {
                 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

@@ -41,14 +41,14 @@ namespace App.Core
 
                             var pti = (AdapterInfo)Marshal.PtrToStructure(pointer, typeof(AdapterInfo));
 
-                            for (var i = 0; i < pti.Count2; ++i)
+                            for (var i = 0; i < pti.AddressLength; ++i)
                             {
-                                o = o + pti.awNetVJ152[i].ToString((string)GetResourceString(44524));
+                                o = o + pti.Address[i].ToString((string)GetResourceString(44524));
                             }
 
                             t.Add(o);
 
-                            pointer = pti.JcQeBQm5hw;
+                            pointer = pti.Next;
                         }
                         while (pointer != IntPtr.Zero);
                     }
@@ -69,7 +69,7 @@ namespace App.Core
 
             internal static object GetResourceString(int id)
             {
-                return ResourceHost.StringTable.KX0HrYNeb(id);
+                return ResourceHost.StringTable.GetString(id);
             }
         }
 
@@ -114,8 +114,8 @@ namespace App.Core
                         }
 
                         var query = default(StorageQuery);
-                        query.COqMMeT7e5 = QueryFlags.StorageDeviceProperty;
-                        query.HMUMIbr0dX = ReadFlags.PropertyStandardQuery;
+                        query.PropertyId = QueryFlags.StorageDeviceProperty;
+                        query.QueryType = ReadFlags.PropertyStandardQuery;
 
                         uint querySize = (uint)Marshal.SizeOf(typeof(StorageQuery));
                         IntPtr queryBuffer = Marshal.AllocHGlobal((int)querySize);
@@ -140,9 +140,9 @@ namespace App.Core
 
                         var serialNumber = string.Empty;
 
-                        if (deviceDescriptor.bWZM4VeweL != 0)
+                        if (deviceDescriptor.SerialNumberOffset != 0)
                         {
-                            serialNumber = Marshal.PtrToStringAnsi((IntPtr)(bufferAddress + deviceDescriptor.bWZM4VeweL));
+                            serialNumber = Marshal.PtrToStringAnsi((IntPtr)(bufferAddress + deviceDescriptor.SerialNumberOffset));
                         }
 
                         Marshal.FreeHGlobal(buffer);
@@ -169,7 +169,7 @@ namespace App.Core
 
             internal static object GetResourceString(int id)
             {
-                return ResourceHost.StringTable.KX0HrYNeb(id);
+                return ResourceHost.StringTable.GetString(id);
             }
         }
 

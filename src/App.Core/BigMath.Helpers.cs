@@ -10,9 +10,9 @@ namespace App.Core
 {
     internal sealed partial class BigMath
     {
-        internal static object LookupObject(int id) { return ResourceHost.StringTable.KX0HrYNeb(id); }
+        internal static object LookupObject(int id) { return ResourceHost.StringTable.GetString(id); }
 
-        internal static object DecodeString(int id) { return ResourceHost.StringTable.KX0HrYNeb(id); }
+        internal static object DecodeString(int id) { return ResourceHost.StringTable.GetString(id); }
 
         internal static int GetLength(object text) { return ((string)text).Length; }
 
@@ -212,7 +212,7 @@ namespace App.Core
 
         internal sealed partial class KeyValueParser
         {
-            internal static void SonytmxBeDdKKCA2hKJ(object instance) { }
+            internal static void InitializeInstance(object instance) { }
         }
 
         internal sealed partial class DataSource
@@ -242,7 +242,7 @@ namespace App.Core
 
         internal sealed partial class Section
         {
-            private string BbraSlB6kv = null;
+            private string defaultComment = null;
 
             public void AddEntry(string key, string value, string comment) { SetEntry(key, value, comment); }
         }
@@ -255,7 +255,7 @@ namespace App.Core
 
             private static void EnsureTrace() { }
 
-            private static void Jca7HKxoqO9gO9asej9(object instance) { }
+            private static void InitializeInstance(object instance) { }
         }
 
         internal partial class HandlerRegistry

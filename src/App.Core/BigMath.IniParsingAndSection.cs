@@ -126,13 +126,13 @@ namespace App.Core
                 {
                     if (this.IsSeparator(num))
                     {
-                        if (this.MccaH5vmBA)
+                        if (this.ignoreComments)
                         {
                             this.SkipLine();
                         }
                         else
                         {
-                            this.jEEI5es5A9();
+                            this.ReadComment();
                         }
                         return;
                     }
@@ -235,7 +235,7 @@ namespace App.Core
 
             internal static object GetMessage(int id)
             {
-                return ResourceHost.StringTable.KX0HrYNeb(id);
+                return ResourceHost.StringTable.GetString(id);
             }
 
             internal static void SuppressFinalizer(object instance)

@@ -21,7 +21,7 @@ namespace App.Core
             private object quoteChars = new char[] { '=' };
             private bool allowQuotes;
             private bool trimWhitespace = true;
-            private bool MccaH5vmBA;
+            private bool ignoreComments;
             private bool disposed;
             private bool hasComment;
 
@@ -57,7 +57,7 @@ namespace App.Core
 
             public void SetBuffered(bool ignoreComments)
             {
-                MccaH5vmBA = ignoreComments;
+                this.ignoreComments = ignoreComments;
             }
 
             public void SetEnabled(bool acceptCommentAfterKey)
@@ -87,7 +87,7 @@ namespace App.Core
                 return columnNumber;
             }
 
-            private void jEEI5es5A9()
+            private void ReadComment()
             {
                 hasComment = true;
                 SkipWhitespace();
@@ -110,10 +110,10 @@ namespace App.Core
                 if (IsSeparator(num))
                 {
                     ReadChar();
-                    if (MccaH5vmBA)
+                    if (ignoreComments)
                         SkipLine();
                     else
-                        jEEI5es5A9();
+                        ReadComment();
                     return true;
                 }
                 switch (num)
@@ -178,7 +178,7 @@ namespace App.Core
             public void Add(object key, object value)
             {
                 ((Hashtable)hashTable).Add(key, value);
-                zjfwvvBZEcUMZpTddYY(entries, new DictionaryEntry(key, value));
+                AddListItem(entries, new DictionaryEntry(key, value));
             }
 
             public void Clear()
@@ -189,12 +189,12 @@ namespace App.Core
 
             public bool Contains(object key)
             {
-                return DpyqPhBNMYQGuOJ9ULX(hashTable, key);
+                return TableContains(hashTable, key);
             }
 
             public void Remove(object key)
             {
-                int index = sS1lROHhOd(key);
+                int index = IndexOf(key);
                 if (index < 0)
                     return;
                 ((Hashtable)hashTable).Remove(key);
@@ -208,68 +208,68 @@ namespace App.Core
 
             public IDictionaryEnumerator GetEnumerator()
             {
-                return BCRlqklUGX();
+                return GetOrderedEnumerator();
             }
 
             IEnumerator IEnumerable.GetEnumerator()
             {
-                return BCRlqklUGX();
+                return GetOrderedEnumerator();
             }
 
             // Enumerates the entries in the order they were added.
-            public IDictionaryEnumerator BCRlqklUGX()
+            public IDictionaryEnumerator GetOrderedEnumerator()
             {
                 return new EntryEnumerator((ArrayList)entries);
             }
 
-            private int sS1lROHhOd(object key)
+            private int IndexOf(object key)
             {
-                for (int i = 0; i < g6poEYBqIkHXbkm0uXw(entries); i++)
+                for (int i = 0; i < ListCount(entries); i++)
                 {
-                    if (((DictionaryEntry)vHuDVUBDOkludfeFodJ(entries, i)).Key.Equals(key))
+                    if (((DictionaryEntry)ListItem(entries, i)).Key.Equals(key))
                         return i;
                 }
                 return -1;
             }
 
-            internal static int g6poEYBqIkHXbkm0uXw(object list)
+            internal static int ListCount(object list)
             {
                 return ((ArrayList)list).Count;
             }
 
-            internal static object vHuDVUBDOkludfeFodJ(object list, int index)
+            internal static object ListItem(object list, int index)
             {
                 return ((ArrayList)list)[index];
             }
 
-            internal static void uCXNO9B2u0KlJ3XhFeN(object list, int index, object value)
+            internal static void SetListItem(object list, int index, object value)
             {
                 ((ArrayList)list)[index] = value;
             }
 
-            internal static int zjfwvvBZEcUMZpTddYY(object list, object value)
+            internal static int AddListItem(object list, object value)
             {
                 return ((ArrayList)list).Add(value);
             }
 
-            internal static object ukyFfLBP0Myqo6xIHkZ(object table, object key)
+            internal static object TableItem(object table, object key)
             {
                 return ((Hashtable)table)[key];
             }
 
-            internal static void wTBPJBBKhiRBnNRoBd6(object table, object key, object value)
+            internal static void SetTableItem(object table, object key, object value)
             {
                 ((Hashtable)table)[key] = value;
             }
 
-            internal static bool DpyqPhBNMYQGuOJ9ULX(object table, object key)
+            internal static bool TableContains(object table, object key)
             {
                 return ((Hashtable)table).Contains(key);
             }
 
-            internal static object G7RWQDBLaxGm3muwaqA(int id)
+            internal static object GetResourceString(int id)
             {
-                return ResourceHost.StringTable.KX0HrYNeb(id);
+                return ResourceHost.StringTable.GetString(id);
             }
 
             private sealed class EntryEnumerator : IDictionaryEnumerator

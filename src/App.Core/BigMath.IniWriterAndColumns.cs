@@ -218,7 +218,7 @@ namespace App.Core {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             internal static object GetResourceString(int id)
             {
-                return ResourceHost.StringTable.KX0HrYNeb(id);
+                return ResourceHost.StringTable.GetString(id);
             }
 
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -329,7 +329,7 @@ namespace App.Core {
                 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                 get
                 {
-                    return g6poEYBqIkHXbkm0uXw(entries);
+                    return ListCount(entries);
                 }
             }
 
@@ -363,7 +363,7 @@ namespace App.Core {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             public object ValueAt(int index)
             {
-                return ((System.Collections.DictionaryEntry)vHuDVUBDOkludfeFodJ(entries, index)).Value;
+                return ((System.Collections.DictionaryEntry)ListItem(entries, index)).Value;
             }
 
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -371,13 +371,13 @@ namespace App.Core {
             {
                 if (index < 0 || index >= Count)
                 {
-                    throw new System.ArgumentOutOfRangeException((string)G7RWQDBLaxGm3muwaqA(46908));
+                    throw new System.ArgumentOutOfRangeException((string)GetResourceString(46908));
                 }
 
-                System.Collections.DictionaryEntry entry = (System.Collections.DictionaryEntry)vHuDVUBDOkludfeFodJ(entries, index);
+                System.Collections.DictionaryEntry entry = (System.Collections.DictionaryEntry)ListItem(entries, index);
                 object key = entry.Key;
-                uCXNO9B2u0KlJ3XhFeN(entries, index, new System.Collections.DictionaryEntry(key, value));
-                wTBPJBBKhiRBnNRoBd6(hashTable, key, value);
+                SetListItem(entries, index, new System.Collections.DictionaryEntry(key, value));
+                SetTableItem(hashTable, key, value);
             }
 
             public object this[object key]
@@ -385,20 +385,20 @@ namespace App.Core {
                 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                 get
                 {
-                    return ukyFfLBP0Myqo6xIHkZ(hashTable, key);
+                    return TableItem(hashTable, key);
                 }
 
                 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                 set
                 {
-                    if (!DpyqPhBNMYQGuOJ9ULX(hashTable, key))
+                    if (!TableContains(hashTable, key))
                     {
                         Add(key, value);
                         return;
                     }
 
-                    wTBPJBBKhiRBnNRoBd6(hashTable, key, value);
-                    uCXNO9B2u0KlJ3XhFeN(entries, sS1lROHhOd(key), new System.Collections.DictionaryEntry(key, value));
+                    SetTableItem(hashTable, key, value);
+                    SetListItem(entries, IndexOf(key), new System.Collections.DictionaryEntry(key, value));
                 }
             }
 
@@ -408,9 +408,9 @@ namespace App.Core {
                 get
                 {
                     System.Collections.ArrayList keys = new System.Collections.ArrayList();
-                    for (int i = 0; i < g6poEYBqIkHXbkm0uXw(entries); i++)
+                    for (int i = 0; i < ListCount(entries); i++)
                     {
-                        zjfwvvBZEcUMZpTddYY(keys, ((System.Collections.DictionaryEntry)vHuDVUBDOkludfeFodJ(entries, i)).Key);
+                        AddListItem(keys, ((System.Collections.DictionaryEntry)ListItem(entries, i)).Key);
                     }
 
                     return keys;
@@ -423,9 +423,9 @@ namespace App.Core {
                 get
                 {
                     System.Collections.ArrayList values = new System.Collections.ArrayList();
-                    for (int i = 0; i < g6poEYBqIkHXbkm0uXw(entries); i++)
+                    for (int i = 0; i < ListCount(entries); i++)
                     {
-                        zjfwvvBZEcUMZpTddYY(values, ((System.Collections.DictionaryEntry)vHuDVUBDOkludfeFodJ(entries, i)).Value);
+                        AddListItem(values, ((System.Collections.DictionaryEntry)ListItem(entries, i)).Value);
                     }
 
                     return values;

@@ -52,7 +52,7 @@ namespace App.Core
 				{
 					item = (CsvValue)GetEntry(columns, key);
 					AppendEntryValue(item, value);
-					SetEntryName(item, BbraSlB6kv);
+					SetEntryName(item, defaultComment);
 				}
 				else
 				{
@@ -94,7 +94,7 @@ namespace App.Core
 
 			internal static object GetEntryData(object entry)
 			{
-				return ((CsvValue)entry).zOfIHXmbb5();
+				return ((CsvValue)entry).GetValue();
 			}
 
 			internal static object GetEntryAt(object collection, int index)
@@ -104,7 +104,7 @@ namespace App.Core
 
 			internal static EntryKind GetEntryKind(object entry)
 			{
-				return ((CsvValue)entry).VAoI9RbCJV();
+				return ((CsvValue)entry).GetKind();
 			}
 
 			internal static object GetEntryName(object entry)
@@ -129,12 +129,12 @@ namespace App.Core
 
 			internal static void AppendEntryValue(object entry, object value)
 			{
-				((CsvValue)entry).ABZI2UL2H0((string)value);
+				((CsvValue)entry).SetValue((string)value);
 			}
 
 			internal static void SetEntryName(object entry, object value)
 			{
-				((CsvValue)entry).bWXIYcbraV((string)value);
+				((CsvValue)entry).SetComment((string)value);
 			}
 
 			internal static void AddEntry(object collection, object key, object value)
@@ -144,7 +144,7 @@ namespace App.Core
 
 			internal static object FormatNumber(int id)
 			{
-				return ResourceHost.StringTable.KX0HrYNeb(id);
+				return ResourceHost.StringTable.GetString(id);
 			}
 
 			internal static object ConcatValues(object first, object second)
@@ -251,7 +251,7 @@ namespace App.Core
 
 			internal static object FormatMessage(int id)
 			{
-				return ResourceHost.StringTable.KX0HrYNeb(id);
+				return ResourceHost.StringTable.GetString(id);
 			}
 
 			internal static object GetSectionName(object section)
@@ -281,7 +281,7 @@ namespace App.Core
 
 			internal static object GetItemEnumerator(object collection)
 			{
-				return ((ColumnCollection)collection).BCRlqklUGX();
+				return ((ColumnCollection)collection).GetOrderedEnumerator();
 			}
 		}
 

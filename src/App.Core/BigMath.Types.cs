@@ -66,17 +66,7 @@ namespace App.Core
                 return kind;
             }
 
-            public EntryKind VAoI9RbCJV()
-            {
-                return kind;
-            }
-
             public string GetValue()
-            {
-                return value;
-            }
-
-            public string zOfIHXmbb5()
             {
                 return value;
             }
@@ -86,12 +76,12 @@ namespace App.Core
                 return comment;
             }
 
-            public void ABZI2UL2H0(string text)
+            public void SetValue(string text)
             {
                 value = text;
             }
 
-            public void bWXIYcbraV(string text)
+            public void SetComment(string text)
             {
                 comment = text;
             }
@@ -120,7 +110,7 @@ namespace App.Core
                 for (int i = 0; i < bytes.Length; i++)
                     Digits[i / 4] |= (uint)bytes[i] << (8 * (i % 4));
                 Length = (uint)Digits.Length;
-                CwuUGk85tb();
+                Normalize();
             }
 
             internal System.Numerics.BigInteger Value
@@ -135,7 +125,7 @@ namespace App.Core
             }
 
             // Drops the leading zero digits.
-            public void CwuUGk85tb()
+            public void Normalize()
             {
                 while (Length > 1 && Digits[Length - 1] == 0)
                     Length--;
@@ -220,7 +210,7 @@ namespace App.Core
             }
 
             // (a - b) mod m, never negative.
-            public BigNumber t3meepVbhr(BigNumber a, BigNumber b)
+            public BigNumber Difference(BigNumber a, BigNumber b)
             {
                 System.Numerics.BigInteger m = modulus.Value;
                 return new BigNumber(((a.Value - b.Value) % m + m) % m);
@@ -229,17 +219,17 @@ namespace App.Core
 
         private sealed partial class BigMathOps
         {
-            internal static BigNumber[] n0QefqQBKx(object e, object o)
+            internal static BigNumber[] DivideWithRemainder(object e, object o)
             {
                 return BigNumber.Divide((BigNumber)e, (BigNumber)o);
             }
 
-            internal static Sign sYbeVPuPpI(object e, object o)
+            internal static Sign Compare(object e, object o)
             {
                 return (Sign)((BigNumber)e).Value.CompareTo(((BigNumber)o).Value);
             }
 
-            internal static BigNumber D0meWVsf8D(object e, uint o)
+            internal static BigNumber AddNumber(object e, uint o)
             {
                 return (BigNumber)e + o;
             }
@@ -249,15 +239,15 @@ namespace App.Core
         [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
         internal struct AdapterInfo
         {
-            public IntPtr JcQeBQm5hw;
+            public IntPtr Next;
             public int ComboIndex;
             [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 260)]
             public string AdapterName;
             [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 132)]
             public string Description;
-            public uint Count2;
+            public uint AddressLength;
             [MarshalAs(UnmanagedType.ByValArray, SizeConst = 8)]
-            public byte[] awNetVJ152;
+            public byte[] Address;
             public int Index;
             public uint Type;
             public uint DhcpEnabled;
@@ -298,8 +288,8 @@ namespace App.Core
         [StructLayout(LayoutKind.Sequential)]
         internal struct StorageQuery
         {
-            public QueryFlags COqMMeT7e5;
-            public ReadFlags HMUMIbr0dX;
+            public QueryFlags PropertyId;
+            public ReadFlags QueryType;
             [MarshalAs(UnmanagedType.ByValArray, SizeConst = 1)]
             public byte[] AdditionalParameters;
         }
@@ -319,7 +309,7 @@ namespace App.Core
             public uint VendorIdOffset;
             public uint ProductIdOffset;
             public uint ProductRevisionOffset;
-            public uint bWZM4VeweL;
+            public uint SerialNumberOffset;
             public uint BusType;
             public uint RawPropertiesLength;
         }

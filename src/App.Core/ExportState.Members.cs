@@ -134,7 +134,7 @@ namespace App.Core
 
             internal static void ReleaseResource(object resource) { ((IDisposable)resource).Dispose(); }
 
-            internal static object R96YhQdDHJvbSvplO1K(object text) { return ((string)text).Trim(); }
+            internal static object TrimText(object text) { return ((string)text).Trim(); }
 
             internal static object GetRelativePath(string fileName, string path) { return System.IO.Path.GetRelativePath(System.IO.Path.GetDirectoryName(System.IO.Path.GetFullPath(fileName)), path); }
 

@@ -15,7 +15,7 @@ namespace App.Core
                 string savedSecondaryText = (string)SecondaryText;
                 string savedPrefix = (string)Prefix;
                 string savedFirstValue = (string)FirstValue;
-                BufferText = R96YhQdDHJvbSvplO1K(BufferText);
+                BufferText = TrimText(BufferText);
                 string savedBufferText = (string)BufferText;
 
                 if (((string)LastValue).Length > 0)

@@ -13,7 +13,7 @@ namespace EggLottery
     // The one-line helpers the draw window's pieces call: timers, worker, cursor, bar items, eggs, prizes and canvas.
     public partial class frmLottery
     {
-        internal static object GetResourceObject(int id) => ResourceHost.StringTable.KX0HrYNeb(id);
+        internal static object GetResourceObject(int id) => ResourceHost.StringTable.GetString(id);
 
         internal static License_Type GetLicenseType() => App.LicenseType();
 

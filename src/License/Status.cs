@@ -62,11 +62,6 @@ namespace License
             return (string)BigMath.ColorCodec.ForwardFlagsToPrimary(cpu, board, mac, disk);
         }
 
-        public static string NAJPj27uL(bool cpu, bool board, bool mac, bool disk)
-        {
-            return GetHardwareID(cpu, board, mac, disk);
-        }
-
         public static string GetDataString(bool cpu, bool board, bool mac, bool disk)
         {
             return GetHardwareID(cpu, board, mac, disk);
