@@ -178,7 +178,7 @@ namespace App.Core {
                 ReadEntries(OpenReader(reader , mode));
             }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            public ReportDocument(CsvReader reader) {
+            public ReportDocument(IniReader reader) {
                 EnsureTrace();
                 sectionList = new HandlerRegistry();
                 itemList = new System.Collections.ArrayList();
@@ -200,7 +200,7 @@ namespace App.Core {
             }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             public void Write2(System.IO.TextWriter output) {
-                CsvWriter writer = new CsvWriter(output);
+                IniWriter writer = new IniWriter(output);
                 System.Collections.IEnumerator enumerator = (System.Collections.IEnumerator) EnumerateList(itemList);
                 try {
                     while(AdvanceEnumerator(enumerator)) {
@@ -217,7 +217,7 @@ namespace App.Core {
                     Section section = (Section) GetSectionAt(sectionList , i);
                     AddPair(writer , GetSectionName(section) , GetSectionValue(section));
                     for(int j = 0; j < GetSectionCount(section); j++) {
-                        CsvValue value = (CsvValue) GetSectionItem(section , j);
+                        IniItem value = (IniItem) GetSectionItem(section , j);
                         switch(GetElementState(value)) {
                         case EntryKind.KeyValue:
                             AddRecord(writer , GetElementName(value) , GetElementValue(value) , GetElementText(value));

@@ -267,9 +267,9 @@ namespace App.Core
             public void Add(Section section) { Add2(section); }
         }
 
-        internal sealed partial class CsvFormatException
+        internal sealed partial class IniFormatException
         {
-            public CsvFormatException(CsvReader reader, string message) : base(message)
+            public IniFormatException(IniReader reader, string message) : base(message)
             {
                 this.reader = reader;
                 messageText = message;

@@ -10,7 +10,7 @@ namespace App.Core
     {
         internal sealed partial class ReportDocument
         {
-            private void ReadEntries(CsvReader reader)
+            private void ReadEntries(IniReader reader)
             {
                 bool inSection = false;
                 Section section = null;
@@ -32,7 +32,7 @@ namespace App.Core
                         case EntryKind.Key:
                             if (section == null)
                             {
-                                throw new CsvFormatException("Expected section start ([)");
+                                throw new IniFormatException("Expected section start ([)");
                             }
                             section.SetEntry(reader.Name, reader.GetEntryValue(), reader.ReadValue());
                             break;
@@ -51,9 +51,9 @@ namespace App.Core
                 reader.Close();
             }
 
-            private CsvReader OpenReader(TextReader textReader, ParseMode mode)
+            private IniReader OpenReader(TextReader textReader, ParseMode mode)
             {
-                CsvReader reader = new CsvReader(textReader);
+                IniReader reader = new IniReader(textReader);
                 switch (mode)
                 {
                     case ParseMode.ColonSeparated:
@@ -80,7 +80,7 @@ namespace App.Core
 
             internal static void AppendLine(object writer, object text)
             {
-                ((CsvWriter)writer).WriteValue((string)text);
+                ((IniWriter)writer).WriteValue((string)text);
             }
 
             internal static bool AdvanceEnumerator(object enumerator)
@@ -110,7 +110,7 @@ namespace App.Core
 
             internal static void AddPair(object writer, object name, object value)
             {
-                ((CsvWriter)writer).WriteElement((string)name, (string)value);
+                ((IniWriter)writer).WriteElement((string)name, (string)value);
             }
 
             internal static object GetSectionItem(object section, int index)
@@ -120,27 +120,27 @@ namespace App.Core
 
             internal static EntryKind GetElementState(object value)
             {
-                return ((CsvValue)value).GetKind();
+                return ((IniItem)value).GetKind();
             }
 
             internal static object GetElementName(object value)
             {
-                return ((CsvValue)value).Name;
+                return ((IniItem)value).Name;
             }
 
             internal static object GetElementValue(object value)
             {
-                return ((CsvValue)value).GetValue();
+                return ((IniItem)value).GetValue();
             }
 
             internal static object GetElementText(object value)
             {
-                return ((CsvValue)value).GetText();
+                return ((IniItem)value).GetText();
             }
 
             internal static void AddRecord(object writer, object name, object value, object comment)
             {
-                ((CsvWriter)writer).WriteAttributePair((string)name, (string)value, (string)comment);
+                ((IniWriter)writer).WriteAttributePair((string)name, (string)value, (string)comment);
             }
 
             internal static int GetSectionCount(object section)
@@ -155,7 +155,7 @@ namespace App.Core
 
             internal static void FinishRecord(object writer)
             {
-                ((CsvWriter)writer).Close2();
+                ((IniWriter)writer).Close2();
             }
 
             internal static void CloseWriter(object writer)
@@ -165,17 +165,17 @@ namespace App.Core
 
             internal static void SetBuffered(object reader, bool buffered)
             {
-                ((CsvReader)reader).SetBuffered(buffered);
+                ((IniReader)reader).SetBuffered(buffered);
             }
 
             internal static EntryKind ReadNextState(object reader)
             {
-                return ((CsvReader)reader).ReadNextState();
+                return ((IniReader)reader).ReadNextState();
             }
 
             internal static object ReadValue(object reader)
             {
-                return ((CsvReader)reader).ReadValue();
+                return ((IniReader)reader).ReadValue();
             }
 
             internal static int AddItem(object list, object item)
@@ -190,7 +190,7 @@ namespace App.Core
 
             internal static object GetReaderName(object reader)
             {
-                return ((CsvReader)reader).Name;
+                return ((IniReader)reader).Name;
             }
 
             internal static object FindSection(object registry, object name)
@@ -210,7 +210,7 @@ namespace App.Core
 
             internal static object GetEntryValue(object reader)
             {
-                return ((CsvReader)reader).GetEntryValue();
+                return ((IniReader)reader).GetEntryValue();
             }
 
             internal static void SetEntry(object section, object name, object value, object comment)
@@ -220,34 +220,34 @@ namespace App.Core
 
             internal static bool HasMoreLines(object reader)
             {
-                return ((CsvReader)reader).HasMoreLines();
+                return ((IniReader)reader).HasMoreLines();
             }
 
             internal static void SkipLine(object reader)
             {
-                ((CsvReader)reader).SkipLine();
+                ((IniReader)reader).SkipLine();
             }
 
             internal static void SetEnabled(object reader, bool enabled)
             {
-                ((CsvReader)reader).SetEnabled(enabled);
+                ((IniReader)reader).SetEnabled(enabled);
             }
 
             internal static void SetDelimiters(object reader, object delimiters)
             {
-                ((CsvReader)reader).SetDelimiters((char[])delimiters);
+                ((IniReader)reader).SetDelimiters((char[])delimiters);
             }
 
             internal static void SetTrimmed(object reader, bool trimmed)
             {
-                ((CsvReader)reader).SetTrimmed(trimmed);
+                ((IniReader)reader).SetTrimmed(trimmed);
             }
         }
 
         [Serializable]
-        internal sealed partial class CsvFormatException : SystemException
+        internal sealed partial class IniFormatException : SystemException
         {
-            private CsvReader reader;
+            private IniReader reader;
             private string messageText = "";
 
             public int LineNumber
@@ -286,23 +286,23 @@ namespace App.Core
                 }
             }
 
-            public CsvFormatException()
+            public IniFormatException()
             {
                 messageText = GetResourceString(46306);
             }
 
-            public CsvFormatException(string message, Exception innerException)
+            public IniFormatException(string message, Exception innerException)
                 : base(message, innerException)
             {
             }
 
-            public CsvFormatException(string message)
+            public IniFormatException(string message)
                 : base(message)
             {
                 messageText = message;
             }
 
-            private CsvFormatException(SerializationInfo info, StreamingContext context)
+            private IniFormatException(SerializationInfo info, StreamingContext context)
                 : base(info, context)
             {
             }

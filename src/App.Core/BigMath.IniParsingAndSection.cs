@@ -6,7 +6,7 @@ namespace App.Core
 {
     internal sealed partial class BigMath
     {
-        internal partial class CsvReader : IDisposable
+        internal partial class IniReader : IDisposable
         {
             private void AppendTrimmed(StringBuilder builder)
             {
@@ -31,7 +31,7 @@ namespace App.Core
                     }
                     if (this.IsEndOfLine(num))
                     {
-                        throw new CsvFormatException(this, (string) FormatMessage(GetMessage(46476), ((char[]) this.quoteChars)[0]));
+                        throw new IniFormatException(this, (string) FormatMessage(GetMessage(46476), ((char[]) this.quoteChars)[0]));
                     }
                     AppendChar(this.currentField, (char) this.ReadChar());
                 }
@@ -61,7 +61,7 @@ namespace App.Core
                     }
                     if (inQuotes && this.IsEndOfLine(num))
                     {
-                        throw new CsvFormatException(this, (string) GetMessage(46548));
+                        throw new IniFormatException(this, (string) GetMessage(46548));
                     }
                     if (this.allowQuotes && (num == '\\'))
                     {
@@ -110,7 +110,7 @@ namespace App.Core
                 {
                     if (this.IsEndOfLine(num))
                     {
-                        throw new CsvFormatException(this, (string) GetMessage(46604));
+                        throw new IniFormatException(this, (string) GetMessage(46604));
                     }
                     AppendChar(this.currentField, (char) this.ReadChar());
                     num = this.PeekChar();
@@ -225,7 +225,7 @@ namespace App.Core
 
             internal static void DisposeInstance(object instance, bool disposing)
             {
-                ((CsvReader) instance).Dispose(disposing);
+                ((IniReader) instance).Dispose(disposing);
             }
 
             internal static void CopyArray(object source, int sourceIndex, object destination, int destinationIndex, int length)
@@ -325,13 +325,13 @@ namespace App.Core
                 {
                     return null;
                 }
-                CsvValue value = (CsvValue) GetEntry(this.columns, key);
+                IniItem value = (IniItem) GetEntry(this.columns, key);
                 return (string) GetEntryData(value);
             }
 
-            public CsvValue GetField(int index)
+            public IniItem GetField(int index)
             {
-                return (CsvValue) GetEntryAt(this.columns, index);
+                return (IniItem) GetEntryAt(this.columns, index);
             }
         }
     }

@@ -8,7 +8,7 @@ namespace App.Core
     internal sealed partial class BigMath
     {
         // The INI reader: reads one line a call and tells its kind, name, value and comment.
-        internal partial class CsvReader
+        internal partial class IniReader
         {
             private object reader;
             private int lineNumber = 1;
@@ -25,7 +25,7 @@ namespace App.Core
             private bool disposed;
             private bool hasComment;
 
-            public CsvReader(TextReader reader)
+            public IniReader(TextReader reader)
             {
                 this.reader = reader;
             }

@@ -5,9 +5,9 @@ using System.Text;
 
 namespace App.Core {
     internal sealed partial class BigMath {
-        internal partial class CsvWriter : System.IDisposable {
+        internal partial class IniWriter : System.IDisposable {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            public CsvWriter(System.IO.TextWriter writer)
+            public IniWriter(System.IO.TextWriter writer)
             {
                 delimiter = ';';
                 equalsSign = '=';
@@ -284,7 +284,7 @@ namespace App.Core {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             internal static void DisposeInstance(object instance, bool disposing)
             {
-                ((CsvWriter)instance).Dispose(disposing);
+                ((IniWriter)instance).Dispose(disposing);
             }
 
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

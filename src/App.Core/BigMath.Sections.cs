@@ -11,10 +11,10 @@ namespace App.Core
 			public string[] GetNames()
 			{
 				ArrayList names = new ArrayList();
-				CsvValue item = null;
+				IniItem item = null;
 				for (int i = 0; i < GetCount(columns); i++)
 				{
-					item = (CsvValue)GetEntryAt(columns, i);
+					item = (IniItem)GetEntryAt(columns, i);
 					if (GetEntryKind(item) == EntryKind.Key)
 						AddToList(names, GetEntryName(item));
 				}
@@ -31,32 +31,32 @@ namespace App.Core
 
 			public void SetEntry(string key, string value, string comment)
 			{
-				CsvValue item = null;
+				IniItem item = null;
 				if (ContainsKey(key))
 				{
-					item = (CsvValue)GetEntry(columns, key);
+					item = (IniItem)GetEntry(columns, key);
 					AppendEntryValue(item, value);
 					SetEntryName(item, comment);
 				}
 				else
 				{
-					item = new CsvValue(key, value, EntryKind.Key, comment);
+					item = new IniItem(key, value, EntryKind.Key, comment);
 					AddEntry(columns, key, item);
 				}
 			}
 
 			public void AssignEntry(string key, string value)
 			{
-				CsvValue item = null;
+				IniItem item = null;
 				if (ContainsKey(key))
 				{
-					item = (CsvValue)GetEntry(columns, key);
+					item = (IniItem)GetEntry(columns, key);
 					AppendEntryValue(item, value);
 					SetEntryName(item, defaultComment);
 				}
 				else
 				{
-					item = new CsvValue(key, value, EntryKind.Key, null);
+					item = new IniItem(key, value, EntryKind.Key, null);
 					AddEntry(columns, key, item);
 				}
 			}
@@ -64,7 +64,7 @@ namespace App.Core
 			public void AddUnnamedEntry(string comment)
 			{
 				string name = (string)ConcatValues(FormatNumber(46656), counter);
-				CsvValue item = new CsvValue(name, null, EntryKind.Empty, comment);
+				IniItem item = new IniItem(name, null, EntryKind.Empty, comment);
 				AddEntry(columns, name, item);
 				counter++;
 			}
@@ -94,7 +94,7 @@ namespace App.Core
 
 			internal static object GetEntryData(object entry)
 			{
-				return ((CsvValue)entry).GetValue();
+				return ((IniItem)entry).GetValue();
 			}
 
 			internal static object GetEntryAt(object collection, int index)
@@ -104,12 +104,12 @@ namespace App.Core
 
 			internal static EntryKind GetEntryKind(object entry)
 			{
-				return ((CsvValue)entry).GetKind();
+				return ((IniItem)entry).GetKind();
 			}
 
 			internal static object GetEntryName(object entry)
 			{
-				return ((CsvValue)entry).Name;
+				return ((IniItem)entry).Name;
 			}
 
 			internal static int AddToList(object list, object value)
@@ -129,12 +129,12 @@ namespace App.Core
 
 			internal static void AppendEntryValue(object entry, object value)
 			{
-				((CsvValue)entry).SetValue((string)value);
+				((IniItem)entry).SetValue((string)value);
 			}
 
 			internal static void SetEntryName(object entry, object value)
 			{
-				((CsvValue)entry).SetComment((string)value);
+				((IniItem)entry).SetComment((string)value);
 			}
 
 			internal static void AddEntry(object collection, object key, object value)
@@ -285,7 +285,7 @@ namespace App.Core
 			}
 		}
 
-		internal partial class CsvWriter : IDisposable
+		internal partial class IniWriter : IDisposable
 		{
 			private int indentLevel;
 			private bool needsIndent;

@@ -41,14 +41,14 @@ namespace App.Core
         }
 
         // One INI item: a key with its value and comment, or a comment line.
-        internal sealed class CsvValue
+        internal sealed class IniItem
         {
             private string name;
             private string value;
             private EntryKind kind;
             private string comment;
 
-            public CsvValue(string name, string value, EntryKind kind, string comment)
+            public IniItem(string name, string value, EntryKind kind, string comment)
             {
                 this.name = name;
                 this.value = value;

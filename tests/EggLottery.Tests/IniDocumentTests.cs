@@ -4,7 +4,7 @@ using Xunit;
 
 namespace EggLottery.Tests
 {
-    // The INI document of App.Core (named "Csv..." there): ReportDocument, Section, CsvReader, CsvWriter.
+    // The INI document of App.Core: ReportDocument, Section, IniReader, IniWriter.
     public class IniDocumentTests
     {
         [Fact]
@@ -27,13 +27,13 @@ namespace EggLottery.Tests
         [Fact]
         public void MalformedLinesReportTheirLineAndPosition()
         {
-            var missingEnd = Assert.Throws<BigMath.CsvFormatException>(() => new BigMath.ReportDocument(new StringReader("[Main")));
+            var missingEnd = Assert.Throws<BigMath.IniFormatException>(() => new BigMath.ReportDocument(new StringReader("[Main")));
             Assert.Equal("Expected section end (]) - Line: 1, Position: 6.", missingEnd.Message);
 
-            var missingAssign = Assert.Throws<BigMath.CsvFormatException>(() => new BigMath.ReportDocument(new StringReader("[Main]\nkey\n")));
+            var missingAssign = Assert.Throws<BigMath.IniFormatException>(() => new BigMath.ReportDocument(new StringReader("[Main]\nkey\n")));
             Assert.Equal("Expected assignment operator (=) - Line: 2, Position: 4.", missingAssign.Message);
 
-            var keyBeforeSection = Assert.Throws<BigMath.CsvFormatException>(() => new BigMath.ReportDocument(new StringReader("key = 1\n[Main]\n")));
+            var keyBeforeSection = Assert.Throws<BigMath.IniFormatException>(() => new BigMath.ReportDocument(new StringReader("key = 1\n[Main]\n")));
             Assert.Equal("Expected section start ([)", keyBeforeSection.Message);
         }
 
