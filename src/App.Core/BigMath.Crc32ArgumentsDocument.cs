@@ -31,7 +31,7 @@ namespace App.Core {
                 BuildTable(value);
             }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            internal static object GetString4(int id) {
+            internal static object GetResourceString(int id) {
                 return global::ResourceHost.StringTable.GetString(id);
             }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -56,14 +56,14 @@ namespace App.Core {
             }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             internal static object ApplyTransform(object bytes) {
-                return ComputeHash2(bytes);
+                return ComputeHash(bytes);
             }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             public static string ToHexString(object text) {
                 string result = "";
                 byte[] hash = (byte[]) EncodeWith(text, GetAsciiEncoding());
                 for(int i = 0; i < hash.Length; i++) {
-                    result = (string) ConcatStrings(result, hash[i].ToString((string) GetString4(44524)));
+                    result = (string) ConcatStrings(result, hash[i].ToString((string) GetResourceString(44524)));
                 }
                 return result;
             }
@@ -199,7 +199,7 @@ namespace App.Core {
                 }
             }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            public void Write2(System.IO.TextWriter output) {
+            public void Write(System.IO.TextWriter output) {
                 IniWriter writer = new IniWriter(output);
                 System.Collections.IEnumerator enumerator = (System.Collections.IEnumerator) EnumerateList(itemList);
                 try {
@@ -233,7 +233,7 @@ namespace App.Core {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             public void SaveToFile(string path) {
                 System.IO.StreamWriter writer = new System.IO.StreamWriter(path);
-                Write2(writer);
+                Write(writer);
                 CloseWriter(writer);
             }
         }

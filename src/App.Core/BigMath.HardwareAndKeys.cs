@@ -210,22 +210,22 @@ namespace App.Core
                 {
                     Stream stream = new FileStream(strFilename, FileMode.Open, FileAccess.Read, FileShare.Read);
                     BinaryReader br = new BinaryReader(stream);
-                    bool bKeyFile2 = false;
+                    bool isKeyFile = false;
                     if (GetStreamLength(GetReaderStream(br)) == 32L)
                     {
                         SetPayload(new byte[GetStreamLength(GetReaderStream(br))]);
-                        SetPayload((byte[])ReadBytes2(br, (int)GetStreamLength(GetReaderStream(br))));
-                        bKeyFile2 = true;
+                        SetPayload((byte[])ReadBytes(br, (int)GetStreamLength(GetReaderStream(br))));
+                        isKeyFile = true;
                         isLoaded = true;
                     }
                     CloseReader(br);
                     CloseStream(stream);
-                    if (!bKeyFile2)
+                    if (!isKeyFile)
                     {
                         isLoaded = false;
                         using (StreamReader sr = new StreamReader(strFilename))
                         {
-                            string strInfo = (string)ReadLine2(sr);
+                            string strInfo = (string)ReadLine(sr);
                             m_info = (string[])SplitText(strInfo, new char[] { '|' });
                             keyBytes = FromBase64(m_info[0]);
                             keyXml = m_info[1];

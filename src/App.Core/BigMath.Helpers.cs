@@ -197,7 +197,7 @@ namespace App.Core
             }
 
             // CRC-32 of the bytes, most significant byte first.
-            internal static object ComputeHash2(object bytes)
+            internal static object ComputeHash(object bytes)
             {
                 if (table == null)
                     Initialize();
@@ -221,11 +221,11 @@ namespace App.Core
 
             internal static object GetReaderStream(object reader) { return ((BinaryReader)reader).BaseStream; }
 
-            internal static object ReadBytes2(object reader, int count) { return ((BinaryReader)reader).ReadBytes(count); }
+            internal static object ReadBytes(object reader, int count) { return ((BinaryReader)reader).ReadBytes(count); }
 
             internal static void CloseReader(object reader) { ((BinaryReader)reader).Close(); }
 
-            internal static object ReadLine2(object reader) { return ((StreamReader)reader).ReadLine(); }
+            internal static object ReadLine(object reader) { return ((StreamReader)reader).ReadLine(); }
 
             internal static object SplitText(object text, char[] separators) { return ((string)text).Split(separators); }
 
@@ -263,8 +263,6 @@ namespace App.Core
             public Section Find(string name) { return this[name]; }
 
             public Section GetAt(int index) { return this[index]; }
-
-            public void Add(Section section) { Add2(section); }
         }
 
         internal sealed partial class IniFormatException

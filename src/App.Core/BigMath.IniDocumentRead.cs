@@ -155,7 +155,7 @@ namespace App.Core
 
             internal static void FinishRecord(object writer)
             {
-                ((IniWriter)writer).Close2();
+                ((IniWriter)writer).Close();
             }
 
             internal static void CloseWriter(object writer)
@@ -200,12 +200,12 @@ namespace App.Core
 
             internal static void RegisterSection(object registry, object name)
             {
-                ((HandlerRegistry)registry).Remove2((string)name);
+                ((HandlerRegistry)registry).Remove((string)name);
             }
 
             internal static void AddSection(object registry, object section)
             {
-                ((HandlerRegistry)registry).Add2((Section)section);
+                ((HandlerRegistry)registry).Add((Section)section);
             }
 
             internal static object GetEntryValue(object reader)

@@ -22,14 +22,14 @@ namespace App.Core {
             }
 
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            public void Close2()
+            public void Close()
             {
                 CloseWriter(formatProvider);
                 state = WriterState.Closed;
             }
 
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            public void Flush2()
+            public void Flush()
             {
                 FlushWriter(formatProvider);
             }

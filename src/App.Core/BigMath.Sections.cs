@@ -187,14 +187,14 @@ namespace App.Core
 				get { return GetIsSynchronizedValue(table); }
 			}
 
-			public void Add2(Section section)
+			public void Add(Section section)
 			{
 				if (ContainsName(table, GetSectionName(section)))
 					throw new ArgumentException((string)FormatMessage(46676));
 				AddSection(table, GetSectionName(section), section);
 			}
 
-			public void Remove2(string name)
+			public void Remove(string name)
 			{
 				RemoveSection(table, name);
 			}
@@ -204,7 +204,7 @@ namespace App.Core
 				CopyToArray(table, array, index);
 			}
 
-			public void CopyTo2(Section[] array, int index)
+			public void CopyTo(Section[] array, int index)
 			{
 				CopyCollectionTo(table, array, index);
 			}

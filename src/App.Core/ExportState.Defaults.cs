@@ -49,7 +49,7 @@ namespace App.Core
 				IsCanceled = true;
 				IsRunning = true;
 				CreatedAt = GetTimestamp();
-				Message2 = "";
+				Message = "";
 				Active = true;
 				IsOpen = true;
 				IsReadOnly2 = true;
@@ -60,7 +60,7 @@ namespace App.Core
 				RetryCount = 10;
 				Attempts = 5;
 				IsEmpty = true;
-				Name2 = DecodeString(47218);
+				Name = DecodeString(47218);
 				Key = "";
 				IsBordered = true;
 				IsTransparent = true;

@@ -105,8 +105,8 @@ namespace App.Core
             internal string Alias;
             internal object Content;
             internal object Encoding;
-            internal string Message2;
-            internal object Name2;
+            internal string Message;
+            internal object Name;
             internal string Key;
             internal object Icon;
             internal object Tag;
@@ -149,7 +149,7 @@ namespace App.Core
             internal byte[] CompressToBytes()
             {
                 StringWriter text = new StringWriter();
-                BuildReport(false, false).Write2(text);
+                BuildReport(false, false).Write(text);
                 MemoryStream output = new MemoryStream();
                 using (GZipStream zip = new GZipStream(output, CompressionMode.Compress))
                 {

@@ -138,7 +138,7 @@ namespace App.Core
                 section.AddEntry("ACAKAWJ9P428XYOE7", this.Attempts.ToString(), "");
                 section.AddEntry("KEY_54138", string.Format("{0}/{1}/{2}", this.ExpiresAt.Year, this.ExpiresAt.Month, this.ExpiresAt.Day), "");
                 section.AddEntry("KEY_54182", this.IsEmpty.ToString(), "");
-                section.AddEntry("NTCRPRAROY5", this.Message2.ToString(), "");
+                section.AddEntry("NTCRPRAROY5", this.Message.ToString(), "");
                 section.AddEntry("WNRD2V8U", this.Hidden.ToString(), "");
                 section.AddEntry("TM39P7LVVF7JVW", this.IsDefault.ToString(), "");
                 section.AddEntry("KEY_54476", this.Encrypted.ToString(), "");
@@ -151,7 +151,7 @@ namespace App.Core
                 report.Sections.Add(section);
 
                 section = new BigMath.Section("SECTION_54874");
-                section.AddEntry("KEY_54892", this.Name2.ToString(), "");
+                section.AddEntry("KEY_54892", this.Name.ToString(), "");
                 section.AddEntry("KEY_54926", this.Key.ToString(), "");
                 section.AddEntry("KEY_54968", this.Icon.ToString(), "");
                 section.AddEntry("KEY_55018", this.Tag.ToString(), "");

@@ -20,7 +20,7 @@ namespace EggLottery.Tests
             Assert.Equal("1", document.Sections["Other"].GetValue("x"));
 
             var output = new StringWriter();
-            document.Write2(output);
+            document.Write(output);
             Assert.Equal("; top\r\n[Main]\r\nkey = value ; note\r\nquoted = a;b ; c\r\n\r\n[Other]\r\nx = 1\r\n", output.ToString());
         }
 
