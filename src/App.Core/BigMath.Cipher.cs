@@ -29,14 +29,14 @@ namespace App.Core
 		public BigMath()
 		{
 			InitializeRuntime();
-			ivText = "";
-			altIvText = "";
-			keyText = "";
-			dataText = "";
-			ivText = LookupObject(44028);
-			keyText = LookupObject(44096);
-			altIvText = LookupObject(44132);
-			dataText = LookupObject(44200);
+			primaryKeyText = "";
+			alternateKeyText = "";
+			primaryIvText = "";
+			alternateIvText = "";
+			primaryKeyText = LookupObject(44028);
+			primaryIvText = LookupObject(44096);
+			alternateKeyText = LookupObject(44132);
+			alternateIvText = LookupObject(44200);
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -108,25 +108,25 @@ namespace App.Core
 			int i = 0;
 			try
 			{
-				string ivString = (string)ivText;
-				string keyString = (string)keyText;
+				string keyString = (string)primaryKeyText;
+				string ivString = (string)primaryIvText;
 				if (useAlternate)
 				{
-					ivString = (string)altIvText;
-					keyString = (string)dataText;
+					keyString = (string)alternateKeyText;
+					ivString = (string)alternateIvText;
 				}
-
-				byte[] ivBytes = new byte[GetLength(ivString)];
-				for (int index = 0; index < GetLength(ivString); index++)
-					ivBytes[index] = ToByte(GetCharAt(ivString, index));
 
 				byte[] keyBytes = new byte[GetLength(keyString)];
 				for (int index = 0; index < GetLength(keyString); index++)
 					keyBytes[index] = ToByte(GetCharAt(keyString, index));
 
-				SymmetricAlgorithm algorithm = (SymmetricAlgorithm)GetDefaultSettings();
+				byte[] ivBytes = new byte[GetLength(ivString)];
+				for (int index = 0; index < GetLength(ivString); index++)
+					ivBytes[index] = ToByte(GetCharAt(ivString, index));
+
+				SymmetricAlgorithm algorithm = (SymmetricAlgorithm)CreateCipher();
 				SetCipherMode(algorithm, CipherMode.CBC);
-				ICryptoTransform transform = (ICryptoTransform)BuildEncryptor(algorithm, ivBytes, keyBytes);
+				ICryptoTransform transform = (ICryptoTransform)BuildEncryptor(algorithm, keyBytes, ivBytes);
 
 				using (MemoryStream outputStream = new MemoryStream())
 				using (CryptoStream cryptoStream = new CryptoStream(outputStream, transform, CryptoStreamMode.Write))
@@ -163,7 +163,7 @@ namespace App.Core
 			{
 				byte[] ivBytes = iv, keyBytes = key;
 
-				SymmetricAlgorithm algorithm = (SymmetricAlgorithm)GetDefaultSettings();
+				SymmetricAlgorithm algorithm = (SymmetricAlgorithm)CreateCipher();
 				SetCipherMode(algorithm, CipherMode.CBC);
 				ICryptoTransform transform = (ICryptoTransform)BuildEncryptor(algorithm, keyBytes, ivBytes);
 
@@ -199,25 +199,25 @@ namespace App.Core
 			int i = 0;
 			try
 			{
-				string ivString = (string)ivText;
-				string keyString = (string)keyText;
+				string keyString = (string)primaryKeyText;
+				string ivString = (string)primaryIvText;
 				if (useAlternate)
 				{
-					ivString = (string)altIvText;
-					keyString = (string)dataText;
+					keyString = (string)alternateKeyText;
+					ivString = (string)alternateIvText;
 				}
-
-				byte[] ivBytes = new byte[GetLength(ivString)];
-				for (int index = 0; index < GetLength(ivString); index++)
-					ivBytes[index] = ToByte(GetCharAt(ivString, index));
 
 				byte[] keyBytes = new byte[GetLength(keyString)];
 				for (int index = 0; index < GetLength(keyString); index++)
 					keyBytes[index] = ToByte(GetCharAt(keyString, index));
 
-				SymmetricAlgorithm algorithm = (SymmetricAlgorithm)GetDefaultSettings();
+				byte[] ivBytes = new byte[GetLength(ivString)];
+				for (int index = 0; index < GetLength(ivString); index++)
+					ivBytes[index] = ToByte(GetCharAt(ivString, index));
+
+				SymmetricAlgorithm algorithm = (SymmetricAlgorithm)CreateCipher();
 				SetCipherMode(algorithm, CipherMode.CBC);
-				ICryptoTransform transform = (ICryptoTransform)BuildEncryptor(algorithm, ivBytes, keyBytes);
+				ICryptoTransform transform = (ICryptoTransform)BuildEncryptor(algorithm, keyBytes, ivBytes);
 
 				using (MemoryStream outputStream = new MemoryStream())
 				using (CryptoStream cryptoStream = new CryptoStream(outputStream, transform, CryptoStreamMode.Write))
@@ -252,17 +252,17 @@ namespace App.Core
 		{
 			try
 			{
-				string ivString = (string)keyText;
+				string ivString = (string)primaryIvText;
 				if (useAlternate)
 				{
-					ivString = (string)dataText;
+					ivString = (string)alternateIvText;
 				}
 
 				byte[] keyBytes = key, ivBytes = new byte[GetLength(ivString)];
 				for (int index = 0; index < GetLength(ivString); index++)
 					ivBytes[index] = ToByte(GetCharAt(ivString, index));
 
-				SymmetricAlgorithm algorithm = (SymmetricAlgorithm)GetDefaultSettings();
+				SymmetricAlgorithm algorithm = (SymmetricAlgorithm)CreateCipher();
 				SetCipherMode(algorithm, CipherMode.CBC);
 				ICryptoTransform transform = (ICryptoTransform)BuildEncryptor(algorithm, keyBytes, ivBytes);
 
@@ -314,29 +314,29 @@ namespace App.Core
 		{
 			try
 			{
-				string ivString = (string)ivText;
+				string keyString = (string)primaryKeyText;
 				if (useAlternate)
 				{
-					ivString = (string)altIvText;
+					keyString = (string)alternateKeyText;
 				}
 
-				string keyString = (string)keyText;
+				string ivString = (string)primaryIvText;
 				if (useAlternate)
 				{
-					keyString = (string)dataText;
+					ivString = (string)alternateIvText;
 				}
-
-				byte[] ivBytes = new byte[GetLength(ivString)];
-				for (int index = 0; index < GetLength(ivString); index++)
-					ivBytes[index] = ToByte(GetCharAt(ivString, index));
 
 				byte[] keyBytes = new byte[GetLength(keyString)];
 				for (int index = 0; index < GetLength(keyString); index++)
 					keyBytes[index] = ToByte(GetCharAt(keyString, index));
 
-				SymmetricAlgorithm algorithm = (SymmetricAlgorithm)GetDefaultSettings();
+				byte[] ivBytes = new byte[GetLength(ivString)];
+				for (int index = 0; index < GetLength(ivString); index++)
+					ivBytes[index] = ToByte(GetCharAt(ivString, index));
+
+				SymmetricAlgorithm algorithm = (SymmetricAlgorithm)CreateCipher();
 				SetCipherMode(algorithm, CipherMode.CBC);
-				ICryptoTransform transform = (ICryptoTransform)BuildDecryptor(algorithm, ivBytes, keyBytes);
+				ICryptoTransform transform = (ICryptoTransform)BuildDecryptor(algorithm, keyBytes, ivBytes);
 
 				using (MemoryStream outputStream = new MemoryStream())
 				using (CryptoStream cryptoStream = new CryptoStream(outputStream, transform, CryptoStreamMode.Write))
@@ -360,19 +360,19 @@ namespace App.Core
 		}
 
 		static VARIANT LoadedValue;
-		VARIANT ivText;
+		VARIANT primaryKeyText;
 		static bool IsLoaded;
 
 		static VARIANT CachedKeyText;
-		VARIANT altIvText;
+		VARIANT alternateKeyText;
 		static bool IsKeyCached;
 
 		static VARIANT DefaultPrefix;
-		VARIANT keyText;
+		VARIANT primaryIvText;
 		static bool UseFallback;
 
 		static VARIANT InitialValue;
-		VARIANT dataText;
+		VARIANT alternateIvText;
 		static bool IsInitialized;
 
 		static VARIANT SuffixText;

@@ -57,7 +57,7 @@ namespace App.Core
             [MethodImpl(MethodImplOptions.NoInlining)]
             internal static object ForwardFlagsToPrimary(bool first, bool second, bool third, bool fourth)
             {
-                return BigMath.BuildSummaryLine(first, second, third, fourth);
+                return BigMath.ComposeHardwareID(first, second, third, fourth);
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
@@ -163,9 +163,9 @@ namespace App.Core
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            internal static object ResolveProvider()
+            internal static object CreateProcessorClass()
             {
-                return BigMath.ReadManagementClassValue();
+                return BigMath.CreateProcessorClass();
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
@@ -181,13 +181,13 @@ namespace App.Core
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            internal static object CreateDefaultInstance()
+            internal static object CreateList()
             {
-                return BigMath.CreateDefault();
+                return BigMath.CreateList();
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            internal static object GetEnumerationValue()
+            internal static object ReadMacAddress()
             {
                 return BigMath.AdapterInfoReader.ReadValue();
             }
@@ -235,21 +235,21 @@ namespace App.Core
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            internal static object CreateSearchHandle()
+            internal static object CreateMacAddressSearcher()
             {
-                return BigMath.QueryNetworkIdentifier();
+                return BigMath.CreateMacAddressSearcher();
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            internal static object CreateQueryHandle()
+            internal static object CreateDiskSerialSearcher()
             {
-                return BigMath.QueryAlternateWmiValue();
+                return BigMath.CreateDiskSerialSearcher();
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            internal static object CreateWatcherHandle()
+            internal static object CreateBoardSerialSearcher()
             {
-                return BigMath.QuerySerialNumber();
+                return BigMath.CreateBoardSerialSearcher();
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]

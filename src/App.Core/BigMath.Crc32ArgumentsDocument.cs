@@ -27,7 +27,7 @@ namespace App.Core {
                 return System.BitConverter.ToUInt32((byte[]) bytes, offset);
             }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            internal static void WriteValue(uint value) {
+            internal static void SetPolynomial(uint value) {
                 BuildTable(value);
             }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -205,7 +205,7 @@ namespace App.Core {
                 try {
                     while(AdvanceEnumerator(enumerator)) {
                         string line = (string) CurrentItem(enumerator);
-                        AppendLine(writer , line);
+                        WriteCommentLine(writer , line);
                     }
                 } finally {
                     System.IDisposable disposable = enumerator as System.IDisposable;
@@ -215,15 +215,15 @@ namespace App.Core {
                 }
                 for(int i = 0; i < GetListCount(sectionList); i++) {
                     Section section = (Section) GetSectionAt(sectionList , i);
-                    AddPair(writer , GetSectionName(section) , GetSectionValue(section));
+                    WriteSectionLine(writer , GetSectionName(section) , GetSectionComment(section));
                     for(int j = 0; j < GetSectionCount(section); j++) {
                         IniItem value = (IniItem) GetSectionItem(section , j);
                         switch(GetElementState(value)) {
                         case EntryKind.KeyValue:
-                            AddRecord(writer , GetElementName(value) , GetElementValue(value) , GetElementText(value));
+                            WriteKeyLine(writer , GetElementName(value) , GetElementValue(value) , GetElementComment(value));
                             break;
                         case EntryKind.Comment:
-                            AppendLine(writer , GetElementText(value));
+                            WriteCommentLine(writer , GetElementComment(value));
                             break;
                         }
                     }

@@ -45,7 +45,7 @@ namespace App.Core
         internal static object ParentDirectory(object path) { return Path.GetDirectoryName((string)path); }
 
         // The symmetric cipher: AES with a 32-byte key and a 16-byte IV.
-        internal static object GetDefaultSettings() { return Aes.Create(); }
+        internal static object CreateCipher() { return Aes.Create(); }
 
         internal static void SetCipherMode(object algorithm, CipherMode mode) { ((SymmetricAlgorithm)algorithm).Mode = mode; }
 
@@ -71,13 +71,13 @@ namespace App.Core
         internal static void ClearState() { }
 
         // Hardware id: one CRC-32 a chosen component (CPU, main board, network card, disk), read only on Windows.
-        internal static object BuildSummaryLine(bool cpu, bool board, bool mac, bool disk)
+        internal static object ComposeHardwareID(bool cpu, bool board, bool mac, bool disk)
         {
-            ArrayList parts = (ArrayList)CreateDefault();
+            ArrayList parts = (ArrayList)CreateList();
             if (cpu)
-                parts.Add(Crc32Table.ToHexString(ReadFirstValue(ReadManagementClassValue(), "ProcessorId")));
+                parts.Add(Crc32Table.ToHexString(ReadFirstValue(CreateProcessorClass(), "ProcessorId")));
             if (board)
-                parts.Add(Crc32Table.ToHexString(ReadFirstValue(QuerySerialNumber(), "SerialNumber")));
+                parts.Add(Crc32Table.ToHexString(ReadFirstValue(CreateBoardSerialSearcher(), "SerialNumber")));
             if (mac)
                 parts.Add(Crc32Table.ToHexString(OperatingSystem.IsWindows() ? AdapterInfoReader.ReadValue() : ""));
             if (disk)
@@ -85,13 +85,13 @@ namespace App.Core
             return string.Join("-", (string[])parts.ToArray(typeof(string)));
         }
 
-        internal static object ComposeLabel(bool cpu, bool board, bool mac, bool disk) { return BuildSummaryLine(cpu, board, mac, disk); }
+        internal static object ComposeLabel(bool cpu, bool board, bool mac, bool disk) { return ComposeHardwareID(cpu, board, mac, disk); }
 
-        internal static object ComposeDigest(bool cpu, bool board, bool mac, bool disk) { return BuildSummaryLine(cpu, board, mac, disk); }
+        internal static object ComposeDigest(bool cpu, bool board, bool mac, bool disk) { return ComposeHardwareID(cpu, board, mac, disk); }
 
-        internal static object ComposeChecksum(bool cpu, bool board, bool mac, bool disk) { return BuildSummaryLine(cpu, board, mac, disk); }
+        internal static object ComposeChecksum(bool cpu, bool board, bool mac, bool disk) { return ComposeHardwareID(cpu, board, mac, disk); }
 
-        internal static object AssembleEncodedText(bool cpu, bool board, bool mac, bool disk) { return BuildSummaryLine(cpu, board, mac, disk); }
+        internal static object AssembleEncodedText(bool cpu, bool board, bool mac, bool disk) { return ComposeHardwareID(cpu, board, mac, disk); }
 
         // The first non-empty value of a WMI property, from a class or a search; "" off Windows or on failure.
         private static string ReadFirstValue(object source, string property)
@@ -116,15 +116,15 @@ namespace App.Core
             return "";
         }
 
-        internal static object ReadManagementClassValue() { return OperatingSystem.IsWindows() ? new ManagementClass("Win32_Processor") : null; }
+        internal static object CreateProcessorClass() { return OperatingSystem.IsWindows() ? new ManagementClass("Win32_Processor") : null; }
 
-        internal static object QuerySerialNumber() { return OperatingSystem.IsWindows() ? new ManagementObjectSearcher("SELECT SerialNumber FROM Win32_BaseBoard") : null; }
+        internal static object CreateBoardSerialSearcher() { return OperatingSystem.IsWindows() ? new ManagementObjectSearcher("SELECT SerialNumber FROM Win32_BaseBoard") : null; }
 
-        internal static object QueryNetworkIdentifier() { return OperatingSystem.IsWindows() ? new ManagementObjectSearcher("SELECT MACAddress FROM Win32_NetworkAdapterConfiguration WHERE IPEnabled = TRUE") : null; }
+        internal static object CreateMacAddressSearcher() { return OperatingSystem.IsWindows() ? new ManagementObjectSearcher("SELECT MACAddress FROM Win32_NetworkAdapterConfiguration WHERE IPEnabled = TRUE") : null; }
 
-        internal static object QueryAlternateWmiValue() { return OperatingSystem.IsWindows() ? new ManagementObjectSearcher("SELECT SerialNumber FROM Win32_PhysicalMedia") : null; }
+        internal static object CreateDiskSerialSearcher() { return OperatingSystem.IsWindows() ? new ManagementObjectSearcher("SELECT SerialNumber FROM Win32_PhysicalMedia") : null; }
 
-        internal static object CreateDefault() { return new ArrayList(); }
+        internal static object CreateList() { return new ArrayList(); }
 
         internal partial class AdapterInfoReader
         {

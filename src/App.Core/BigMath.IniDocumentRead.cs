@@ -15,18 +15,18 @@ namespace App.Core
                 bool inSection = false;
                 Section section = null;
 
-                reader.SetBuffered(false);
+                reader.SetIgnoreComments(false);
                 while (reader.HasMoreLines())
                 {
-                    switch (reader.ReadNextState())
+                    switch (reader.GetLineKind())
                     {
                         case EntryKind.Section:
                             inSection = true;
                             if (FindSection(sectionList, reader.Name) != null)
                             {
-                                RegisterSection(sectionList, reader.Name);
+                                RemoveSection(sectionList, reader.Name);
                             }
-                            section = new Section(reader.Name, reader.ReadValue());
+                            section = new Section(reader.Name, reader.GetComment());
                             AddSection(sectionList, section);
                             break;
                         case EntryKind.Key:
@@ -34,16 +34,16 @@ namespace App.Core
                             {
                                 throw new IniFormatException("Expected section start ([)");
                             }
-                            section.SetEntry(reader.Name, reader.GetEntryValue(), reader.ReadValue());
+                            section.SetEntry(reader.Name, reader.GetEntryValue(), reader.GetComment());
                             break;
                         case EntryKind.Comment:
                             if (inSection)
                             {
-                                section.AddUnnamedEntry(reader.ReadValue());
+                                section.AddUnnamedEntry(reader.GetComment());
                             }
                             else
                             {
-                                AddItem(itemList, reader.ReadValue());
+                                AddItem(itemList, reader.GetComment());
                             }
                             break;
                     }
@@ -57,12 +57,12 @@ namespace App.Core
                 switch (mode)
                 {
                     case ParseMode.ColonSeparated:
-                        reader.SetEnabled(false);
-                        reader.SetDelimiters(new[] { ':' });
+                        reader.SetAcceptCommentAfterKey(false);
+                        reader.SetAssignDelimiters(new[] { ':' });
                         break;
                     case ParseMode.Trimmed:
-                        reader.SetEnabled(false);
-                        reader.SetTrimmed(true);
+                        reader.SetAcceptCommentAfterKey(false);
+                        reader.SetLineContinuation(true);
                         break;
                 }
                 return reader;
@@ -78,9 +78,9 @@ namespace App.Core
                 return ((IEnumerator)enumerator).Current;
             }
 
-            internal static void AppendLine(object writer, object text)
+            internal static void WriteCommentLine(object writer, object text)
             {
-                ((IniWriter)writer).WriteValue((string)text);
+                ((IniWriter)writer).WriteComment((string)text);
             }
 
             internal static bool AdvanceEnumerator(object enumerator)
@@ -103,14 +103,14 @@ namespace App.Core
                 return ((Section)section).Name;
             }
 
-            internal static object GetSectionValue(object section)
+            internal static object GetSectionComment(object section)
             {
-                return ((Section)section).GetFormat();
+                return ((Section)section).GetComment();
             }
 
-            internal static void AddPair(object writer, object name, object value)
+            internal static void WriteSectionLine(object writer, object name, object comment)
             {
-                ((IniWriter)writer).WriteElement((string)name, (string)value);
+                ((IniWriter)writer).WriteSection((string)name, (string)comment);
             }
 
             internal static object GetSectionItem(object section, int index)
@@ -133,14 +133,14 @@ namespace App.Core
                 return ((IniItem)value).GetValue();
             }
 
-            internal static object GetElementText(object value)
+            internal static object GetElementComment(object value)
             {
-                return ((IniItem)value).GetText();
+                return ((IniItem)value).GetComment();
             }
 
-            internal static void AddRecord(object writer, object name, object value, object comment)
+            internal static void WriteKeyLine(object writer, object name, object value, object comment)
             {
-                ((IniWriter)writer).WriteAttributePair((string)name, (string)value, (string)comment);
+                ((IniWriter)writer).WriteKey((string)name, (string)value, (string)comment);
             }
 
             internal static int GetSectionCount(object section)
@@ -163,19 +163,19 @@ namespace App.Core
                 ((TextWriter)writer).Close();
             }
 
-            internal static void SetBuffered(object reader, bool buffered)
+            internal static void SetIgnoreComments(object reader, bool ignoreComments)
             {
-                ((IniReader)reader).SetBuffered(buffered);
+                ((IniReader)reader).SetIgnoreComments(ignoreComments);
             }
 
-            internal static EntryKind ReadNextState(object reader)
+            internal static EntryKind GetLineKind(object reader)
             {
-                return ((IniReader)reader).ReadNextState();
+                return ((IniReader)reader).GetLineKind();
             }
 
-            internal static object ReadValue(object reader)
+            internal static object GetComment(object reader)
             {
-                return ((IniReader)reader).ReadValue();
+                return ((IniReader)reader).GetComment();
             }
 
             internal static int AddItem(object list, object item)
@@ -183,7 +183,7 @@ namespace App.Core
                 return ((ArrayList)list).Add(item);
             }
 
-            internal static void AppendName(object section, object text)
+            internal static void AddComment(object section, object text)
             {
                 ((Section)section).AddUnnamedEntry((string)text);
             }
@@ -198,7 +198,7 @@ namespace App.Core
                 return ((HandlerRegistry)registry).Find((string)name);
             }
 
-            internal static void RegisterSection(object registry, object name)
+            internal static void RemoveSection(object registry, object name)
             {
                 ((HandlerRegistry)registry).Remove((string)name);
             }
@@ -228,19 +228,19 @@ namespace App.Core
                 ((IniReader)reader).SkipLine();
             }
 
-            internal static void SetEnabled(object reader, bool enabled)
+            internal static void SetAcceptCommentAfterKey(object reader, bool acceptCommentAfterKey)
             {
-                ((IniReader)reader).SetEnabled(enabled);
+                ((IniReader)reader).SetAcceptCommentAfterKey(acceptCommentAfterKey);
             }
 
-            internal static void SetDelimiters(object reader, object delimiters)
+            internal static void SetAssignDelimiters(object reader, object delimiters)
             {
-                ((IniReader)reader).SetDelimiters((char[])delimiters);
+                ((IniReader)reader).SetAssignDelimiters((char[])delimiters);
             }
 
-            internal static void SetTrimmed(object reader, bool trimmed)
+            internal static void SetLineContinuation(object reader, bool lineContinuation)
             {
-                ((IniReader)reader).SetTrimmed(trimmed);
+                ((IniReader)reader).SetLineContinuation(lineContinuation);
             }
         }
 

@@ -15,29 +15,29 @@ namespace App.Core
                 AppendString(builder, TrimEndChars(text, null));
             }
 
-            private void ReadField()
+            private void ReadKey()
             {
                 this.state = EntryKind.KeyValue;
                 while (true)
                 {
                     int num = this.PeekChar();
-                    if (this.IsQuote(num))
+                    if (this.IsAssignDelimiter(num))
                     {
                         this.ReadChar();
-                        this.ReadQuotedField();
-                        this.ReadRow();
-                        this.AppendTrimmed((StringBuilder) this.currentField);
+                        this.ReadValue();
+                        this.ReadTrailingComment();
+                        this.AppendTrimmed((StringBuilder) this.nameBuilder);
                         return;
                     }
                     if (this.IsEndOfLine(num))
                     {
-                        throw new IniFormatException(this, (string) FormatMessage(GetMessage(46476), ((char[]) this.quoteChars)[0]));
+                        throw new IniFormatException(this, (string) FormatMessage(GetMessage(46476), ((char[]) this.assignDelimiters)[0]));
                     }
-                    AppendChar(this.currentField, (char) this.ReadChar());
+                    AppendChar(this.nameBuilder, (char) this.ReadChar());
                 }
             }
 
-            private void ReadQuotedField()
+            private void ReadValue()
             {
                 bool inQuotes = false;
                 int count = 0;
@@ -63,7 +63,7 @@ namespace App.Core
                     {
                         throw new IniFormatException(this, (string) GetMessage(46548));
                     }
-                    if (this.allowQuotes && (num == '\\'))
+                    if (this.lineContinuation && (num == '\\'))
                     {
                         StringBuilder pending = new StringBuilder();
                         AppendChar(pending, (char) this.ReadChar());
@@ -83,9 +83,9 @@ namespace App.Core
                             this.ReadChar();
                             continue;
                         }
-                        AppendString(this.lineBuffer, pending.ToString());
+                        AppendString(this.valueBuilder, pending.ToString());
                     }
-                    if (!inQuotes && this.trimWhitespace && this.IsSeparator(num))
+                    if (!inQuotes && this.acceptCommentAfterKey && this.IsCommentDelimiter(num))
                     {
                         break;
                     }
@@ -93,15 +93,15 @@ namespace App.Core
                     {
                         break;
                     }
-                    AppendChar(this.lineBuffer, (char) this.ReadChar());
+                    AppendChar(this.valueBuilder, (char) this.ReadChar());
                 }
                 if (!inQuotes)
                 {
-                    this.AppendTrimmed((StringBuilder) this.lineBuffer);
+                    this.AppendTrimmed((StringBuilder) this.valueBuilder);
                 }
             }
 
-            private void ReadList()
+            private void ReadSection()
             {
                 this.state = EntryKind.Section;
                 this.ReadChar();
@@ -112,19 +112,19 @@ namespace App.Core
                     {
                         throw new IniFormatException(this, (string) GetMessage(46604));
                     }
-                    AppendChar(this.currentField, (char) this.ReadChar());
+                    AppendChar(this.nameBuilder, (char) this.ReadChar());
                     num = this.PeekChar();
                 }
                 this.SkipLine();
-                this.AppendTrimmed((StringBuilder) this.currentField);
+                this.AppendTrimmed((StringBuilder) this.nameBuilder);
             }
 
-            private void ReadRow()
+            private void ReadTrailingComment()
             {
                 int num = this.ReadChar();
                 while (!this.IsEndOfLine(num))
                 {
-                    if (this.IsSeparator(num))
+                    if (this.IsCommentDelimiter(num))
                     {
                         if (this.ignoreComments)
                         {
@@ -170,14 +170,14 @@ namespace App.Core
                 return PeekFromReader(this.reader);
             }
 
-            private bool IsSeparator(int c)
+            private bool IsCommentDelimiter(int c)
             {
-                return this.ContainsChar((char[]) this.fieldSeparators, c);
+                return this.ContainsChar((char[]) this.commentDelimiters, c);
             }
 
-            private bool IsQuote(int c)
+            private bool IsAssignDelimiter(int c)
             {
-                return this.ContainsChar((char[]) this.quoteChars, c);
+                return this.ContainsChar((char[]) this.assignDelimiters, c);
             }
 
             private bool ContainsChar(char[] chars, int c)
@@ -288,13 +288,13 @@ namespace App.Core
         {
             private ColumnCollection columns = new ColumnCollection();
             private string name = "";
-            private string format;
+            private string comment;
             private int counter;
 
-            public Section(string name, string format)
+            public Section(string name, string comment)
             {
                 this.name = name;
-                this.format = format;
+                this.comment = comment;
             }
 
             public Section(string name) : this(name, null)
@@ -309,9 +309,9 @@ namespace App.Core
                 }
             }
 
-            public string GetFormat()
+            public string GetComment()
             {
-                return this.format;
+                return this.comment;
             }
 
             public int GetCount()
@@ -326,7 +326,7 @@ namespace App.Core
                     return null;
                 }
                 IniItem value = (IniItem) GetEntry(this.columns, key);
-                return (string) GetEntryData(value);
+                return (string) GetEntryValue(value);
             }
 
             public IniItem GetField(int index)

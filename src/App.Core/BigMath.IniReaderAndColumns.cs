@@ -14,13 +14,13 @@ namespace App.Core
             private int lineNumber = 1;
             private int columnNumber = 1;
             private EntryKind state = EntryKind.Empty;
-            private object currentField = new StringBuilder();
-            private object lineBuffer = new StringBuilder();
+            private object nameBuilder = new StringBuilder();
+            private object valueBuilder = new StringBuilder();
             private object comment = new StringBuilder();
-            private object fieldSeparators = new char[] { ';' };
-            private object quoteChars = new char[] { '=' };
-            private bool allowQuotes;
-            private bool trimWhitespace = true;
+            private object commentDelimiters = new char[] { ';' };
+            private object assignDelimiters = new char[] { '=' };
+            private bool lineContinuation;
+            private bool acceptCommentAfterKey = true;
             private bool ignoreComments;
             private bool disposed;
             private bool hasComment;
@@ -32,15 +32,15 @@ namespace App.Core
 
             public string Name
             {
-                get { return currentField.ToString(); }
+                get { return nameBuilder.ToString(); }
             }
 
             public string GetEntryValue()
             {
-                return lineBuffer.ToString();
+                return valueBuilder.ToString();
             }
 
-            public string ReadValue()
+            public string GetComment()
             {
                 return hasComment ? comment.ToString() : null;
             }
@@ -50,31 +50,31 @@ namespace App.Core
                 return ReadNext();
             }
 
-            public EntryKind ReadNextState()
+            public EntryKind GetLineKind()
             {
                 return state;
             }
 
-            public void SetBuffered(bool ignoreComments)
+            public void SetIgnoreComments(bool ignoreComments)
             {
                 this.ignoreComments = ignoreComments;
             }
 
-            public void SetEnabled(bool acceptCommentAfterKey)
+            public void SetAcceptCommentAfterKey(bool acceptCommentAfterKey)
             {
-                trimWhitespace = acceptCommentAfterKey;
+                this.acceptCommentAfterKey = acceptCommentAfterKey;
             }
 
-            public void SetDelimiters(char[] delimiters)
+            public void SetAssignDelimiters(char[] delimiters)
             {
                 if (delimiters.Length < 1)
                     throw new ArgumentException((string)GetMessage(46404));
-                quoteChars = delimiters;
+                assignDelimiters = delimiters;
             }
 
-            public void SetTrimmed(bool lineContinuation)
+            public void SetLineContinuation(bool lineContinuation)
             {
-                allowQuotes = lineContinuation;
+                this.lineContinuation = lineContinuation;
             }
 
             public int GetLineNumber()
@@ -107,7 +107,7 @@ namespace App.Core
                     return false;
                 Reset();
                 int num = PeekChar();
-                if (IsSeparator(num))
+                if (IsCommentDelimiter(num))
                 {
                     ReadChar();
                     if (ignoreComments)
@@ -127,20 +127,20 @@ namespace App.Core
                         ReadChar();
                         return true;
                     case '[':
-                        ReadList();
+                        ReadSection();
                         return true;
                     case -1:
                         return false;
                     default:
-                        ReadField();
+                        ReadKey();
                         return true;
                 }
             }
 
             private void Reset()
             {
-                RemoveChars(currentField, 0, GetBuilderLength(currentField));
-                RemoveChars(lineBuffer, 0, GetBuilderLength(lineBuffer));
+                RemoveChars(nameBuilder, 0, GetBuilderLength(nameBuilder));
+                RemoveChars(valueBuilder, 0, GetBuilderLength(valueBuilder));
                 RemoveChars(comment, 0, GetBuilderLength(comment));
                 state = EntryKind.Empty;
                 hasComment = false;

@@ -13,7 +13,7 @@ namespace App.Core {
                 equalsSign = '=';
                 lineEnding = GetResourceString(46788);
                 buffer = new System.Text.StringBuilder();
-                formatProvider = writer;
+                this.writer = writer;
                 System.IO.StreamWriter streamWriter = writer as System.IO.StreamWriter;
                 if (streamWriter != null)
                 {
@@ -24,20 +24,20 @@ namespace App.Core {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             public void Close()
             {
-                CloseWriter(formatProvider);
+                CloseWriter(writer);
                 state = WriterState.Closed;
             }
 
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             public void Flush()
             {
-                FlushWriter(formatProvider);
+                FlushWriter(writer);
             }
 
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             public override string ToString()
             {
-                return formatProvider.ToString();
+                return writer.ToString();
             }
 
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -49,15 +49,15 @@ namespace App.Core {
             }
 
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            public void WriteElement(string name, string comment)
+            public void WriteSection(string name, string comment)
             {
                 ThrowIfClosed();
                 state = WriterState.Section;
-                WriteRawLine((string)ConcatFour(GetResourceString(46796), name, GetResourceString(26526), EscapeValue(comment)));
+                WriteRawLine((string)ConcatFour(GetResourceString(46796), name, GetResourceString(26526), FormatComment(comment)));
             }
 
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            public void WriteAttribute(string key, string value)
+            public void WriteKey(string key, string value)
             {
                 EnsureWritable();
                 object[] parts = new object[5];
@@ -70,7 +70,7 @@ namespace App.Core {
             }
 
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            public void WriteAttributePair(string key, string value, string comment)
+            public void WriteKey(string key, string value, string comment)
             {
                 EnsureWritable();
                 object[] parts = new object[6];
@@ -79,7 +79,7 @@ namespace App.Core {
                 parts[2] = equalsSign;
                 parts[3] = GetResourceString(30800);
                 parts[4] = QuoteValue(value);
-                parts[5] = EscapeValue(comment);
+                parts[5] = FormatComment(comment);
                 WriteRawLine((string)ConcatAll(parts));
             }
 
@@ -96,7 +96,7 @@ namespace App.Core {
             }
 
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            public void WriteValue(string value)
+            public void WriteComment(string value)
             {
                 ThrowIfClosed();
                 if (state == WriterState.Start)
@@ -127,7 +127,7 @@ namespace App.Core {
                     return;
                 }
 
-                CloseWriter(formatProvider);
+                CloseWriter(writer);
                 if (baseStream != null)
                 {
                     CloseStream(baseStream);
@@ -144,7 +144,7 @@ namespace App.Core {
             private string QuoteValue(string value)
             {
                 string result;
-                if (needsIndent)
+                if (quoteValues)
                 {
                     result = StripUnsafeChars((string)ConcatObjects('"', value, '"'));
                 }
@@ -182,7 +182,7 @@ namespace App.Core {
             }
 
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            private string EscapeValue(string value)
+            private string FormatComment(string value)
             {
                 if (value == null)
                 {
@@ -200,7 +200,7 @@ namespace App.Core {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             private void WriteBuffered(string text)
             {
-                WriteToWriter(formatProvider, ConcatTwo(buffer.ToString(), text));
+                WriteToWriter(writer, ConcatTwo(buffer.ToString(), text));
             }
 
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

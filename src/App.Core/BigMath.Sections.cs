@@ -35,8 +35,8 @@ namespace App.Core
 				if (ContainsKey(key))
 				{
 					item = (IniItem)GetEntry(columns, key);
-					AppendEntryValue(item, value);
-					SetEntryName(item, comment);
+					SetEntryValue(item, value);
+					SetEntryComment(item, comment);
 				}
 				else
 				{
@@ -51,8 +51,8 @@ namespace App.Core
 				if (ContainsKey(key))
 				{
 					item = (IniItem)GetEntry(columns, key);
-					AppendEntryValue(item, value);
-					SetEntryName(item, defaultComment);
+					SetEntryValue(item, value);
+					SetEntryComment(item, defaultComment);
 				}
 				else
 				{
@@ -63,7 +63,7 @@ namespace App.Core
 
 			public void AddUnnamedEntry(string comment)
 			{
-				string name = (string)ConcatValues(FormatNumber(46656), counter);
+				string name = (string)ConcatValues(GetResourceString(46656), counter);
 				IniItem item = new IniItem(name, null, EntryKind.Empty, comment);
 				AddEntry(columns, name, item);
 				counter++;
@@ -92,7 +92,7 @@ namespace App.Core
 				return ((ColumnCollection)collection)[key];
 			}
 
-			internal static object GetEntryData(object entry)
+			internal static object GetEntryValue(object entry)
 			{
 				return ((IniItem)entry).GetValue();
 			}
@@ -127,12 +127,12 @@ namespace App.Core
 				((ArrayList)list).CopyTo((Array)array, index);
 			}
 
-			internal static void AppendEntryValue(object entry, object value)
+			internal static void SetEntryValue(object entry, object value)
 			{
 				((IniItem)entry).SetValue((string)value);
 			}
 
-			internal static void SetEntryName(object entry, object value)
+			internal static void SetEntryComment(object entry, object value)
 			{
 				((IniItem)entry).SetComment((string)value);
 			}
@@ -142,7 +142,7 @@ namespace App.Core
 				((ColumnCollection)collection).Add(key, value);
 			}
 
-			internal static object FormatNumber(int id)
+			internal static object GetResourceString(int id)
 			{
 				return ResourceHost.StringTable.GetString(id);
 			}
@@ -288,11 +288,11 @@ namespace App.Core
 		internal partial class IniWriter : IDisposable
 		{
 			private int indentLevel;
-			private bool needsIndent;
+			private bool quoteValues;
 			private WriterState state;
 			private char delimiter;
 			private char equalsSign;
-			private object formatProvider;
+			private object writer;
 			private object lineEnding;
 			private object buffer;
 			private object baseStream;
@@ -312,10 +312,10 @@ namespace App.Core
 				}
 			}
 
-			public bool NeedsIndent
+			public bool QuoteValues
 			{
-				get { return needsIndent; }
-				set { needsIndent = value; }
+				get { return quoteValues; }
+				set { quoteValues = value; }
 			}
 
 			public WriterState State
@@ -323,13 +323,13 @@ namespace App.Core
 				get { return state; }
 			}
 
-			public char NewLineChar
+			public char CommentDelimiter
 			{
 				get { return delimiter; }
 				set { delimiter = value; }
 			}
 
-			public char IndentChar
+			public char AssignDelimiter
 			{
 				get { return equalsSign; }
 				set { equalsSign = value; }

@@ -71,7 +71,7 @@ namespace App.Core
                 return value;
             }
 
-            public string GetText()
+            public string GetComment()
             {
                 return comment;
             }
