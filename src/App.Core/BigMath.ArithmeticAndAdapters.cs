@@ -17,12 +17,12 @@ namespace App.Core
                 ulong carry = 0uL;
                 do
                 {
-                    carry += (ulong)((uint[])source.Digits)[i] * (ulong)o;
-                    ((uint[])result.Digits)[i] = (uint)carry;
+                    carry += (ulong)source.Digits[i] * o;
+                    result.Digits[i] = (uint)carry;
                     carry >>= 32;
                 }
                 while (++i < source.Length);
-                ((uint[])result.Digits)[i] = (uint)carry;
+                result.Digits[i] = (uint)carry;
                 Normalize(result);
                 return result;
             }
@@ -43,7 +43,7 @@ namespace App.Core
                 {
                     return g;
                 }
-                uint yy = ((uint[])x.Digits)[0];
+                uint yy = x.Digits[0];
                 uint xx = ModulusUInt(y, yy);
                 int shift = 0;
                 while (((xx | yy) & 1u) == 0u)
@@ -109,7 +109,7 @@ namespace App.Core
                 BigNumber modulus = (BigNumber)o;
                 if (modulus.Length == 1u)
                 {
-                    return (BigNumber)ToBigNumber(GcdUIntBoxed(e, ((uint[])modulus.Digits)[0]));
+                    return (BigNumber)ToBigNumber(GcdUIntBoxed(e, modulus.Digits[0]));
                 }
                 BigNumber[] p = new BigNumber[2];
                 p[0] = (BigNumber)IntToBigNumber(0);

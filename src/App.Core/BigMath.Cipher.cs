@@ -10,7 +10,6 @@ using System.Security.Cryptography;
 using Application = System.Windows.Application;
 using Point = System.Drawing.Point;
 using Size = System.Windows.Size;
-using VARIANT = System.Object;
 using System.CodeDom.Compiler;
 using System.Management;
 namespace App.Core
@@ -29,10 +28,6 @@ namespace App.Core
 		public BigMath()
 		{
 			InitializeRuntime();
-			primaryKeyText = "";
-			alternateKeyText = "";
-			primaryIvText = "";
-			alternateIvText = "";
 			primaryKeyText = LookupObject(44028);
 			primaryIvText = LookupObject(44096);
 			alternateKeyText = LookupObject(44132);
@@ -150,10 +145,7 @@ namespace App.Core
 				{ }
 			}
 
-			byte[]
-				fallback = new byte[1];
-
-			return fallback;
+			return new byte[1];
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -161,17 +153,14 @@ namespace App.Core
 		{
 			try
 			{
-				byte[] ivBytes = iv, keyBytes = key;
-
 				SymmetricAlgorithm algorithm = (SymmetricAlgorithm)CreateCipher();
 				SetCipherMode(algorithm, CipherMode.CBC);
-				ICryptoTransform transform = (ICryptoTransform)BuildEncryptor(algorithm, keyBytes, ivBytes);
+				ICryptoTransform transform = (ICryptoTransform)BuildEncryptor(algorithm, key, iv);
 
 				using (MemoryStream outputStream = new MemoryStream())
 				using (CryptoStream cryptoStream = new CryptoStream(outputStream, transform, CryptoStreamMode.Write))
 				{
-					byte[] inputBytes = data;
-					WriteBuffer(cryptoStream, inputBytes, 0, inputBytes.Length);
+					WriteBuffer(cryptoStream, data, 0, data.Length);
 					FinishCryptoStream(cryptoStream);
 					byte[] result = (byte[])GetStreamBytes(outputStream);
 					CloseStream(outputStream);
@@ -189,8 +178,7 @@ namespace App.Core
 				{ }
 			}
 
-			byte[] fallback = new byte[1];
-			return fallback;
+			return new byte[1];
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -222,8 +210,7 @@ namespace App.Core
 				using (MemoryStream outputStream = new MemoryStream())
 				using (CryptoStream cryptoStream = new CryptoStream(outputStream, transform, CryptoStreamMode.Write))
 				{
-					byte[] inputBytes = data;
-					WriteBuffer(cryptoStream, inputBytes, 0, inputBytes.Length);
+					WriteBuffer(cryptoStream, data, 0, data.Length);
 					FinishCryptoStream(cryptoStream);
 					byte[] result = (byte[])GetStreamBytes(outputStream);
 					CloseStream(outputStream);
@@ -241,10 +228,7 @@ namespace App.Core
 				{ }
 			}
 
-			byte[]
-				fallback = new byte[1];
-
-			return fallback;
+			return new byte[1];
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -258,13 +242,13 @@ namespace App.Core
 					ivString = (string)alternateIvText;
 				}
 
-				byte[] keyBytes = key, ivBytes = new byte[GetLength(ivString)];
+				byte[] ivBytes = new byte[GetLength(ivString)];
 				for (int index = 0; index < GetLength(ivString); index++)
 					ivBytes[index] = ToByte(GetCharAt(ivString, index));
 
 				SymmetricAlgorithm algorithm = (SymmetricAlgorithm)CreateCipher();
 				SetCipherMode(algorithm, CipherMode.CBC);
-				ICryptoTransform transform = (ICryptoTransform)BuildEncryptor(algorithm, keyBytes, ivBytes);
+				ICryptoTransform transform = (ICryptoTransform)BuildEncryptor(algorithm, key, ivBytes);
 
 				using (MemoryStream outputStream = new MemoryStream())
 				using (CryptoStream cryptoStream = new CryptoStream(outputStream, transform, CryptoStreamMode.Write))
@@ -288,8 +272,7 @@ namespace App.Core
 				{ }
 			}
 
-			byte[] fallback = new byte[1];
-			return fallback;
+			return new byte[1];
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -353,56 +336,53 @@ namespace App.Core
 			catch
 			{ }
 
-			byte[]
-				fallback = new byte[1];
-
-			return fallback;
+			return new byte[1];
 		}
 
-		static VARIANT LoadedValue;
-		VARIANT primaryKeyText;
+		static object LoadedValue;
+		object primaryKeyText;
 		static bool IsLoaded;
 
-		static VARIANT CachedKeyText;
-		VARIANT alternateKeyText;
+		static object CachedKeyText;
+		object alternateKeyText;
 		static bool IsKeyCached;
 
-		static VARIANT DefaultPrefix;
-		VARIANT primaryIvText;
+		static object DefaultPrefix;
+		object primaryIvText;
 		static bool UseFallback;
 
-		static VARIANT InitialValue;
-		VARIANT alternateIvText;
+		static object InitialValue;
+		object alternateIvText;
 		static bool IsInitialized;
 
-		static VARIANT SuffixText;
+		static object SuffixText;
 		static bool IsSealed;
 
-		static VARIANT HeaderText;
+		static object HeaderText;
 		static bool IsCompressed;
 
-		static VARIANT FooterText;
+		static object FooterText;
 		static bool IsVerified;
 
-		static VARIANT KeyValue;
+		static object KeyValue;
 		static bool IsKeyReady;
 
-		static VARIANT IvText;
+		static object IvText;
 		static bool IsIvReady;
 
-		static VARIANT PassPhrase;
+		static object PassPhrase;
 		static bool IsPassPhraseSet;
 
-		static VARIANT ResultText;
+		static object ResultText;
 		static bool IsResultReady;
 
-		static VARIANT StatusText;
+		static object StatusText;
 		static bool IsStatusSet;
 
-		static VARIANT ErrorText;
+		static object ErrorText;
 		static bool HasError;
 
-		static VARIANT TemplateText;
+		static object TemplateText;
 		static bool IsTemplateSet;
 	}
 }

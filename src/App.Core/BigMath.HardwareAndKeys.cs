@@ -15,9 +15,9 @@ namespace App.Core
             /// </summary>
             internal static string[] GetMacAddresses()
             {
-                var t = new List<string>();
+                var addresses = new List<string>();
 
-                var o = string.Empty;
+                string address;
 
                 try
                 {
@@ -37,16 +37,16 @@ namespace App.Core
                         IntPtr pointer = buffer;
                         do
                         {
-                            o = string.Empty;
+                            address = string.Empty;
 
                             var pti = (AdapterInfo)Marshal.PtrToStructure(pointer, typeof(AdapterInfo));
 
                             for (var i = 0; i < pti.AddressLength; ++i)
                             {
-                                o = o + pti.Address[i].ToString((string)GetResourceString(44524));
+                                address = address + pti.Address[i].ToString((string)GetResourceString(44524));
                             }
 
-                            t.Add(o);
+                            addresses.Add(address);
 
                             pointer = pti.Next;
                         }
@@ -59,7 +59,7 @@ namespace App.Core
                 {
                 }
 
-                return t.ToArray();
+                return addresses.ToArray();
             }
 
             public AdapterInfoReader()
@@ -204,7 +204,7 @@ namespace App.Core
 
             internal void LoadFromFile(string strFilename)
             {
-                string[] m_info = null;
+                string[] keyParts;
 
                 try
                 {
@@ -213,7 +213,6 @@ namespace App.Core
                     bool isKeyFile = false;
                     if (GetStreamLength(GetReaderStream(br)) == 32L)
                     {
-                        SetPayload(new byte[GetStreamLength(GetReaderStream(br))]);
                         SetPayload((byte[])ReadBytes(br, (int)GetStreamLength(GetReaderStream(br))));
                         isKeyFile = true;
                         isLoaded = true;
@@ -226,9 +225,9 @@ namespace App.Core
                         using (StreamReader sr = new StreamReader(strFilename))
                         {
                             string strInfo = (string)ReadLine(sr);
-                            m_info = (string[])SplitText(strInfo, new char[] { '|' });
-                            keyBytes = FromBase64(m_info[0]);
-                            keyXml = m_info[1];
+                            keyParts = (string[])SplitText(strInfo, new char[] { '|' });
+                            keyBytes = FromBase64(keyParts[0]);
+                            keyXml = keyParts[1];
                             rsaProvider = new CustomRsaProvider();
                             ImportXmlKey(GetRsaProvider(), keyXml);
                             if (GetLength(keyXml) != GetLength(ExportXmlKey(GetRsaProvider(), false)))

@@ -320,7 +320,7 @@ namespace App.Core
 
             private static string GetResourceString(int id)
             {
-                return (string)ResourceHost.StringTable.GetString(id);
+                return ResourceHost.StringTable.GetString(id);
             }
         }
     }

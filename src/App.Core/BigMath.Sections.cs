@@ -11,10 +11,9 @@ namespace App.Core
 			public string[] GetNames()
 			{
 				ArrayList names = new ArrayList();
-				IniItem item = null;
 				for (int i = 0; i < GetCount(columns); i++)
 				{
-					item = (IniItem)GetEntryAt(columns, i);
+					IniItem item = (IniItem)GetEntryAt(columns, i);
 					if (GetEntryKind(item) == EntryKind.Key)
 						AddToList(names, GetEntryName(item));
 				}
@@ -31,7 +30,7 @@ namespace App.Core
 
 			public void SetEntry(string key, string value, string comment)
 			{
-				IniItem item = null;
+				IniItem item;
 				if (ContainsKey(key))
 				{
 					item = (IniItem)GetEntry(columns, key);
@@ -47,7 +46,7 @@ namespace App.Core
 
 			public void AssignEntry(string key, string value)
 			{
-				IniItem item = null;
+				IniItem item;
 				if (ContainsKey(key))
 				{
 					item = (IniItem)GetEntry(columns, key);

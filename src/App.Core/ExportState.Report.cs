@@ -92,7 +92,7 @@ namespace App.Core
                 section.AddEntry("WMY1NAV3V", this.Content.ToString(), "");
                 section.AddEntry("YBP0EX", this.Encoding.ToString(), "");
                 string dr = "";
-                IDictionaryEnumerator enumerator = (IDictionaryEnumerator) this.Cache.GetEnumerator();
+                IDictionaryEnumerator enumerator = this.Cache.GetEnumerator();
                 while (enumerator.MoveNext())
                 {
                     string[] ec = new string[5];
@@ -129,7 +129,7 @@ namespace App.Core
                 section.AddEntry("WCRGXAS74022LXJNI5RT", this.Option33.ToString(), "");
                 section.AddEntry("EBARC6EDKDQHEXA", this.Option34.ToString(), "");
                 section.AddEntry("KEY_53708", this.Option35.ToString(), "");
-                section.AddEntry("WCRGXAS75834WR6TYF2L", ((object) this.Option36).ToString(), "");
+                section.AddEntry("WCRGXAS75834WR6TYF2L", this.Option36.ToString(), "");
                 section.AddEntry("KEY_53826", this.Width.ToString(), "");
                 section.AddEntry("PH91PX", this.Height.ToString(), "");
                 section.AddEntry("QPTT", this.Priority.ToString(), "");
@@ -144,7 +144,7 @@ namespace App.Core
                 section.AddEntry("KEY_54476", this.Encrypted.ToString(), "");
                 section.AddEntry("YAAQMP03CGK", this.BatchSize.ToString(), "");
                 section.AddEntry("WJ0XK91LLU", this.Option37.ToString(), "");
-                section.AddEntry("V1IOHIXYKLRCO", ((object) this.Category).ToString(), "");
+                section.AddEntry("V1IOHIXYKLRCO", this.Category.ToString(), "");
                 section.AddEntry("W85I20W6HKFW", this.Level.ToString(), "");
                 section.AddEntry("I5SPBAAF4ES8", this.Cacheable.ToString(), "");
                 section.AddEntry("VKBDO6ENMJ2NM5", string.Format("{0}/{1}/{2}", this.CreatedOn.Year, this.CreatedOn.Month, this.CreatedOn.Day), "");
