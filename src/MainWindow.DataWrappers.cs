@@ -182,7 +182,7 @@ namespace EggLottery
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object GetPrizeName2(object e)
+        internal static object GetPrizeName(object e)
         {
             return ((clsPrize) e).PrizeName;
         }
@@ -194,7 +194,7 @@ namespace EggLottery
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static DateTime GetPrizePresentTime2(object e)
+        internal static DateTime GetPrizePresentTime(object e)
         {
             return ((clsPrize) e).PresentTime;
         }
@@ -206,7 +206,7 @@ namespace EggLottery
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object GetPrizePicture2(object e)
+        internal static object GetPrizePicture(object e)
         {
             return ((clsPrize) e).Picture;
         }
@@ -236,7 +236,7 @@ namespace EggLottery
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static int GetPrizeSoundType2(object e)
+        internal static int GetPrizeSoundType(object e)
         {
             return ((clsPrizeSound) e).SoundType;
         }
@@ -284,7 +284,7 @@ namespace EggLottery
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object GetEggTextColor2(object e)
+        internal static object GetEggTextColor(object e)
         {
             return ((Egg2) e).TextColor;
         }
@@ -314,7 +314,7 @@ namespace EggLottery
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static double GetEggWidth2(object e)
+        internal static double GetEggWidth(object e)
         {
             return ((Egg2) e).EggWidth;
         }
@@ -350,7 +350,7 @@ namespace EggLottery
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static int GetEggTextDirection2(object e)
+        internal static int GetEggTextDirection(object e)
         {
             return ((Egg2) e).TextDirection;
         }

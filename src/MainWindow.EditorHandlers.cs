@@ -138,7 +138,7 @@ namespace EggLottery {
         
         public void DoDeletePrizeVoucherID(int intVoucherID) {
             for (int i = 0; i < PrizeList.Count; i++) {
-                if (GetPrizeVoucherId2(PrizeList[i]) == intVoucherID) {
+                if (GetPrizeDataVoucherId(PrizeList[i]) == intVoucherID) {
                     SetPrizeVoucherId(PrizeList[i], 0);
                     SetPrizeVoucherSelectedIndex(PrizeList[i], 0);
                     gridPrize.RefreshData();
@@ -150,7 +150,7 @@ namespace EggLottery {
         private void DoUpdatePrizeVoucherSelectedIndex() {
             for (int i = 0; i < PrizeList.Count; i++) {
                 for (int j = 0; j < VoucherIDList.Count; j++) {
-                    if (GetPrizeVoucherId2(PrizeList[i]) == VoucherIDList[j]) {
+                    if (GetPrizeDataVoucherId(PrizeList[i]) == VoucherIDList[j]) {
                         SetPrizeVoucherSelectedIndex(PrizeList[i], j);
                         break;
                     }

@@ -24,7 +24,7 @@ namespace EggLottery {
                 LoadEgg(objEgg, 1);
                 if (ReadEgg(objEgg)) {
                     SetEggLeft(objEgg, (dblMonitorWidth - 708) / 2);
-                    SetEggTop2(objEgg, (dblMonitorHeight - 650) / 2);
+                    SetEggTop(objEgg, (dblMonitorHeight - 650) / 2);
                     SaveEgg(objEgg);
                 }
                 CloseEggReader(objEgg);
@@ -32,7 +32,7 @@ namespace EggLottery {
                 LoadEgg(objEgg, 2);
                 if (ReadEgg(objEgg)) {
                     SetEggLeft(objEgg, (dblMonitorWidth - 708) / 2 + 454);
-                    SetEggTop2(objEgg, (dblMonitorHeight - 650) / 2);
+                    SetEggTop(objEgg, (dblMonitorHeight - 650) / 2);
                     SaveEgg(objEgg);
                 }
                 CloseEggReader(objEgg);
@@ -40,7 +40,7 @@ namespace EggLottery {
                 LoadEgg(objEgg, 3);
                 if (ReadEgg(objEgg)) {
                     SetEggLeft(objEgg, (dblMonitorWidth - 900) / 2);
-                    SetEggTop2(objEgg, (dblMonitorHeight - 650) / 2 + 390);
+                    SetEggTop(objEgg, (dblMonitorHeight - 650) / 2 + 390);
                     SaveEgg(objEgg);
                 }
                 CloseEggReader(objEgg);
@@ -48,7 +48,7 @@ namespace EggLottery {
                 LoadEgg(objEgg, 4);
                 if (ReadEgg(objEgg)) {
                     SetEggLeft(objEgg, (dblMonitorWidth - 900) / 2 + 350);
-                    SetEggTop2(objEgg, (dblMonitorHeight - 650) / 2 + 390);
+                    SetEggTop(objEgg, (dblMonitorHeight - 650) / 2 + 390);
                     SaveEgg(objEgg);
                 }
                 CloseEggReader(objEgg);
@@ -56,7 +56,7 @@ namespace EggLottery {
                 LoadEgg(objEgg, 5);
                 if (ReadEgg(objEgg)) {
                     SetEggLeft(objEgg, (dblMonitorWidth - 900) / 2 + 700);
-                    SetEggTop2(objEgg, (dblMonitorHeight - 650) / 2 + 390);
+                    SetEggTop(objEgg, (dblMonitorHeight - 650) / 2 + 390);
                     SaveEgg(objEgg);
                 }
                 CloseEggReader(objEgg);
@@ -66,7 +66,7 @@ namespace EggLottery {
                 LoadEgg(objEgg2, 1);
                 if (ReadEgg(objEgg2)) {
                     SetEggLeft(objEgg2, (dblMonitorWidth - 254) / 2);
-                    SetEggTop2(objEgg2, (dblMonitorHeight - 680) / 2);
+                    SetEggTop(objEgg2, (dblMonitorHeight - 680) / 2);
                     SaveEgg(objEgg2);
                 }
                 CloseEggReader(objEgg2);
@@ -74,7 +74,7 @@ namespace EggLottery {
                 LoadEgg(objEgg2, 2);
                 if (ReadEgg(objEgg2)) {
                     SetEggLeft(objEgg2, (dblMonitorWidth - 662) / 2);
-                    SetEggTop2(objEgg2, (dblMonitorHeight - 680) / 2 + 380);
+                    SetEggTop(objEgg2, (dblMonitorHeight - 680) / 2 + 380);
                     SaveEgg(objEgg2);
                 }
                 CloseEggReader(objEgg2);
@@ -82,7 +82,7 @@ namespace EggLottery {
                 LoadEgg(objEgg2, 3);
                 if (ReadEgg(objEgg2)) {
                     SetEggLeft(objEgg2, (dblMonitorWidth - 662) / 2 + 431);
-                    SetEggTop2(objEgg2, (dblMonitorHeight - 680) / 2 + 380);
+                    SetEggTop(objEgg2, (dblMonitorHeight - 680) / 2 + 380);
                     SaveEgg(objEgg2);
                 }
                 CloseEggReader(objEgg2);
@@ -92,7 +92,7 @@ namespace EggLottery {
                 LoadEgg(objEgg3, 1);
                 if (ReadEgg(objEgg3)) {
                     SetEggLeft(objEgg3, (dblMonitorWidth - 950) / 2);
-                    SetEggTop2(objEgg3, (dblMonitorHeight - 488) / 2);
+                    SetEggTop(objEgg3, (dblMonitorHeight - 488) / 2);
                     SaveEgg(objEgg3);
                 }
                 CloseEggReader(objEgg3);
@@ -100,7 +100,7 @@ namespace EggLottery {
                 LoadEgg(objEgg3, 2);
                 if (ReadEgg(objEgg3)) {
                     SetEggLeft(objEgg3, (dblMonitorWidth - 950) / 2 + 575);
-                    SetEggTop2(objEgg3, (dblMonitorHeight - 488) / 2);
+                    SetEggTop(objEgg3, (dblMonitorHeight - 488) / 2);
                     SaveEgg(objEgg3);
                 }
                 CloseEggReader(objEgg3);

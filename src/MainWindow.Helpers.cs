@@ -93,7 +93,7 @@ namespace EggLottery
 
         internal static void SetEggLeft(Egg2 egg, double left) => egg.EggLeft = left;
 
-        internal static void SetEggTop2(Egg2 egg, double top) => egg.EggTop = top;
+        internal static void SetEggTop(Egg2 egg, double top) => egg.EggTop = top;
 
         internal static void ClearVoucherIds(BindingList<int> list) => list.Clear();
 

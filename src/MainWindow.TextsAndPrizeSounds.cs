@@ -43,7 +43,7 @@ namespace EggLottery
             int intCurrentPos;
             if ((intCurrentPos = tvText.FocusedRowHandle) < 0 || intCurrentPos == 0)
             {
-                MessageBox.Show(Strings.Josn0037, App.Title, MessageBoxButton.OK, MessageBoxImage.Information);
+                MessageBox.Show(Strings.AlreadyAtTop, App.Title, MessageBoxButton.OK, MessageBoxImage.Information);
                 return;
             }
 
@@ -76,7 +76,7 @@ namespace EggLottery
 
             if ((intCurrentPos = tvText.FocusedRowHandle) < 0 || intCurrentPos == BackTextList.Count - 1)
             {
-                MessageBox.Show(Strings.Josn0063, App.Title, MessageBoxButton.OK, MessageBoxImage.Information);
+                MessageBox.Show(Strings.AlreadyAtBottom, App.Title, MessageBoxButton.OK, MessageBoxImage.Information);
                 return;
             }
 
@@ -154,7 +154,7 @@ namespace EggLottery
                 return;
             if (mintFocusedRowPrize >= 0)
             {
-                SetPrizeSoundType2(PrizeList[mintFocusedRowPrize], (sender as ComboBoxEdit).SelectedIndex);
+                SetPrizeDataSoundType(PrizeList[mintFocusedRowPrize], (sender as ComboBoxEdit).SelectedIndex);
                 gridPrize.RefreshData();
                 mblnDataChanged = true;
             }
@@ -177,14 +177,14 @@ namespace EggLottery
 
         public void DoPlayPrizeSound(int nextPrize)
         {
-            switch (GetPrizeSoundType(PrizeList[nextPrize]))
+            switch (GetPrizeDataSoundType(PrizeList[nextPrize]))
             {
                 case 0:
                     break;
                 case 1:
                     SoundFlags flags = SoundFlags.SND_MEMORY | SoundFlags.SND_ASYNC;
                     GCHandle gcHandle;
-                    switch (GetPrizeSoundIndex2(PrizeList[nextPrize]))
+                    switch (GetPrizeDataSoundIndex(PrizeList[nextPrize]))
                     {
                         case 0:
                             gcHandle = gcPrizeHandle1.Value;
@@ -207,7 +207,7 @@ namespace EggLottery
                 case 2:
                     try
                     {
-                        msoundPlayer.SoundLocation = GetPrizeSoundFile2(PrizeList[nextPrize]) as string;
+                        msoundPlayer.SoundLocation = GetPrizeDataSoundFile(PrizeList[nextPrize]) as string;
                         msoundPlayer.Load();
                         msoundPlayer.Play();
                     }
@@ -225,19 +225,19 @@ namespace EggLottery
 
             try
             {
-                streamInfo = Application.GetResourceStream(new Uri(Strings.Josn0034));
+                streamInfo = Application.GetResourceStream(new Uri(Strings.ZadanSound1Uri));
                 bytSound1 = new byte[streamInfo.Stream.Length];
                 streamInfo.Stream.Read(bytSound1, 0, (int)streamInfo.Stream.Length);
 
-                streamInfo = Application.GetResourceStream(new Uri(Strings.Josn0029));
+                streamInfo = Application.GetResourceStream(new Uri(Strings.ZadanSound2Uri));
                 bytSound2 = new byte[streamInfo.Stream.Length];
                 streamInfo.Stream.Read(bytSound2, 0, (int)streamInfo.Stream.Length);
 
-                streamInfo = Application.GetResourceStream(new Uri(Strings.Josn0036));
+                streamInfo = Application.GetResourceStream(new Uri(Strings.ZadanSound3Uri));
                 bytSound3 = new byte[streamInfo.Stream.Length];
                 streamInfo.Stream.Read(bytSound3, 0, (int)streamInfo.Stream.Length);
 
-                streamInfo = Application.GetResourceStream(new Uri(Strings.Josn0030));
+                streamInfo = Application.GetResourceStream(new Uri(Strings.ZadanSound4Uri));
                 bytSound4 = new byte[streamInfo.Stream.Length];
                 streamInfo.Stream.Read(bytSound4, 0, (int)streamInfo.Stream.Length);
 

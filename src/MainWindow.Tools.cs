@@ -51,8 +51,8 @@ namespace EggLottery
                     return;
                 }
 
-                tbeXAxis.EditValue = GetEggLeft2(EggList[mintFocusedRowEgg]);
-                tbeYAxis.EditValue = tbeYAxis.Maximum - GetEggTop2(EggList[mintFocusedRowEgg]);
+                tbeXAxis.EditValue = GetEggDataLeft(EggList[mintFocusedRowEgg]);
+                tbeYAxis.EditValue = tbeYAxis.Maximum - GetEggDataTop(EggList[mintFocusedRowEgg]);
             }
             else if (destObj == DestObj.Text)
             {

@@ -210,12 +210,12 @@ namespace EggLottery
 			((PrizeData)prize).PrizeID = value;
 		}
 
-		internal static void SetPrizeName2(object prize, object value)
+		internal static void SetPrizeDataName(object prize, object value)
 		{
 			((PrizeData)prize).PrizeName = (string)value;
 		}
 
-		internal static void SetPrizeRatio2(object prize, double value)
+		internal static void SetPrizeDataRatio(object prize, double value)
 		{
 			((PrizeData)prize).PrizeRatio = value;
 		}
@@ -225,17 +225,17 @@ namespace EggLottery
 			((PrizeData)prize).PresentTime = value;
 		}
 
-		internal static void SetPrizeQuota2(object prize, bool value)
+		internal static void SetPrizeDataQuota(object prize, bool value)
 		{
 			((PrizeData)prize).Quota = value;
 		}
 
-		internal static void SetPrizePicture2(object prize, object value)
+		internal static void SetPrizeDataPicture(object prize, object value)
 		{
 			((PrizeData)prize).Picture = (BitmapImage)value;
 		}
 
-		internal static void SetPrizeSoundType2(object prize, int value)
+		internal static void SetPrizeDataSoundType(object prize, int value)
 		{
 			((PrizeData)prize).SoundType = value;
 		}
@@ -250,7 +250,7 @@ namespace EggLottery
 			((PrizeData)prize).SoundFile = (string)value;
 		}
 
-		internal static void SetPrizeSoundIndex2(object prize, int value)
+		internal static void SetPrizeDataSoundIndex(object prize, int value)
 		{
 			((PrizeData)prize).SoundIndex = value;
 		}
@@ -455,17 +455,17 @@ namespace EggLottery
 			((DataControlBase)grid).CurrentColumn = (ColumnBase)column;
 		}
 
-		internal static object GetPrizeName(object prize)
+		internal static object GetPrizeDataName(object prize)
 		{
 			return ((PrizeData)prize).PrizeName;
 		}
 
-		internal static double GetPrizeRatio2(object prize)
+		internal static double GetPrizeDataRatio(object prize)
 		{
 			return ((PrizeData)prize).PrizeRatio;
 		}
 
-		internal static DateTime GetPrizePresentTime(object prize)
+		internal static DateTime GetPrizeDataPresentTime(object prize)
 		{
 			return ((PrizeData)prize).PresentTime;
 		}
@@ -475,12 +475,12 @@ namespace EggLottery
 			return ((PrizeData)prize).Quota;
 		}
 
-		internal static object GetPrizePicture(object prize)
+		internal static object GetPrizeDataPicture(object prize)
 		{
 			return ((PrizeData)prize).Picture;
 		}
 
-		internal static object GetPrizeSoundFile2(object prize)
+		internal static object GetPrizeDataSoundFile(object prize)
 		{
 			return ((PrizeData)prize).SoundFile;
 		}
@@ -490,17 +490,17 @@ namespace EggLottery
 			return ((PrizeData)prize).SoundFileTitle;
 		}
 
-		internal static int GetPrizeSoundIndex2(object prize)
+		internal static int GetPrizeDataSoundIndex(object prize)
 		{
 			return ((PrizeData)prize).SoundIndex;
 		}
 
-		internal static int GetPrizeSoundType(object prize)
+		internal static int GetPrizeDataSoundType(object prize)
 		{
 			return ((PrizeData)prize).SoundType;
 		}
 
-		internal static int GetPrizeVoucherId2(object prize)
+		internal static int GetPrizeDataVoucherId(object prize)
 		{
 			return ((PrizeData)prize).VoucherID;
 		}
@@ -525,12 +525,12 @@ namespace EggLottery
 			((RangeBaseEdit)edit).Maximum = value;
 		}
 
-		internal static double GetEggLeft2(object egg)
+		internal static double GetEggDataLeft(object egg)
 		{
 			return ((EggData)egg).EggLeft;
 		}
 
-		internal static double GetEggTop2(object egg)
+		internal static double GetEggDataTop(object egg)
 		{
 			return ((EggData)egg).EggTop;
 		}

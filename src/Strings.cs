@@ -5,12 +5,12 @@ namespace EggLottery
     // Texts and resource addresses the code reads by name.
     internal static class Strings
     {
-        public const string Josn0029 = "pack://application:,,,/Resources/ZadanSound2.wav";
-        public const string Josn0030 = "pack://application:,,,/Resources/ZadanSound4.wav";
-        public const string Josn0034 = "pack://application:,,,/Resources/ZadanSound1.wav";
-        public const string Josn0036 = "pack://application:,,,/Resources/ZadanSound3.wav";
-        public const string Josn0037 = "Already at top";
-        public const string Josn0063 = "Already at bottom";
+        public const string ZadanSound2Uri = "pack://application:,,,/Resources/ZadanSound2.wav";
+        public const string ZadanSound4Uri = "pack://application:,,,/Resources/ZadanSound4.wav";
+        public const string ZadanSound1Uri = "pack://application:,,,/Resources/ZadanSound1.wav";
+        public const string ZadanSound3Uri = "pack://application:,,,/Resources/ZadanSound3.wav";
+        public const string AlreadyAtTop = "Already at top";
+        public const string AlreadyAtBottom = "Already at bottom";
     }
 
     internal static class Lbl

@@ -95,9 +95,9 @@ namespace EggLottery
 
         internal static void SetEggPrizeStoryboard(EggData egg, Storyboard storyboard) => egg.prizeSB = storyboard;
 
-        internal static double GetEggLeft2(EggData egg) => egg.EggLeft;
+        internal static double GetEggDataLeft(EggData egg) => egg.EggLeft;
 
-        internal static double GetEggTop2(EggData egg) => egg.EggTop;
+        internal static double GetEggDataTop(EggData egg) => egg.EggTop;
 
         internal static int GetEggZIndex(EggData egg) => egg.ZIndex;
 

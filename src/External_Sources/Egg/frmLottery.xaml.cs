@@ -110,12 +110,12 @@ namespace EggLottery
             DoubleAnimation daRotateLeft = new DoubleAnimation(0d, -30d, duration);
             DoubleAnimation daRotateRight = new DoubleAnimation(0d, 30d, duration);
 
-            DoubleAnimation daTranslateX = new DoubleAnimation(GetEggLeft2(EggList[eggIndex]),
-                GetEggLeft2(EggList[eggIndex]) - EggList[eggIndex].EggHeight * 0.93 * Math.Sin(Math.PI / 6) * Math.Sin(0.5585053606381855), duration);
+            DoubleAnimation daTranslateX = new DoubleAnimation(GetEggDataLeft(EggList[eggIndex]),
+                GetEggDataLeft(EggList[eggIndex]) - EggList[eggIndex].EggHeight * 0.93 * Math.Sin(Math.PI / 6) * Math.Sin(0.5585053606381855), duration);
             daTranslateX.Completed += new EventHandler(daZadan_Completed);
 
-            DoubleAnimation daTranslateY = new DoubleAnimation(GetEggTop2(EggList[eggIndex]),
-                GetEggTop2(EggList[eggIndex]) + EggList[eggIndex].EggHeight * 0.93 * (1d - Math.Cos(Math.PI / 6)) - EggList[eggIndex].EggWidth * 0.3 * Math.Sin(0.19198621771937624), duration);
+            DoubleAnimation daTranslateY = new DoubleAnimation(GetEggDataTop(EggList[eggIndex]),
+                GetEggDataTop(EggList[eggIndex]) + EggList[eggIndex].EggHeight * 0.93 * (1d - Math.Cos(Math.PI / 6)) - EggList[eggIndex].EggWidth * 0.3 * Math.Sin(0.19198621771937624), duration);
             daTranslateY.AccelerationRatio = 1d;
 
             Storyboard sbTranslate = new Storyboard();

@@ -200,8 +200,8 @@ namespace EggLottery {
 					RemoveStoryboardTarget(GetEggPrizeStoryboard(EggList[num]), obj as System.Windows.Controls.Image);
 					SetEggPrizeStoryboard(EggList[num], new System.Windows.Media.Animation.Storyboard());
 					DoDrawEgg(num);
-					SetCanvasLeft(obj as System.Windows.Controls.Image, GetEggLeft2(EggList[num]));
-					SetCanvasTop(obj as System.Windows.Controls.Image, GetEggTop2(EggList[num]));
+					SetCanvasLeft(obj as System.Windows.Controls.Image, GetEggDataLeft(EggList[num]));
+					SetCanvasTop(obj as System.Windows.Controls.Image, GetEggDataTop(EggList[num]));
 					SetEggZIndex(EggList[num], 100 - num);
 					SetPanelZIndex(obj as System.Windows.Controls.Image, 100 - num);
 				}
@@ -245,8 +245,8 @@ namespace EggLottery {
 			else {
 				DoDrawEggPrize(mintEggIndex);
 			}
-			SetCanvasLeft(obj as System.Windows.Controls.Image, GetEggLeft2(EggList[mintEggIndex]));
-			SetCanvasTop(obj as System.Windows.Controls.Image, GetEggTop2(EggList[mintEggIndex]));
+			SetCanvasLeft(obj as System.Windows.Controls.Image, GetEggDataLeft(EggList[mintEggIndex]));
+			SetCanvasTop(obj as System.Windows.Controls.Image, GetEggDataTop(EggList[mintEggIndex]));
 			SetPanelZIndex(obj as System.Windows.Controls.Image, GetEggZIndex(EggList[mintEggIndex]));
 		}
 	}
