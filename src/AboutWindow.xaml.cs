@@ -126,7 +126,7 @@ namespace EggLottery
 
         private static string GetLicenseString(int id)
         {
-            return (string)ResourceHost.StringTable.GetString(id);
+            return ResourceHost.StringTable.GetString(id);
         }
 
         private void imgAbout_MouseDown(object sender, MouseButtonEventArgs e)

@@ -163,7 +163,7 @@ namespace EggLottery
             SQLiteCommand command = new SQLiteCommand(ConnectionProject);
             command.CommandText = "SELECT name FROM sqlite_master WHERE type = \'table\' and name = @tableName;";
             command.Parameters.AddWithValue("@tableName", tableName);
-            reader = (SQLiteDataReader)command.ExecuteReader();
+            reader = command.ExecuteReader();
 
             if (reader.HasRows)
             {
@@ -185,7 +185,7 @@ namespace EggLottery
             command.CommandText = "SELECT sql FROM sqlite_master WHERE type = \'table\' AND name = @tableName AND INSTR(sql, @columnDefinition);";
             command.Parameters.AddWithValue("@tableName", tableName);
             command.Parameters.AddWithValue("@columnDefinition", "[" + columnName + "] " + dataType);
-            reader = (SQLiteDataReader)command.ExecuteReader();
+            reader = command.ExecuteReader();
             if (reader.HasRows)
             {
                 reader.Close();

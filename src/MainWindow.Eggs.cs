@@ -105,8 +105,7 @@ namespace EggLottery
             int FocusedRowHandle = tvEgg.FocusedRowHandle;
             object objImage;
             tvEgg.DataControl.CurrentColumn = gridEgg.Columns["Text"];
-            EggData dataTemp = new EggData();
-            dataTemp = EggList[FocusedRowHandle - 1];
+            EggData dataTemp = EggList[FocusedRowHandle - 1];
             mblnLoading = true;
             EggList[FocusedRowHandle - 1] = EggList[FocusedRowHandle];
             EggList[FocusedRowHandle] = dataTemp;
@@ -159,8 +158,7 @@ namespace EggLottery
             int FocusedRowHandle = tvEgg.FocusedRowHandle;
             object objImage;
             tvEgg.DataControl.CurrentColumn = gridEgg.Columns["Text"];
-            EggData dataTemp = new EggData();
-            dataTemp = EggList[FocusedRowHandle + 1];
+            EggData dataTemp = EggList[FocusedRowHandle + 1];
             mblnLoading = true;
             EggList[FocusedRowHandle + 1] = EggList[FocusedRowHandle];
             EggList[FocusedRowHandle] = dataTemp;

@@ -46,17 +46,17 @@ namespace EggLottery
       if (App.ProjectFile.Length == 0)
       {
         // Get project file name
-        SaveFileDialog SaveFileDialog1 = new SaveFileDialog();
-        SaveFileDialog1.DefaultExt = Util.GetLanguageTextByID(35112);
-        SaveFileDialog1.Filter = Util.GetLanguageTextByID(35124);
-        SaveFileDialog1.AddExtension = true;
-        SaveFileDialog1.ValidateNames = true;
-        SaveFileDialog1.FileName = Util.GetLanguageTextByID(35264);
-        SaveFileDialog1.OverwritePrompt = true;
-        SaveFileDialog1.Title = Util.GetLanguageTextByID(35288);
-        blnResult = SaveFileDialog1.ShowDialog();
+        SaveFileDialog saveFileDialog = new SaveFileDialog();
+        saveFileDialog.DefaultExt = Util.GetLanguageTextByID(35112);
+        saveFileDialog.Filter = Util.GetLanguageTextByID(35124);
+        saveFileDialog.AddExtension = true;
+        saveFileDialog.ValidateNames = true;
+        saveFileDialog.FileName = Util.GetLanguageTextByID(35264);
+        saveFileDialog.OverwritePrompt = true;
+        saveFileDialog.Title = Util.GetLanguageTextByID(35288);
+        blnResult = saveFileDialog.ShowDialog();
         if (blnResult == false) return;
-        strFileName = SaveFileDialog1.FileName;
+        strFileName = saveFileDialog.FileName;
         try
         {
           // Disconnect the database
@@ -192,43 +192,43 @@ namespace EggLottery
         }
       }
       // Start lottery...
-      frmLottery l1 = new frmLottery();
-      l1.Owner = this;
+      frmLottery lotteryWindow = new frmLottery();
+      lotteryWindow.Owner = this;
       bool? blnResult = chkFullScreen.IsChecked;
       if (blnResult == true)
       {
-        l1.Left = 0;
-        l1.Top = 0;
-        l1.Width = System.Windows.Forms.SystemInformation.PrimaryMonitorSize.Width / App.DpiWidthFactor;
-        l1.Height = System.Windows.Forms.SystemInformation.PrimaryMonitorSize.Height / App.DpiHeightFactor;
+        lotteryWindow.Left = 0;
+        lotteryWindow.Top = 0;
+        lotteryWindow.Width = System.Windows.Forms.SystemInformation.PrimaryMonitorSize.Width / App.DpiWidthFactor;
+        lotteryWindow.Height = System.Windows.Forms.SystemInformation.PrimaryMonitorSize.Height / App.DpiHeightFactor;
       }
       else
       {
-        l1.Left = Convert.ToDouble(sptWindowLeft.Value) / App.DpiWidthFactor;
-        l1.Top = Convert.ToDouble(sptWindowTop.Value) / App.DpiHeightFactor;
-        l1.Width = Convert.ToDouble(sptWindowWidth.Value) / App.DpiWidthFactor;
-        l1.Height = Convert.ToDouble(sptWindowHeight.Value) / App.DpiHeightFactor;
+        lotteryWindow.Left = Convert.ToDouble(sptWindowLeft.Value) / App.DpiWidthFactor;
+        lotteryWindow.Top = Convert.ToDouble(sptWindowTop.Value) / App.DpiHeightFactor;
+        lotteryWindow.Width = Convert.ToDouble(sptWindowWidth.Value) / App.DpiWidthFactor;
+        lotteryWindow.Height = Convert.ToDouble(sptWindowHeight.Value) / App.DpiHeightFactor;
       }
-      l1.cvBack.Width = l1.Width;
-      l1.cvBack.Height = l1.Height;
+      lotteryWindow.cvBack.Width = lotteryWindow.Width;
+      lotteryWindow.cvBack.Height = lotteryWindow.Height;
       // Background for lottery form
-      l1.cvBack.Background = cvBack.Background;
-      l1.imgBack.Source = imgBack.Source;
-      l1.mdblZadanTransferSpeed = tbeZadanTransferSpeed.Maximum - tbeZadanTransferSpeed.Value + 0.1;
+      lotteryWindow.cvBack.Background = cvBack.Background;
+      lotteryWindow.imgBack.Source = imgBack.Source;
+      lotteryWindow.mdblZadanTransferSpeed = tbeZadanTransferSpeed.Maximum - tbeZadanTransferSpeed.Value + 0.1;
       blnResult = optResetAll.IsChecked;
       if (blnResult == true)
       {
-        l1.mintResetMode = 0;
-        l1.mintResetWait = Convert.ToInt32(sptResetWaitAll.Value);
+        lotteryWindow.mintResetMode = 0;
+        lotteryWindow.mintResetWait = Convert.ToInt32(sptResetWaitAll.Value);
       }
       blnResult = optResetOne.IsChecked;
       if (blnResult == true)
       {
-        l1.mintResetMode = 1;
-        l1.mintResetWait = Convert.ToInt32(sptResetWaitOne.Value);
+        lotteryWindow.mintResetMode = 1;
+        lotteryWindow.mintResetWait = Convert.ToInt32(sptResetWaitOne.Value);
       }
       blnResult = optResetManually.IsChecked;
-      if (blnResult == true) l1.mintResetMode = 2;
+      if (blnResult == true) lotteryWindow.mintResetMode = 2;
       imgBack.Source = null;
 
       // Check dongle
@@ -240,13 +240,13 @@ namespace EggLottery
       }
       if (!blnDongleValid)
       {
-        l1.ShowDialog();
+        lotteryWindow.ShowDialog();
         return;
       }
 
       DoRemoveAddedImageControl(0);
       EggList.Clear();
-      l1.ShowDialog();
+      lotteryWindow.ShowDialog();
       // Reload eggs, background and sound
       DoGetEggs();
       DoDrawBack();
@@ -262,9 +262,9 @@ namespace EggLottery
 
     private void bHelpAbout_ItemClick(object sender, DevExpress.Xpf.Bars.ItemClickEventArgs e)
     {
-      AboutWindow a1 = new AboutWindow();
-      a1.Owner = this;
-      a1.ShowDialog();
+      AboutWindow aboutWindow = new AboutWindow();
+      aboutWindow.Owner = this;
+      aboutWindow.ShowDialog();
     }
     #endregion
   }

@@ -5,7 +5,7 @@ using System.Windows.Media;
 
 namespace EggLottery
 {
-    // The one-line helpers MainWindow's pieces call: the string table, App, License.Status and the data classes.
+    // The one-line helpers MainWindow calls: the string table, App, License.Status and the data classes.
     public partial class MainWindow
     {
         internal static object BoxInt(int id) => ResourceHost.StringTable.GetString(id);

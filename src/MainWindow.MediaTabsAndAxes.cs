@@ -113,7 +113,7 @@ namespace EggLottery
 
         void cmdSoundStop_Click(object sender, RoutedEventArgs e)
         {
-            PlaySound((byte[])null, UIntPtr.Zero, 0);
+            PlaySound(null, UIntPtr.Zero, 0);
         }
 
         void ComboBoxEdit_SelectedIndexChanged(object sender, RoutedEventArgs e)

@@ -226,7 +226,7 @@ namespace EggLottery
             {
                 return;
             }
-            FileName = (string)ofd.FileName;
+            FileName = ofd.FileName;
             DoOpenProject(FileName);
             destObj = DestObj.Egg;
         }

@@ -49,9 +49,7 @@ namespace EggLottery
 
             tvText.DataControl.CurrentColumn = colTextID;
 
-            var tempObj = new BackTextData();
-
-            tempObj = BackTextList[intCurrentPos - 1];
+            var tempObj = BackTextList[intCurrentPos - 1];
 
             mblnLoading = true;
             try
@@ -82,9 +80,7 @@ namespace EggLottery
 
             tvText.DataControl.CurrentColumn = colTextID;
 
-            var tempObj = new BackTextData();
-
-            tempObj = BackTextList[intCurrentPos + 1];
+            var tempObj = BackTextList[intCurrentPos + 1];
 
             mblnLoading = true;
             try
@@ -168,7 +164,7 @@ namespace EggLottery
 
         private void cmdPrizeSoundStop_Click(object sender, RoutedEventArgs e)
         {
-            PlaySound(null, (UIntPtr)0, 0);
+            PlaySound(null, 0, 0);
         }
 
         #endregion
@@ -202,7 +198,7 @@ namespace EggLottery
                             return;
                     }
 
-                    PlaySound(gcHandle.AddrOfPinnedObject(), (UIntPtr)0, (uint)flags);
+                    PlaySound(gcHandle.AddrOfPinnedObject(), 0, (uint)flags);
                     break;
                 case 2:
                     try

@@ -243,7 +243,7 @@ namespace EggLottery
                         pstrData = (String)(ConvertToVerticalText(pstrData));
                     }
 
-                    objText = new System.Windows.Media.FormattedText(pstrData, (CultureInfo)(new System.Globalization.CultureInfo("en-us")), System.Windows.FlowDirection.LeftToRight, new System.Windows.Media.Typeface((string)(GetBackTextFontName(BackTextList[i]))), (double)(32), (System.Windows.Media.Brush)(GetBackTextBrush(BackTextList[i])));
+                    objText = new System.Windows.Media.FormattedText(pstrData, new System.Globalization.CultureInfo("en-us"), System.Windows.FlowDirection.LeftToRight, new System.Windows.Media.Typeface((string)(GetBackTextFontName(BackTextList[i]))), 32, (System.Windows.Media.Brush)(GetBackTextBrush(BackTextList[i])));
                     objText.SetFontSize(GetBackTextFontSize(BackTextList[i]));
 
                     if (GetBackTextFontBold(BackTextList[i]) == true)
@@ -286,13 +286,13 @@ namespace EggLottery
                         objBrush = new System.Windows.Media.SolidColorBrush((System.Windows.Media.Color)(System.Windows.Media.ColorConverter.ConvertFromString("#CB2ECB")));
                     }
 
-                    System.Windows.Media.FormattedText objText3 = new System.Windows.Media.FormattedText(("Beuatiful Happy Life!"), (CultureInfo)(new System.Globalization.CultureInfo("en-us")), System.Windows.FlowDirection.LeftToRight, new System.Windows.Media.Typeface("Verdana"), (double)(30), objBrush);
+                    System.Windows.Media.FormattedText objText3 = new System.Windows.Media.FormattedText(("Beuatiful Happy Life!"), new System.Globalization.CultureInfo("en-us"), System.Windows.FlowDirection.LeftToRight, new System.Windows.Media.Typeface("Verdana"), 30, objBrush);
                     objText3.SetFontWeight(FontWeights.Bold);
                     lobjDrawingContext.DrawText(objText3, new System.Windows.Point(10, 10));
 
                     sngAddHeight = objText3.Height;
 
-                    System.Windows.Media.FormattedText objText2 = new System.Windows.Media.FormattedText(("Sample Company Inc."), (CultureInfo)(new System.Globalization.CultureInfo("en-us")), System.Windows.FlowDirection.LeftToRight, new System.Windows.Media.Typeface("Verdana"), (double)(24), objBrush);
+                    System.Windows.Media.FormattedText objText2 = new System.Windows.Media.FormattedText(("Sample Company Inc."), new System.Globalization.CultureInfo("en-us"), System.Windows.FlowDirection.LeftToRight, new System.Windows.Media.Typeface("Verdana"), 24, objBrush);
                     objText2.SetFontWeight(FontWeights.Bold);
                     lobjDrawingContext.DrawText(objText2, new System.Windows.Point(10, 12 + (double)(sngAddHeight)));
                 }

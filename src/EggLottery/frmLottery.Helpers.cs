@@ -10,7 +10,7 @@ using System.Windows.Threading;
 
 namespace EggLottery
 {
-    // The one-line helpers the draw window's pieces call: timers, worker, cursor, bar items, eggs, prizes and canvas.
+    // The one-line helpers the draw window calls: timers, worker, cursor, bar items, eggs, prizes and canvas.
     public partial class frmLottery
     {
         internal static object GetResourceObject(int id) => ResourceHost.StringTable.GetString(id);
