@@ -42,11 +42,11 @@ namespace EggLottery
         {
             if (App.LicenseType() == default(License_Type) || App.LicenseType() == License_Type.TrialSpecial)
             {
-                lcIM.Visibility = Visibility.Visible;
+                purchaseLink.Visibility = Visibility.Visible;
             }
             else
             {
-                lcIM.Visibility = Visibility.Collapsed;
+                purchaseLink.Visibility = Visibility.Collapsed;
             }
             if (Settings.Default.ShowSamples == "0")
             {
