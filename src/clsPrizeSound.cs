@@ -101,7 +101,7 @@ namespace EggLottery
             byte[] buffer = null;
             SQLiteParameter param = new SQLiteParameter(@"@c4");
             if (soundFile.Length > 0)
-                buffer = (byte[])ReadFile(soundFile);
+                buffer = ReadFile(soundFile);
             param.Value = buffer;
             adpChanges.InsertCommand = new SQLiteCommand(@"INSERT INTO prizesound (prizeid, soundtype, soundindex, soundfile, soundfl) VALUES " +
                 "  (@c0,@c1,@c2,@c3,@c4)", App.ConnectionProject);

@@ -27,16 +27,16 @@ namespace EggLottery
 
             for (i = 0; i < AdvPrizeList.Count; i++)
             {
-                clsAdvancedPrize clsAdvancedPrize1 = new clsAdvancedPrize();
+                clsAdvancedPrize advancedPrize = new clsAdvancedPrize();
 
-                clsAdvancedPrize1.NewRecord = true;
+                advancedPrize.NewRecord = true;
 
-                clsAdvancedPrize1.AdvPrizeID = i + 1;
-                clsAdvancedPrize1.PrizeID = AdvPrizeList[i].PrizeID;
-                clsAdvancedPrize1.PresentTime = AdvPrizeList[i].PresentTime;
-                clsAdvancedPrize1.Status = (AdvPrizeList[i].Finished ? 1 : 0);
+                advancedPrize.AdvPrizeID = i + 1;
+                advancedPrize.PrizeID = AdvPrizeList[i].PrizeID;
+                advancedPrize.PresentTime = AdvPrizeList[i].PresentTime;
+                advancedPrize.Status = (AdvPrizeList[i].Finished ? 1 : 0);
 
-                clsAdvancedPrize1.Save();
+                advancedPrize.Save();
             }
 
             Close();

@@ -44,7 +44,7 @@ namespace EggLottery {
                     double scale = EggList[eggIndex].PictureScale;
                     dc.PushTransform(new ScaleTransform(scale, scale));
                     dc.DrawImage(EggList[eggIndex].Picture, new Rect(EggList[eggIndex].PictureLeft / scale, EggList[eggIndex].PictureTop / scale,
-                        (double)EggList[eggIndex].Picture.PixelWidth, (double)EggList[eggIndex].Picture.PixelHeight));
+                        EggList[eggIndex].Picture.PixelWidth, EggList[eggIndex].Picture.PixelHeight));
                     dc.Pop();
                 }
                 if (EggList[eggIndex].Text != null && EggList[eggIndex].Text.Trim().Length > 0) {
@@ -80,8 +80,8 @@ namespace EggLottery {
             DrawingVisual dv = new DrawingVisual();
             using (DrawingContext dc = dv.RenderOpen()) {
                 dc.DrawEllipse(Brushes.Transparent, new Pen(), new Point(0, 0), 1, 1);
-                double pictureWidth = (double)mbiPrizePicture.PixelWidth;
-                double pictureHeight = (double)mbiPrizePicture.PixelHeight;
+                double pictureWidth = mbiPrizePicture.PixelWidth;
+                double pictureHeight = mbiPrizePicture.PixelHeight;
                 if (pictureWidth / pictureHeight >= EggList[eggIndex].EggWidth / EggList[eggIndex].EggHeight) {
                     if (mintPrizePictureStayAlign == 0) {
                         dc.DrawImage(mbiPrizePicture, new Rect() {

@@ -167,14 +167,14 @@ namespace EggLottery
             }
 
             imgEgg.Source = PrizeList[NextPrize].Picture;
-            mbiPrizePicture = (BitmapImage)PrizeList[NextPrize].Picture;
+            mbiPrizePicture = PrizeList[NextPrize].Picture;
 
             dt = new Duration(TimeSpan.FromSeconds(5.1d - mdblPrizeTransferSpeed));
             daPrizePictureWidth = new DoubleAnimation();
             daPrizePictureLeft = new DoubleAnimation();
             daPrizePictureTop = new DoubleAnimation();
 
-            sbPrize = (Storyboard)GetEggPrizeStoryboard(EggList[mintEggIndex]);
+            sbPrize = GetEggPrizeStoryboard(EggList[mintEggIndex]);
             // 必须添加一个回调函数，当动画完成时来确定下一步做什么
             sbPrize.Completed += daPrize_Completed;
             sbPrize.Children.Add(daPrizePictureWidth);
@@ -185,13 +185,13 @@ namespace EggLottery
             prizeTimer.Start();
 
             daPrizePictureWidth.From = 0;
-            if ((ActualWidth / ActualHeight) < ((double)mbiPrizePicture.PixelWidth / (double)mbiPrizePicture.PixelHeight))
+            if ((ActualWidth / ActualHeight) < ((double)mbiPrizePicture.PixelWidth / mbiPrizePicture.PixelHeight))
             {
                 daPrizePictureWidth.To = ActualWidth * mdblPrizePictureMaxSize;
             }
             else
             {
-                daPrizePictureWidth.To = ActualHeight * mdblPrizePictureMaxSize * ((double)mbiPrizePicture.PixelWidth / (double)mbiPrizePicture.PixelHeight);
+                daPrizePictureWidth.To = ActualHeight * mdblPrizePictureMaxSize * ((double)mbiPrizePicture.PixelWidth / mbiPrizePicture.PixelHeight);
             }
             daPrizePictureWidth.Duration = dt;
 
@@ -200,7 +200,7 @@ namespace EggLottery
             daPrizePictureLeft.Duration = dt;
 
             daPrizePictureTop.From = EggList[mintEggIndex].EggTop + EggList[mintEggIndex].EggHeight * 0.93;
-            daPrizePictureTop.To = (ActualHeight - daPrizePictureWidth.To * (double)mbiPrizePicture.PixelHeight / (double)mbiPrizePicture.PixelWidth) / 2;
+            daPrizePictureTop.To = (ActualHeight - daPrizePictureWidth.To * (double)mbiPrizePicture.PixelHeight / mbiPrizePicture.PixelWidth) / 2;
             daPrizePictureTop.Duration = dt;
 
             Storyboard.SetTarget(daPrizePictureWidth, imgEgg);

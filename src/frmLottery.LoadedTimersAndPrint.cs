@@ -188,7 +188,7 @@ namespace EggLottery {
 			if (!IsTimerEnabled(resetTimer)) {
 				return;
 			}
-			if (IsEarlier(GetNow(), resetTimerStart.AddSeconds((double)mintResetWait))) {
+			if (IsEarlier(GetNow(), resetTimerStart.AddSeconds(mintResetWait))) {
 				return;
 			}
 			SetTimerEnabled(resetTimer, false);
@@ -222,7 +222,7 @@ namespace EggLottery {
 			if (!IsTimerEnabled(nextDrawTimer)) {
 				return;
 			}
-			if (IsEarlier(GetNow(), nextDrawTimerStart.AddSeconds((double)mintNextDrawWait))) {
+			if (IsEarlier(GetNow(), nextDrawTimerStart.AddSeconds(mintNextDrawWait))) {
 				return;
 			}
 			StopTimer(nextDrawTimer);

@@ -55,15 +55,15 @@ namespace EggLottery
             switch (mintGenerateModeAfterQuota)
             {
                 case 1:
-                    DoGeneratePrizeByPrizePriprity(intPrizeIndex);
+                    DoGeneratePrizeByPrizePriority(intPrizeIndex);
                     break;
                 case 2:
-                    DoGeneratePrizeByGlobalPriprity();
+                    DoGeneratePrizeByGlobalPriority();
                     break;
             }
         }
 
-        private void DoGeneratePrizeByGlobalPriprity()
+        private void DoGeneratePrizeByGlobalPriority()
         {
             for (int i = 0; i <= GlobalPriorityList.Count - 1; i++)
             {
@@ -81,7 +81,7 @@ namespace EggLottery
             }
         }
 
-        private void DoGeneratePrizeByPrizePriprity(int prizeIndex)
+        private void DoGeneratePrizeByPrizePriority(int prizeIndex)
         {
             PrizePriorityList.Clear();
 

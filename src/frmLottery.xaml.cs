@@ -231,7 +231,7 @@ namespace EggLottery
 				intRetryCount++;
 				i = GetRandomIndex(PrizeList.Count);
 
-				if (PrizeList[i].PresentTime <= dtCheckTime && ((double)(PrizeList[i].PresentCount + 1) / (double)(LotteryCount + 1) <= PrizeList[i].PrizeRatioPercent))
+				if (PrizeList[i].PresentTime <= dtCheckTime && ((double)(PrizeList[i].PresentCount + 1) / (LotteryCount + 1) <= PrizeList[i].PrizeRatioPercent))
 				{
 					if (PrizeList[i].Quota == false || PrizeList[i].PresentCount < PrizeList[i].PrizeRatio)
 					{

@@ -10,7 +10,7 @@ namespace EggLottery
 
         private static string LookUpString(int id)
         {
-            return (string)ResourceHost.StringTable.GetString(id);
+            return ResourceHost.StringTable.GetString(id);
         }
 	}
 }
