@@ -280,103 +280,103 @@ namespace EggLottery
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void LoadEggs(object e)
         {
-            ((Egg2) e).GetEggs();
+            ((clsEgg) e).GetEggs();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static object GetEggTextColor(object e)
         {
-            return ((Egg2) e).TextColor;
+            return ((clsEgg) e).TextColor;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static int GetEggId(object e)
         {
-            return ((Egg2) e).EggID;
+            return ((clsEgg) e).EggID;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static object GetEggColor(object e)
         {
-            return ((Egg2) e).EggColor;
+            return ((clsEgg) e).EggColor;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static double GetEggLeft(object e)
         {
-            return ((Egg2) e).EggLeft;
+            return ((clsEgg) e).EggLeft;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static double GetEggTop(object e)
         {
-            return ((Egg2) e).EggTop;
+            return ((clsEgg) e).EggTop;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static double GetEggWidth(object e)
         {
-            return ((Egg2) e).EggWidth;
+            return ((clsEgg) e).EggWidth;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static object GetEggText(object e)
         {
-            return ((Egg2) e).Text;
+            return ((clsEgg) e).Text;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static object GetEggFontName(object e)
         {
-            return ((Egg2) e).FontName;
+            return ((clsEgg) e).FontName;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static double GetEggFontSize(object e)
         {
-            return ((Egg2) e).FontSize;
+            return ((clsEgg) e).FontSize;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static bool IsEggFontBold(object e)
         {
-            return ((Egg2) e).FontBold;
+            return ((clsEgg) e).FontBold;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static bool IsEggFontItalic(object e)
         {
-            return ((Egg2) e).FontItalic;
+            return ((clsEgg) e).FontItalic;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static int GetEggTextDirection(object e)
         {
-            return ((Egg2) e).TextDirection;
+            return ((clsEgg) e).TextDirection;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static object GetEggPicture(object e)
         {
-            return ((Egg2) e).Picture;
+            return ((clsEgg) e).Picture;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static double GetEggPictureLeft(object e)
         {
-            return ((Egg2) e).PictureLeft;
+            return ((clsEgg) e).PictureLeft;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static double GetEggPictureTop(object e)
         {
-            return ((Egg2) e).PictureTop;
+            return ((clsEgg) e).PictureTop;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static double GetEggPictureScale(object e)
         {
-            return ((Egg2) e).PictureScale;
+            return ((clsEgg) e).PictureScale;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

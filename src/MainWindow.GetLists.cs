@@ -101,14 +101,14 @@ namespace EggLottery
 
         public void DoGetEggs()
         {
-            Egg2 lrcEgg;
+            clsEgg lrcEgg;
             SolidColorBrush mobjShapeBrush;
             int indx;
             Image imgForNameLabel;
 
             EggList.Clear();
 
-            lrcEgg = new Egg2();
+            lrcEgg = new clsEgg();
             lrcEgg.GetEggs();
 
             while (lrcEgg.Read())

@@ -20,7 +20,7 @@ namespace EggLottery {
             double dblMonitorHeight = objMonitorSize.Height;
 
             if (GetProjectWindowWidth(objProject) == -1d) {
-                Egg2 objEgg = new Egg2();
+                clsEgg objEgg = new clsEgg();
                 LoadEgg(objEgg, 1);
                 if (ReadEgg(objEgg)) {
                     SetEggLeft(objEgg, (dblMonitorWidth - 708) / 2);
@@ -62,7 +62,7 @@ namespace EggLottery {
                 CloseEggReader(objEgg);
             }
             else if (GetProjectWindowWidth(objProject) == -2d) {
-                Egg2 objEgg2 = new Egg2();
+                clsEgg objEgg2 = new clsEgg();
                 LoadEgg(objEgg2, 1);
                 if (ReadEgg(objEgg2)) {
                     SetEggLeft(objEgg2, (dblMonitorWidth - 254) / 2);
@@ -88,7 +88,7 @@ namespace EggLottery {
                 CloseEggReader(objEgg2);
             }
             else if (GetProjectWindowWidth(objProject) == -3d) {
-                Egg2 objEgg3 = new Egg2();
+                clsEgg objEgg3 = new clsEgg();
                 LoadEgg(objEgg3, 1);
                 if (ReadEgg(objEgg3)) {
                     SetEggLeft(objEgg3, (dblMonitorWidth - 950) / 2);

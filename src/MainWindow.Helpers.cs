@@ -83,17 +83,17 @@ namespace EggLottery
 
         internal static object GetProjectResetKey(clsProject project) => project.ResetKey;
 
-        internal static void LoadEgg(Egg2 egg, int eggID) => egg.GetEgg(eggID);
+        internal static void LoadEgg(clsEgg egg, int eggID) => egg.GetEgg(eggID);
 
-        internal static bool ReadEgg(Egg2 egg) => egg.Read();
+        internal static bool ReadEgg(clsEgg egg) => egg.Read();
 
-        internal static bool SaveEgg(Egg2 egg) => egg.Save();
+        internal static bool SaveEgg(clsEgg egg) => egg.Save();
 
-        internal static void CloseEggReader(Egg2 egg) => egg.CloseDataReader();
+        internal static void CloseEggReader(clsEgg egg) => egg.CloseDataReader();
 
-        internal static void SetEggLeft(Egg2 egg, double left) => egg.EggLeft = left;
+        internal static void SetEggLeft(clsEgg egg, double left) => egg.EggLeft = left;
 
-        internal static void SetEggTop(Egg2 egg, double top) => egg.EggTop = top;
+        internal static void SetEggTop(clsEgg egg, double top) => egg.EggTop = top;
 
         internal static void ClearVoucherIds(BindingList<int> list) => list.Clear();
 

@@ -91,11 +91,11 @@ namespace EggLottery
         }
         private void DoSaveEggs()
         {
-            new Egg2().DeleteAll();
+            new clsEgg().DeleteAll();
             int intIndex;
             for(intIndex = 0; intIndex <= EggList.Count - 1; intIndex++)
             {
-                Egg2 data = new Egg2();
+                clsEgg data = new clsEgg();
                 data.NewRecord = true;
                 data.EggID = intIndex + 1;
                 data.EggLeft = EggList[intIndex].EggLeft;

@@ -257,19 +257,19 @@ namespace EggLottery
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void LoadEggs(object egg)
         {
-            ((Egg2)egg).GetEggs();
+            ((clsEgg)egg).GetEggs();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static object GetEggTextColor(object egg)
         {
-            return ((Egg2)egg).TextColor;
+            return ((clsEgg)egg).TextColor;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static int GetEggId(object egg)
         {
-            return ((Egg2)egg).EggID;
+            return ((clsEgg)egg).EggID;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -281,7 +281,7 @@ namespace EggLottery
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static object GetEggColor(object egg)
         {
-            return ((Egg2)egg).EggColor;
+            return ((clsEgg)egg).EggColor;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -293,7 +293,7 @@ namespace EggLottery
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static double GetEggLeft(object egg)
         {
-            return ((Egg2)egg).EggLeft;
+            return ((clsEgg)egg).EggLeft;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -305,7 +305,7 @@ namespace EggLottery
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static double GetEggTop(object egg)
         {
-            return ((Egg2)egg).EggTop;
+            return ((clsEgg)egg).EggTop;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -317,7 +317,7 @@ namespace EggLottery
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static double GetEggWidth(object egg)
         {
-            return ((Egg2)egg).EggWidth;
+            return ((clsEgg)egg).EggWidth;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -329,7 +329,7 @@ namespace EggLottery
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static object GetEggText(object egg)
         {
-            return ((Egg2)egg).Text;
+            return ((clsEgg)egg).Text;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -341,7 +341,7 @@ namespace EggLottery
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static object GetEggFontName(object egg)
         {
-            return ((Egg2)egg).FontName;
+            return ((clsEgg)egg).FontName;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -353,7 +353,7 @@ namespace EggLottery
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static double GetEggFontSize(object egg)
         {
-            return ((Egg2)egg).FontSize;
+            return ((clsEgg)egg).FontSize;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -365,7 +365,7 @@ namespace EggLottery
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static bool GetEggFontBold(object egg)
         {
-            return ((Egg2)egg).FontBold;
+            return ((clsEgg)egg).FontBold;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -377,7 +377,7 @@ namespace EggLottery
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static bool GetEggFontItalic(object egg)
         {
-            return ((Egg2)egg).FontItalic;
+            return ((clsEgg)egg).FontItalic;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -401,7 +401,7 @@ namespace EggLottery
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static int GetEggTextDirection(object egg)
         {
-            return ((Egg2)egg).TextDirection;
+            return ((clsEgg)egg).TextDirection;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -413,7 +413,7 @@ namespace EggLottery
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static object GetEggPicture(object egg)
         {
-            return ((Egg2)egg).Picture;
+            return ((clsEgg)egg).Picture;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -425,7 +425,7 @@ namespace EggLottery
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static double GetEggPictureLeft(object egg)
         {
-            return ((Egg2)egg).PictureLeft;
+            return ((clsEgg)egg).PictureLeft;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -437,7 +437,7 @@ namespace EggLottery
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static double GetEggPictureTop(object egg)
         {
-            return ((Egg2)egg).PictureTop;
+            return ((clsEgg)egg).PictureTop;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -449,7 +449,7 @@ namespace EggLottery
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static double GetEggPictureScale(object egg)
         {
-            return ((Egg2)egg).PictureScale;
+            return ((clsEgg)egg).PictureScale;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -461,7 +461,7 @@ namespace EggLottery
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static double GetEggHeight(object egg)
         {
-            return ((Egg2)egg).EggHeight;
+            return ((clsEgg)egg).EggHeight;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -479,13 +479,13 @@ namespace EggLottery
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static bool ReadEgg(object egg)
         {
-            return ((Egg2)egg).Read();
+            return ((clsEgg)egg).Read();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void CloseEggReader(object egg)
         {
-            ((Egg2)egg).CloseDataReader();
+            ((clsEgg)egg).CloseDataReader();
         }
 
         #endregion

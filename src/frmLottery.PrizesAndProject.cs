@@ -166,7 +166,7 @@ namespace EggLottery
         {
             SolidColorBrush b;
             EggList.Clear();
-            Egg2 eggs = new Egg2();
+            clsEgg eggs = new clsEgg();
             eggs.GetEggs();
             while (eggs.Read())
             {

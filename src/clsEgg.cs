@@ -6,7 +6,7 @@ using System.Data.SQLite;
 
 namespace EggLottery
 {
-    class Egg2
+    class clsEgg
     {
         bool newRecord;
         int eggID;
@@ -377,7 +377,7 @@ namespace EggLottery
             cmd.CommandText = strSQL;
             return cmd.ExecuteNonQuery();
         }
-        public Egg2(
+        public clsEgg(
           )
         {
             EggColor = String.Empty;
