@@ -202,7 +202,7 @@ namespace EggLottery
 
             DataSet prizeSet = new DataSet("Prizes");
             dtaAdapter.Fill(prizeSet);
-            DataTable prizeTable = (DataTable)prizeSet.Tables[0];
+            DataTable prizeTable = prizeSet.Tables[0];
 
             DataRow prizeRow;
 
@@ -214,7 +214,7 @@ namespace EggLottery
             }
             else
             {
-                prizeRow = (DataRow)prizeTable.Rows[0];
+                prizeRow = prizeTable.Rows[0];
             }
             prizeRow["PrizeName"] = prizeName;
             prizeRow["PrizeRatio"] = prizeRatio;

@@ -382,12 +382,12 @@ namespace EggLottery
             byte[] backMusicBuffer = null;
             SQLiteParameter paramBackMusicFile = new SQLiteParameter("@BackMusic");
             if (((string)backMusicFile).Length > 0)
-                backMusicBuffer = (byte[])ReadFile(backMusicFile);
+                backMusicBuffer = ReadFile(backMusicFile);
             paramBackMusicFile.Value = backMusicBuffer;
             byte[] videoFileBuffer = null;
             SQLiteParameter paramVideoFile = new SQLiteParameter("@VideoPath");
             if (((string)videoFile).Length > 0)
-                videoFileBuffer = (byte[])ReadFile(videoFile);
+                videoFileBuffer = ReadFile(videoFile);
             paramVideoFile.Value = videoFileBuffer;
             adapter.InsertCommand = new SQLiteCommand("INSERT INTO Project (NewRecord,ProjectName,DeleteRecordPassword,WindowLeft,WindowTop,WindowWidth,WindowHeight,FullScreen,BackColor,BackPicture,BackMusicFile,BackMusic,BackMusicLoop,VideoFile,VideoPath,VideoLeft,VideoTop,VideoWidth,VideoHeight,ZadanEffect,ZadanSound,ZadanTransferSpeed,PrizePictureMaxSize,PrizeTransferSpeed,HidePrizePicture,PrizePictureStayAlign,DrawControlMode,DrawControlTime,DrawControlKey,CuiziType,CuiziColor,CuiziScale,ResetMode,ResetWaitAll,ResetWaitOne,ResetKey) VALUES (0,@ProjectName,@DeleteRecordPassword,@WindowLeft,@WindowTop,@WindowWidth,@WindowHeight,@FullScreen,@BackColor,@BackPicture,@BackMusicFile,@BackMusic,@BackMusicLoop,@VideoFile,@VideoPath,@VideoLeft,@VideoTop,@VideoWidth,@VideoHeight,@ZadanEffect,@ZadanSound,@ZadanTransferSpeed,@PrizePictureMaxSize,@PrizeTransferSpeed,@HidePrizePicture,@PrizePictureStayAlign,@DrawControlMode,@DrawControlTime,@DrawControlKey,@CuiziType,@CuiziColor,@CuiziScale,@ResetMode,@ResetWaitAll,@ResetWaitOne,@ResetKey)", App.ConnectionProject);
             adapter.InsertCommand.Parameters.Add("@ProjectName", System.Data.DbType.String, 200, "ProjectName");

@@ -137,16 +137,16 @@ namespace EggLottery
             String strSQL;
             SQLiteCommand sc;
 
-            strEndTime = endTime.AddSeconds(1).ToString((String)"yyyy-MM-dd HH:mm:ss");
-            strStartTime = startTime.ToString((String)"yyyy-MM-dd HH:mm:ss");
+            strEndTime = endTime.AddSeconds(1).ToString("yyyy-MM-dd HH:mm:ss");
+            strStartTime = startTime.ToString("yyyy-MM-dd HH:mm:ss");
 
-            strSQL = (String)(""
-                              + (String)"SELECT prizeID, prizeName, "
-                              + (String)"       Count(*) AS Total "
-                              + (String)"FROM   Record "
-                              + (String)"WHERE  lotteryTime >= @startTime "
-                              + (String)"       AND lotteryTime <= @endTime "
-                              + (String)"GROUP  BY prizeID");
+            strSQL = (""
+                              + "SELECT prizeID, prizeName, "
+                              + "       Count(*) AS Total "
+                              + "FROM   Record "
+                              + "WHERE  lotteryTime >= @startTime "
+                              + "       AND lotteryTime <= @endTime "
+                              + "GROUP  BY prizeID");
             sc = new SQLiteCommand(App.ConnectionProject);
             sc.CommandText = strSQL;
             sc.Parameters.AddWithValue("@startTime", strStartTime);
@@ -163,7 +163,7 @@ namespace EggLottery
             string strSQL;
             SQLiteCommand sc;
 
-            strSQL = (String)"SELECT prizeID, prizeName, Count(*) AS Total FROM Record GROUP BY prizeID";
+            strSQL = "SELECT prizeID, prizeName, Count(*) AS Total FROM Record GROUP BY prizeID";
             sc = new SQLiteCommand(App.ConnectionProject);
             sc.CommandText = strSQL;
             dr = sc.ExecuteReader();
@@ -194,17 +194,17 @@ namespace EggLottery
             }
 
             SQLiteDataAdapter sda = new SQLiteDataAdapter(sc);
-            sda.InsertCommand = new SQLiteCommand((String)("INSERT INTO Record(lotteryTime, prizeID, prizeName) values (@lotteryTime, @prizeID, @prizeName)"), App.ConnectionProject);
+            sda.InsertCommand = new SQLiteCommand("INSERT INTO Record(lotteryTime, prizeID, prizeName) values (@lotteryTime, @prizeID, @prizeName)", App.ConnectionProject);
             sda.InsertCommand.Parameters.Add("@lotteryTime", System.Data.DbType.DateTime, 16, "lotteryTime");
             sda.InsertCommand.Parameters.Add("@prizeID", System.Data.DbType.Int32, 4, "prizeID");
             sda.InsertCommand.Parameters.Add("@prizeName", System.Data.DbType.String, 200, "prizeName");
-            sda.UpdateCommand = new SQLiteCommand((String)("UPDATE Record SET lotteryTime = @lotteryTime, prizeID = @prizeID, prizeName= @prizeName WHERE recordID = @recordID"), App.ConnectionProject);
+            sda.UpdateCommand = new SQLiteCommand("UPDATE Record SET lotteryTime = @lotteryTime, prizeID = @prizeID, prizeName= @prizeName WHERE recordID = @recordID", App.ConnectionProject);
             sda.UpdateCommand.Parameters.Add("@lotteryTime", System.Data.DbType.DateTime, 16, "lotteryTime");
             sda.UpdateCommand.Parameters.Add("@prizeID", System.Data.DbType.Int32, 4, "prizeID");
             sda.UpdateCommand.Parameters.Add("@prizeName", System.Data.DbType.String, 200, "prizeName");
             sda.UpdateCommand.Parameters.Add("@recordID", System.Data.DbType.Int32, 4, "recordID");
 
-            DataSet ds = new DataSet((String)"Table");
+            DataSet ds = new DataSet("Table");
             sda.Fill(ds);
 
             DataRow dtWorkContent;
@@ -223,7 +223,7 @@ namespace EggLottery
             dtWorkContent["prizeID"] = prizeID;
             dtWorkContent["prizeName"] = prizeName;
 
-            sda.Update((DataSet)ds);
+            sda.Update(ds);
 
             return true;
         }
@@ -238,15 +238,15 @@ namespace EggLottery
             String strSQL;
             SQLiteCommand sc;
 
-            strEndTime = endTime.AddSeconds(1).ToString((String)"yyyy-MM-dd HH:mm:ss");
-            strStartTime = startTime.ToString((String)"yyyy-MM-dd HH:mm:ss");
+            strEndTime = endTime.AddSeconds(1).ToString("yyyy-MM-dd HH:mm:ss");
+            strStartTime = startTime.ToString("yyyy-MM-dd HH:mm:ss");
 
-            strSQL = (String)(""
-                              + (String)"SELECT * "
-                              + (String)"FROM   Record"
-                              + (String)"  WHERE  lotteryTime >= @startTime "
-                              + (String)"       AND lotteryTime <= @endTime "
-                              + (String)" ORDER  BY lotteryTime DESC");
+            strSQL = (""
+                              + "SELECT * "
+                              + "FROM   Record"
+                              + "  WHERE  lotteryTime >= @startTime "
+                              + "       AND lotteryTime <= @endTime "
+                              + " ORDER  BY lotteryTime DESC");
             sc = new SQLiteCommand(App.ConnectionProject);
             sc.CommandText = strSQL;
             sc.Parameters.AddWithValue("@startTime", strStartTime);
@@ -263,8 +263,8 @@ namespace EggLottery
             string strSQL;
             SQLiteCommand sc;
 
-            strSQL = (String)"SELECT * FROM Record"
-                     + (String)"  WHERE  recordID = @recordID";
+            strSQL = "SELECT * FROM Record"
+                     + "  WHERE  recordID = @recordID";
             sc = new SQLiteCommand(App.ConnectionProject);
             sc.CommandText = strSQL;
             sc.Parameters.AddWithValue("@recordID", intRecordID);
@@ -279,9 +279,9 @@ namespace EggLottery
             string strSQL;
             SQLiteCommand sc;
 
-            strSQL = (String)("SELECT * "
-                              + (String)"FROM   Record"
-                              + (String)" ORDER  BY lotteryTime DESC");
+            strSQL = ("SELECT * "
+                              + "FROM   Record"
+                              + " ORDER  BY lotteryTime DESC");
             sc = new SQLiteCommand(App.ConnectionProject);
             sc.CommandText = strSQL;
             dr = sc.ExecuteReader();
@@ -295,9 +295,9 @@ namespace EggLottery
             string strSQL;
             SQLiteCommand sc;
 
-            strSQL = (String)("SELECT * "
-                          + (String)"FROM   Record"
-                          + (String)" ORDER  BY lotteryTime ASC LIMIT 1");
+            strSQL = ("SELECT * "
+                          + "FROM   Record"
+                          + " ORDER  BY lotteryTime ASC LIMIT 1");
 
             sc = new SQLiteCommand(App.ConnectionProject);
             sc.CommandText = strSQL;
@@ -312,7 +312,7 @@ namespace EggLottery
             String strSQL;
             SQLiteCommand sc;
 
-            strSQL = (String)"SELECT * FROM Record ORDER BY lotteryTime DESC LIMIT 1";
+            strSQL = "SELECT * FROM Record ORDER BY lotteryTime DESC LIMIT 1";
 
             sc = new SQLiteCommand(App.ConnectionProject);
             sc.CommandText = strSQL;
@@ -327,7 +327,7 @@ namespace EggLottery
             String strSQL;
             SQLiteCommand sc;
 
-            strSQL = (String)"SELECT * FROM Record ORDER BY recordID DESC LIMIT 1";
+            strSQL = "SELECT * FROM Record ORDER BY recordID DESC LIMIT 1";
 
             sc = new SQLiteCommand(App.ConnectionProject);
             sc.CommandText = strSQL;
@@ -345,13 +345,13 @@ namespace EggLottery
 
             if (DR.Read())
             {
-                intOrdinal = DR.GetOrdinal((String)"recordID");
+                intOrdinal = DR.GetOrdinal("recordID");
                 recordID = DR.GetInt32(intOrdinal);
-                intOrdinal = DR.GetOrdinal((String)"lotteryTime");
+                intOrdinal = DR.GetOrdinal("lotteryTime");
                 lotteryTime = DR.GetDateTime(intOrdinal);
-                intOrdinal = DR.GetOrdinal((String)"prizeID");
+                intOrdinal = DR.GetOrdinal("prizeID");
                 prizeID = DR.GetInt32(intOrdinal);
-                intOrdinal = DR.GetOrdinal((String)"prizeName");
+                intOrdinal = DR.GetOrdinal("prizeName");
                 prizeName = DR.GetString(intOrdinal);
                 return true;
             }
@@ -371,11 +371,11 @@ namespace EggLottery
 
             if (DR.Read())
             {
-                intOrdinal = DR.GetOrdinal((String)"prizeID");
+                intOrdinal = DR.GetOrdinal("prizeID");
                 prizeID = DR.GetInt32(intOrdinal);
-                intOrdinal = DR.GetOrdinal((String)"prizeName");
+                intOrdinal = DR.GetOrdinal("prizeName");
                 prizeName = DR.GetString(intOrdinal);
-                intOrdinal = DR.GetOrdinal((String)"Total");
+                intOrdinal = DR.GetOrdinal("Total");
                 prizeCount = DR.GetInt32(intOrdinal);
                 return true;
             }
@@ -404,7 +404,7 @@ namespace EggLottery
             string strSQLString;
             int intRtn;
 
-            strSQLString = (String)"DELETE FROM Record WHERE recordID = @recordID";
+            strSQLString = "DELETE FROM Record WHERE recordID = @recordID";
 
             SQLiteCommand sc = new SQLiteCommand(App.ConnectionProject);
             sc.CommandText = strSQLString;
@@ -423,7 +423,7 @@ namespace EggLottery
             string strSQLString;
             int intRtn;
 
-            strSQLString = (String)"DELETE FROM Record ";
+            strSQLString = "DELETE FROM Record ";
 
             SQLiteCommand sc = new SQLiteCommand(App.ConnectionProject);
             sc.CommandText = strSQLString;

@@ -243,7 +243,7 @@ namespace EggLottery
             System.Data.SQLite.SQLiteCommand cmDelText;
             cmDelText = new System.Data.SQLite.SQLiteCommand(App.ConnectionProject);
             cmDelText.CommandText = sql;
-            return ((System.Data.SQLite.SQLiteCommand)cmDelText).ExecuteNonQuery();
+            return cmDelText.ExecuteNonQuery();
         }
 
         #endregion

@@ -190,7 +190,7 @@ namespace EggLottery
                 return;
             }
 
-            using (SQLiteCommand cmd = (SQLiteCommand)App.ConnectionProject.CreateCommand())
+            using (SQLiteCommand cmd = App.ConnectionProject.CreateCommand())
             {
                 cmd.CommandText = "PRAGMA auto_vacuum=1";
                 cmd.ExecuteNonQuery();

@@ -97,8 +97,8 @@ namespace EggLottery
 
 				clsVPic.VoucherID = voucherID;
 				clsVPic.PictureID = intIndex + 1;
-				clsVPic.Picture = (System.Windows.Media.Imaging.BitmapImage)PictureList[intIndex].Picture;
-				clsVPic.PictureName = (string)PictureList[intIndex].PictureFileName;
+				clsVPic.Picture = PictureList[intIndex].Picture;
+				clsVPic.PictureName = PictureList[intIndex].PictureFileName;
 				clsVPic.Width = PictureList[intIndex].Width;
 				clsVPic.Height = PictureList[intIndex].Height;
 				clsVPic.Left = PictureList[intIndex].Left;
@@ -332,7 +332,7 @@ namespace EggLottery
 				{
 					Rect rect = new Rect((PictureList[i].Left+dblOffsetX)/ App.MMperPixel, (PictureList[i].Top+dblOffsetY)  / App.MMperPixel, 
 						PictureList[i].Width/ App.MMperPixel, PictureList[i].Height / App.MMperPixel);
-					dc.DrawImage((System.Windows.Media.ImageSource)PictureList[i].Picture, rect);
+					dc.DrawImage(PictureList[i].Picture, rect);
 				}
 				
 			}
@@ -352,7 +352,7 @@ namespace EggLottery
 			if (intPos < 0)
 				return;
 
-			mimageVoucher = (System.Windows.Media.Imaging.BitmapImage)PictureList[intPos].Picture;
+			mimageVoucher = PictureList[intPos].Picture;
 
 			sptWidth.Value = (decimal)(PictureList[intPos].Width);
 			sptHeight.Value = (decimal)(PictureList[intPos].Height);
