@@ -143,9 +143,8 @@ namespace App.Core
 				}
 				catch
 				{ }
+				throw;
 			}
-
-			return new byte[1];
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -176,9 +175,8 @@ namespace App.Core
 				}
 				catch
 				{ }
+				throw;
 			}
-
-			return new byte[1];
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -226,9 +224,8 @@ namespace App.Core
 				}
 				catch
 				{ }
+				throw;
 			}
-
-			return new byte[1];
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -270,9 +267,8 @@ namespace App.Core
 				}
 				catch
 				{ }
+				throw;
 			}
-
-			return new byte[1];
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

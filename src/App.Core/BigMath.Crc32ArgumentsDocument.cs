@@ -233,8 +233,11 @@ namespace App.Core {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             public void SaveToFile(string path) {
                 System.IO.StreamWriter writer = new System.IO.StreamWriter(path);
-                Write(writer);
-                CloseWriter(writer);
+                try {
+                    Write(writer);
+                } finally {
+                    CloseWriter(writer);
+                }
             }
         }
     }

@@ -48,24 +48,31 @@ namespace App.Core
                     FirstValue = GetRelativePath(fileName, (string)FirstValue);
                 }
 
-                if (binary)
+                try
                 {
-                    byte[] data = CompressToBytes();
-                    FileStream stream = new FileStream(fileName, FileMode.Create, FileAccess.ReadWrite);
-                    stream.Write(data, 0, data.Length);
-                    stream.Close();
+                    if (binary)
+                    {
+                        byte[] data = CompressToBytes();
+                        using (FileStream stream = new FileStream(fileName, FileMode.Create, FileAccess.ReadWrite))
+                        {
+                            stream.Write(data, 0, data.Length);
+                            stream.Close();
+                        }
+                    }
+                    else
+                    {
+                        BuildReport(false, false).Save(fileName);
+                    }
                 }
-                else
+                finally
                 {
-                    BuildReport(false, false).Save(fileName);
+                    LastValue = savedLastValue;
+                    Label = savedLabel;
+                    FirstValue = savedFirstValue;
+                    BufferText = savedBufferText;
+                    SecondaryText = savedSecondaryText;
+                    Prefix = savedPrefix;
                 }
-
-                LastValue = savedLastValue;
-                Label = savedLabel;
-                FirstValue = savedFirstValue;
-                BufferText = savedBufferText;
-                SecondaryText = savedSecondaryText;
-                Prefix = savedPrefix;
             }
         }
     }

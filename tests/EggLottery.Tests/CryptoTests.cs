@@ -29,7 +29,8 @@ namespace EggLottery.Tests
             Assert.False(custom.VerifySignature(data, signature));
         }
 
-        // The cipher wrappers: what one encrypts the other decrypts; a wrong key or a broken cipher text gives no result.
+        // The cipher wrappers: what one encrypts the other decrypts; a wrong key or a broken cipher text gives no result,
+        // and no cipher text from the byte wrapper.
         [Fact]
         public void CipherWrappersRoundTripAndGiveNoResultOnFailure()
         {
@@ -43,6 +44,7 @@ namespace EggLottery.Tests
             Assert.Null(cipher.Encrypt(new MemoryStream(data), new byte[5], false));
             Assert.Null(cipher.EncryptFromStream(new MemoryStream(data), new byte[5]));
             Assert.Null(cipher.Decrypt(data, key));
+            Assert.ThrowsAny<System.ArgumentException>(() => cipher.EncryptBytes(data, new byte[16], new byte[5]));
         }
     }
 }
