@@ -107,7 +107,7 @@ namespace EggLottery
                 // Config File to load
                 if (File.Exists(strArgument))
                 {
-                    if (strArgument.ToUpper().Substring(strArgument.Length - 4, 4) == ".EGG")
+                    if (strArgument.ToUpper().EndsWith(".EGG"))
                     {
                         ProjectFile = strArgument;
                     }
@@ -160,42 +160,49 @@ namespace EggLottery
         public static bool DoTableExist(string tableName)
         {
             SQLiteDataReader reader = null;
-            SQLiteCommand command = new SQLiteCommand(ConnectionProject);
-            command.CommandText = "SELECT name FROM sqlite_master WHERE type = \'table\' and name = @tableName;";
-            command.Parameters.AddWithValue("@tableName", tableName);
-            reader = command.ExecuteReader();
-
-            if (reader.HasRows)
+            using (SQLiteCommand command = new SQLiteCommand(ConnectionProject))
             {
-                reader.Close();
-                reader = null;
-                return true;
-            }
+                command.CommandText = "SELECT name FROM sqlite_master WHERE type = \'table\' and name = @tableName;";
+                command.Parameters.AddWithValue("@tableName", tableName);
+                using (reader = command.ExecuteReader())
+                {
+                    if (reader.HasRows)
+                    {
+                        reader.Close();
+                        reader = null;
+                        return true;
+                    }
 
-            reader.Close();
-            reader = null;
-            return false;
+                    reader.Close();
+                    reader = null;
+                    return false;
+                }
+            }
         }
 
         public static bool DoColumnExist(string tableName, string columnName, string dataType)
         {
-            SQLiteCommand command = new SQLiteCommand(ConnectionProject);
-            SQLiteDataReader reader = null;
-
-            command.CommandText = "SELECT sql FROM sqlite_master WHERE type = \'table\' AND name = @tableName AND INSTR(sql, @columnDefinition);";
-            command.Parameters.AddWithValue("@tableName", tableName);
-            command.Parameters.AddWithValue("@columnDefinition", "[" + columnName + "] " + dataType);
-            reader = command.ExecuteReader();
-            if (reader.HasRows)
+            using (SQLiteCommand command = new SQLiteCommand(ConnectionProject))
             {
-                reader.Close();
-                reader = null;
-                return true;
-            }
+                SQLiteDataReader reader = null;
 
-            reader.Close();
-            reader = null;
-            return false;
+                command.CommandText = "SELECT sql FROM sqlite_master WHERE type = \'table\' AND name = @tableName AND INSTR(sql, @columnDefinition);";
+                command.Parameters.AddWithValue("@tableName", tableName);
+                command.Parameters.AddWithValue("@columnDefinition", "[" + columnName + "] " + dataType);
+                using (reader = command.ExecuteReader())
+                {
+                    if (reader.HasRows)
+                    {
+                        reader.Close();
+                        reader = null;
+                        return true;
+                    }
+
+                    reader.Close();
+                    reader = null;
+                    return false;
+                }
+            }
         }
 
         public static void DoCreateSpecialTables()

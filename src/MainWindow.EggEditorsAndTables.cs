@@ -35,7 +35,7 @@ namespace EggLottery
             {
                 BitmapImage bitmapImage = new BitmapImage(new Uri(dialog.FileName));
 
-                if (bitmapImage.Width <= 3840 && bitmapImage.Height <= 2160)
+                if (bitmapImage.PixelWidth <= 3840 && bitmapImage.PixelHeight <= 2160)
                 {
                     EggList[mintFocusedRowEgg].Picture = new BitmapImage(new Uri(dialog.FileName));
                     DoDrawEgg(mintFocusedRowEgg);
@@ -43,7 +43,7 @@ namespace EggLottery
                 }
                 else
                 {
-                    MessageBox.Show("图片尺寸过大, 不能超过3840x2160象素. (\n" + "Width:" + bitmapImage.Width.ToString() + "; Height:" + bitmapImage.Height.ToString() + ")", App.Title, MessageBoxButton.OK, MessageBoxImage.Exclamation);
+                    MessageBox.Show("图片尺寸过大, 不能超过3840x2160象素. (\n" + "Width:" + bitmapImage.PixelWidth.ToString() + "; Height:" + bitmapImage.PixelHeight.ToString() + ")", App.Title, MessageBoxButton.OK, MessageBoxImage.Exclamation);
                 }
             }
         }
@@ -113,7 +113,7 @@ namespace EggLottery
             PngBitmapEncoder encoder = new PngBitmapEncoder();
             encoder.Frames.Add(BitmapFrame.Create(rbmp));
 
-            using (System.IO.FileStream file = new System.IO.FileStream(pngFile, System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.ReadWrite, System.IO.FileShare.ReadWrite))
+            using (System.IO.FileStream file = new System.IO.FileStream(pngFile, System.IO.FileMode.Create, System.IO.FileAccess.ReadWrite, System.IO.FileShare.ReadWrite))
             {
                 // 保存图片文件. 
                 encoder.Save(file);

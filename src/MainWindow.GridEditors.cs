@@ -24,26 +24,38 @@ namespace EggLottery
             Stream stmFile;
 
             stmFile = Application.GetResourceStream(new Uri("pack://application:,,,/Resources/PrizeSound1.wma")).Stream;
-            bytes = new byte[stmFile.Length];
-            stmFile.Read(bytes, 0, (int)stmFile.Length);
+            using (stmFile)
+            {
+                bytes = new byte[stmFile.Length];
+                stmFile.Read(bytes, 0, (int)stmFile.Length);
+            }
             bytPrizeSound1 = bytes;
             gcPrizeHandle1 = GCHandle.Alloc(bytPrizeSound1, GCHandleType.Pinned);
 
             stmFile = Application.GetResourceStream(new Uri("pack://application:,,,/Resources/PrizeSound2.wma")).Stream;
-            bytes = new byte[stmFile.Length];
-            stmFile.Read(bytes, 0, (int)stmFile.Length);
+            using (stmFile)
+            {
+                bytes = new byte[stmFile.Length];
+                stmFile.Read(bytes, 0, (int)stmFile.Length);
+            }
             bytPrizeSound2 = bytes;
             gcPrizeHandle2 = GCHandle.Alloc(bytPrizeSound2, GCHandleType.Pinned);
 
             stmFile = Application.GetResourceStream(new Uri("pack://application:,,,/Resources/PrizeSound3.wma")).Stream;
-            bytes = new byte[stmFile.Length];
-            stmFile.Read(bytes, 0, (int)stmFile.Length);
+            using (stmFile)
+            {
+                bytes = new byte[stmFile.Length];
+                stmFile.Read(bytes, 0, (int)stmFile.Length);
+            }
             bytPrizeSound3 = bytes;
             gcPrizeHandle3 = GCHandle.Alloc(bytPrizeSound3, GCHandleType.Pinned);
 
             stmFile = Application.GetResourceStream(new Uri("pack://application:,,,/Resources/TouchSound.wma")).Stream;
-            bytes = new byte[stmFile.Length];
-            stmFile.Read(bytes, 0, (int)stmFile.Length);
+            using (stmFile)
+            {
+                bytes = new byte[stmFile.Length];
+                stmFile.Read(bytes, 0, (int)stmFile.Length);
+            }
             bytPrizeSound4 = bytes;
             gcPrizeHandle4 = GCHandle.Alloc(bytPrizeSound4, GCHandleType.Pinned);
         }

@@ -39,7 +39,7 @@ namespace EggLottery {
         }
         
         private void TextAddCanExecute(object sender, System.Windows.Input.CanExecuteRoutedEventArgs e){
-            e.CanExecute = BackTextList.Count <= 100;
+            e.CanExecute = BackTextList.Count < 100;
         }
         
         private void TextMoveCanExecute(object sender, System.Windows.Input.CanExecuteRoutedEventArgs e){
@@ -67,7 +67,7 @@ namespace EggLottery {
         }
         
         private void EggAddCanExecute(object sender, System.Windows.Input.CanExecuteRoutedEventArgs e){
-            e.CanExecute = EggList.Count <= 100;
+            e.CanExecute = EggList.Count < 100;
         }
         
         private void EggMoveCanExecute(object sender, System.Windows.Input.CanExecuteRoutedEventArgs e){

@@ -222,20 +222,32 @@ namespace EggLottery
             try
             {
                 streamInfo = Application.GetResourceStream(new Uri(Strings.ZadanSound1Uri));
-                bytSound1 = new byte[streamInfo.Stream.Length];
-                streamInfo.Stream.Read(bytSound1, 0, (int)streamInfo.Stream.Length);
+                using (streamInfo.Stream)
+                {
+                    bytSound1 = new byte[streamInfo.Stream.Length];
+                    streamInfo.Stream.Read(bytSound1, 0, (int)streamInfo.Stream.Length);
+                }
 
                 streamInfo = Application.GetResourceStream(new Uri(Strings.ZadanSound2Uri));
-                bytSound2 = new byte[streamInfo.Stream.Length];
-                streamInfo.Stream.Read(bytSound2, 0, (int)streamInfo.Stream.Length);
+                using (streamInfo.Stream)
+                {
+                    bytSound2 = new byte[streamInfo.Stream.Length];
+                    streamInfo.Stream.Read(bytSound2, 0, (int)streamInfo.Stream.Length);
+                }
 
                 streamInfo = Application.GetResourceStream(new Uri(Strings.ZadanSound3Uri));
-                bytSound3 = new byte[streamInfo.Stream.Length];
-                streamInfo.Stream.Read(bytSound3, 0, (int)streamInfo.Stream.Length);
+                using (streamInfo.Stream)
+                {
+                    bytSound3 = new byte[streamInfo.Stream.Length];
+                    streamInfo.Stream.Read(bytSound3, 0, (int)streamInfo.Stream.Length);
+                }
 
                 streamInfo = Application.GetResourceStream(new Uri(Strings.ZadanSound4Uri));
-                bytSound4 = new byte[streamInfo.Stream.Length];
-                streamInfo.Stream.Read(bytSound4, 0, (int)streamInfo.Stream.Length);
+                using (streamInfo.Stream)
+                {
+                    bytSound4 = new byte[streamInfo.Stream.Length];
+                    streamInfo.Stream.Read(bytSound4, 0, (int)streamInfo.Stream.Length);
+                }
 
                 gcHandle1 = GCHandle.Alloc(bytSound1, GCHandleType.Pinned);
                 gcHandle2 = GCHandle.Alloc(bytSound2, GCHandleType.Pinned);

@@ -82,7 +82,7 @@ namespace EggLottery {
                 dc.DrawEllipse(Brushes.Transparent, new Pen(), new Point(0, 0), 1, 1);
                 double pictureWidth = mbiPrizePicture.PixelWidth;
                 double pictureHeight = mbiPrizePicture.PixelHeight;
-                if (pictureWidth / pictureHeight >= EggList[eggIndex].EggWidth / EggList[eggIndex].EggHeight) {
+                if (pictureWidth / pictureHeight >= EggList[eggIndex].EggWidth / (EggList[eggIndex].EggHeight * 0.93)) {
                     if (mintPrizePictureStayAlign == 0) {
                         dc.DrawImage(mbiPrizePicture, new Rect() {
                             X = 0,

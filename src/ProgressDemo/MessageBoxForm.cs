@@ -156,7 +156,7 @@ namespace ProgressDemo
             this.panel1.Controls.Add(this.label2);
             this.panel1.Controls.Add(this.label1);
             this.panel1.Controls.Add(this.button1);
-            this.panel1.SetFillSolid(false);
+            this.panel1.SetDiagonal(false);
             this.panel1.SetReversed(true);
             this.panel1.Dock = DockStyle.Fill;
             this.panel1.SetGradientEnd(Color.FromArgb(157, 211, 252));
@@ -269,16 +269,16 @@ namespace ProgressDemo
 
             [MethodImpl(MethodImplOptions.NoInlining)]
             [SpecialName]
-            public bool GetFillSolid()
+            public bool GetDiagonal()
             {
-                return this.fillSolid;
+                return this.diagonal;
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
             [SpecialName]
-            public void SetFillSolid(bool e)
+            public void SetDiagonal(bool e)
             {
-                this.fillSolid = e;
+                this.diagonal = e;
                 this.Invalidate();
             }
 
@@ -341,7 +341,7 @@ namespace ProgressDemo
                 this.gradientEnd = SystemColors.Control;
                 this.verticalGradient = true;
                 this.blended = true;
-                this.fillSolid = false;
+                this.diagonal = false;
                 this.useBellShape = false;
                 this.reversed = true;
             }
@@ -354,18 +354,18 @@ namespace ProgressDemo
                 LinearGradientMode linearGradientMode;
                 if (this.verticalGradient)
                 {
-                    linearGradientMode = LinearGradientMode.Horizontal;
+                    linearGradientMode = LinearGradientMode.Vertical;
                 }
                 else
                 {
-                    linearGradientMode = LinearGradientMode.Vertical;
+                    linearGradientMode = LinearGradientMode.Horizontal;
                 }
                 if (!this.blended)
                 {
                     color = this.gradientEnd;
                     color2 = this.gradientBegin;
                 }
-                if (this.fillSolid)
+                if (this.diagonal)
                 {
                     if (this.reversed)
                     {
@@ -385,12 +385,14 @@ namespace ProgressDemo
                     return;
                 }
                 Rectangle rectangle = new Rectangle(0, 0, this.Width, this.Height);
-                LinearGradientBrush linearGradientBrush = new LinearGradientBrush(rectangle, color, color2, linearGradientMode);
-                if (this.useBellShape)
+                using (LinearGradientBrush linearGradientBrush = new LinearGradientBrush(rectangle, color, color2, linearGradientMode))
                 {
-                    linearGradientBrush.SetSigmaBellShape(0.7f);
+                    if (this.useBellShape)
+                    {
+                        linearGradientBrush.SetSigmaBellShape(0.7f);
+                    }
+                    e.Graphics.FillRectangle(linearGradientBrush, rectangle);
                 }
-                e.Graphics.FillRectangle(linearGradientBrush, rectangle);
             }
 
             private Color gradientBegin;
@@ -401,7 +403,7 @@ namespace ProgressDemo
 
             private bool blended;
 
-            private bool fillSolid;
+            private bool diagonal;
 
             private bool reversed;
 
