@@ -214,9 +214,9 @@ namespace EggLottery
                      ", PictureTop = @PictureTop " +
                      ", PictureScale = @PictureScale " +
                      " WHERE EggID = @EggID ";
-            SQLiteCommand cmd = new SQLiteCommand(App.ConnectionProject);
+            using SQLiteCommand cmd = new SQLiteCommand(App.ConnectionProject);
             cmd.CommandText = strSQL;
-            SQLiteDataAdapter da = new SQLiteDataAdapter(cmd);
+            using SQLiteDataAdapter da = new SQLiteDataAdapter(cmd);
             // Save picture as bytes
             byte[] buffer = null;
             SQLiteParameter pPicture = new SQLiteParameter("@Picture");
@@ -373,7 +373,7 @@ namespace EggLottery
         public int DeleteAll()
         {
             string strSQL = "DELETE FROM tblEgg";
-            SQLiteCommand cmd = new SQLiteCommand(App.ConnectionProject);
+            using SQLiteCommand cmd = new SQLiteCommand(App.ConnectionProject);
             cmd.CommandText = strSQL;
             return cmd.ExecuteNonQuery();
         }

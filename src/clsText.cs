@@ -113,9 +113,9 @@ namespace EggLottery
                 sql = "SELECT * FROM Texts WHERE id=" + this.textID.ToString();
             }
 
-            System.Data.SQLite.SQLiteCommand cmInsertText = new System.Data.SQLite.SQLiteCommand(App.ConnectionProject);
+            using System.Data.SQLite.SQLiteCommand cmInsertText = new System.Data.SQLite.SQLiteCommand(App.ConnectionProject);
             cmInsertText.CommandText = sql;
-            SQLiteDataAdapter daText = new SQLiteDataAdapter(cmInsertText);
+            using SQLiteDataAdapter daText = new SQLiteDataAdapter(cmInsertText);
             daText.InsertCommand = new SQLiteCommand("INSERT INTO Texts(id,TextContent,FontName,FontSize,FontItalic,FontBold,Color,Left,Top,Angle,TextDirection) values (@id,@TextContent,@FontName,@FontSize,@FontItalic,@FontBold,@Color,@Left,@Top,@Angle,@TextDirection);", App.ConnectionProject);
             daText.InsertCommand.Parameters.Add("@id", DbType.Int32, 4, "id");
             daText.InsertCommand.Parameters.Add("@TextContent", DbType.String, 256, "TextContent");
@@ -241,9 +241,11 @@ namespace EggLottery
         {
             string sql = "DELETE FROM Texts";
             System.Data.SQLite.SQLiteCommand cmDelText;
-            cmDelText = new System.Data.SQLite.SQLiteCommand(App.ConnectionProject);
-            cmDelText.CommandText = sql;
-            return cmDelText.ExecuteNonQuery();
+            using (cmDelText = new System.Data.SQLite.SQLiteCommand(App.ConnectionProject))
+            {
+                cmDelText.CommandText = sql;
+                return cmDelText.ExecuteNonQuery();
+            }
         }
 
         #endregion

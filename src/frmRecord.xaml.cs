@@ -194,6 +194,8 @@ namespace EggLottery
             {
                 cmd.CommandText = "PRAGMA auto_vacuum=1";
                 cmd.ExecuteNonQuery();
+                cmd.CommandText = "VACUUM";
+                cmd.ExecuteNonQuery();
             }
         }
 
@@ -269,6 +271,8 @@ namespace EggLottery
                     tvRecord.ExportToHtml(objSave.FileName);
                     break;
 
+                default:
+                    return;
             }
 
             MessageBox.Show("报表成功输出到\n" + objSave.FileName, App.Title, MessageBoxButton.OK, MessageBoxImage.Asterisk);

@@ -240,6 +240,7 @@ namespace EggLottery
 
 			DoReOrderPicture();
 			gridPicture.RefreshData();
+			tvPicture.FocusedRowHandle = intPos - 1;
 
 			DoEditValueChanged(null, null);
 		}
@@ -272,6 +273,7 @@ namespace EggLottery
 
 			DoReOrderPicture();
 			gridPicture.RefreshData();
+			tvPicture.FocusedRowHandle = intPos + 1;
 
 			DoEditValueChanged(null, null);
 

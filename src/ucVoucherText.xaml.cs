@@ -269,6 +269,7 @@ namespace EggLottery
                 //調整序號
                 DoReOrderText();
                 gridText.RefreshData();
+                tvText.FocusedRowHandle = intTextID - 1;
             }
             else if (intTextID == 0)
             {
@@ -306,6 +307,7 @@ namespace EggLottery
                     //調整序號
                     DoReOrderText();
                     gridText.RefreshData();
+                    tvText.FocusedRowHandle = intTextID + 1;
                 }
             }
                     
